@@ -1,5 +1,4 @@
 using System.Collections;
-using hmscommon;
 
 namespace torrelio
 {

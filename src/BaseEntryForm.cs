@@ -1,0 +1,14 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace torrelio
+{
+    public class BaseEntryForm : BaseForm {
+        public EntryInf.MODE entryMode { get; set; }
+        public EntryInf.REFMODE refMode { get; set; }
+        public Hashtable initValues { get; set; }
+    }
+}

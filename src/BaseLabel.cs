@@ -1,0 +1,17 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace torrelio
+{
+    public class BaseLabel : Label {
+        public string GroupId { get; set; }
+        public bool IsDynamic { get; set; }
+        public int MaxLength { get; set; }
+        public string Prefix { get; set; }
+        public ControlUtil.TextKinds TextKind { get; set; }
+        public string Value { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace torrelio
+{
+    public class ControlUtil {
+        public enum TextKinds { None, Normal, All, Code, F, Numeric }
+    }
+}

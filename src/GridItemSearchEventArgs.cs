@@ -1,0 +1,15 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace torrelio
+{
+    public class GridItemSearchEventArgs : EventArgs {
+        public string FieldId { get; set; }
+        public string ColId { get; set; }
+        public string SearchId { get; set; }
+        public string EventId { get; set; }
+    }
+}

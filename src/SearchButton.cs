@@ -1,0 +1,13 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace torrelio
+{
+    public class SearchButton : Button {
+        public string GroupId { get; set; }
+        public BaseTextBox LinkObject { get; set; }
+    }
+}

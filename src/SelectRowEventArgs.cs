@@ -1,0 +1,10 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace torrelio
+{
+    public class SelectRowEventArgs : EventArgs {}
+}
