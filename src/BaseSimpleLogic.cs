@@ -45,30 +45,435 @@ namespace torrelio
 
         // ================================================================ セッション・スクリプト・一覧 (issue 7)
 
-        public void setSessionLocalString(string key, string value) { throw new NotImplementedException("issue 7"); }
-        protected string getSessionString(string key) { throw new NotImplementedException("issue 7"); }
-        protected void createSession() { throw new NotImplementedException("issue 7"); }
-        protected void setInput() { throw new NotImplementedException("issue 7"); }
-        public void beginTran() { throw new NotImplementedException("issue 7"); }
-        public void commitTran() { throw new NotImplementedException("issue 7"); }
-        public void rollbackTran() { throw new NotImplementedException("issue 7"); }
-        protected void selectScript(string sectionId) { throw new NotImplementedException("issue 7"); }
-        public ArrayList selectScriptList(string sectionId) { throw new NotImplementedException("issue 7"); }
-        protected bool updateScript(string sectionId) { throw new NotImplementedException("issue 7"); }
-        protected bool updateScriptCommit(string sectionId) { throw new NotImplementedException("issue 7"); }
+        /// <summary>
+        /// このロジックだけのセッション文字列
+        /// </summary>
+        private Hashtable sessionLocal = new Hashtable();
 
-        public string getListFieldString(string listFieldId, string colId) { throw new NotImplementedException("issue 7"); }
-        public void setListFieldString(string listFieldId, string colId, string value) { throw new NotImplementedException("issue 7"); }
-        public void setListFieldFocus(string listFieldId, int rowNo, string colId) { throw new NotImplementedException("issue 7"); }
-        protected string getListFieldSelectedValue(string listFieldId, string[] colIds) { throw new NotImplementedException("issue 7"); }
-        protected void searchGrid(string listFieldId, bool showMessage, bool option) { throw new NotImplementedException("issue 7"); }
-        protected void setGridAddMode(bool addMode) { throw new NotImplementedException("issue 7"); }
-        protected void insertRow(string listFieldId, int count) { throw new NotImplementedException("issue 7"); }
-        protected bool deleteSelectedRow(string listFieldId, bool needConfirm) { throw new NotImplementedException("issue 7"); }
+        /// <summary>
+        /// ロジック固有のセッション文字列を設定する
+        /// </summary>
+        public void setSessionLocalString(string key, string value)
+        {
+            sessionLocal[key] = value ?? "";
+        }
 
-        public void searchGridItem(string fieldId, string colId, string searchId, string eventId) { throw new NotImplementedException("issue 7"); }
-        public string getSearchValue(BaseSearchForm oForm) { throw new NotImplementedException("issue 7"); }
-        protected void showModal(BaseForm oForm) { throw new NotImplementedException("issue 7"); }
+        /// <summary>
+        /// セッション文字列: ロジック固有のものがあればそれ、なければ共通のもの
+        /// </summary>
+        protected string getSessionString(string key)
+        {
+            if (sessionLocal.ContainsKey(key))
+            {
+                return (string)sessionLocal[key];
+            }
+            return SessionUtil.getGlobal(key);
+        }
+
+        /// <summary>
+        /// ロジック固有のセッションを作り直す (前回の値を捨てる)
+        /// </summary>
+        protected void createSession()
+        {
+            sessionLocal = new Hashtable();
+        }
+
+        /// <summary>
+        /// 画面の入力項目の値を、その Name でロジック固有のセッションに写す
+        /// </summary>
+        protected void setInput()
+        {
+            foreach (Control ctl in thisForm.AllControls)
+            {
+                if (String.IsNullOrEmpty(ctl.Name)) continue;
+                if (ctl is TextBoxBase || ctl is BaseLabel || ctl is ComboBox || ctl is CheckBox || ctl is RadioButton)
+                {
+                    setSessionLocalString(ctl.Name, getFieldString(ctl.Name));
+                }
+            }
+        }
+
+        /// <summary>
+        /// トランザクション開始 (selectDb / executeCommit / updateScript / selectScript が使う)
+        /// </summary>
+        public void beginTran()
+        {
+            tranConnection = DbUtil.openConnection();
+            transaction = tranConnection.BeginTransaction();
+        }
+
+        public void commitTran()
+        {
+            try
+            {
+                transaction.Commit();
+            }
+            finally
+            {
+                closeTran();
+            }
+        }
+
+        public void rollbackTran()
+        {
+            try
+            {
+                if (transaction != null)
+                {
+                    transaction.Rollback();
+                }
+            }
+            finally
+            {
+                closeTran();
+            }
+        }
+
+        private void closeTran()
+        {
+            if (tranConnection != null)
+            {
+                tranConnection.Close();
+            }
+            transaction = null;
+            tranConnection = null;
+        }
+
+        /// <summary>
+        /// スクリプト &lt;configPath&gt;/&lt;画面 Name&gt;.sql の節 [sectionId] (無ければ null)
+        /// </summary>
+        private string getScript(string sectionId)
+        {
+            string path = System.IO.Path.Combine(ConfigUtil.getAppConfig("configPath"), thisForm.Name + ".sql");
+            if (!System.IO.File.Exists(path))
+            {
+                return null;
+            }
+            System.Text.StringBuilder sb = null;
+            foreach (string line in System.IO.File.ReadAllLines(path, System.Text.Encoding.UTF8))
+            {
+                string t = line.Trim();
+                if (t.StartsWith("[") && t.EndsWith("]"))
+                {
+                    if (sb != null) break;
+                    if (t.Substring(1, t.Length - 2).Trim() == sectionId)
+                    {
+                        sb = new System.Text.StringBuilder();
+                    }
+                    continue;
+                }
+                if (sb != null)
+                {
+                    sb.AppendLine(line);
+                }
+            }
+            if (sb == null || sb.ToString().Trim().Length == 0)
+            {
+                return null;
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// 節があるか
+        /// </summary>
+        internal bool hasScript(string sectionId)
+        {
+            return getScript(sectionId) != null;
+        }
+
+        /// <summary>
+        /// 節の SQL をコマンドにする: ${name} は文字列のまま置き換え、@name はパラメータ
+        /// (空文字は null、型はサーバが文脈で決める)
+        /// </summary>
+        private Npgsql.NpgsqlCommand createScriptCommand(string sql, Npgsql.NpgsqlConnection conn, Npgsql.NpgsqlTransaction tran)
+        {
+            sql = System.Text.RegularExpressions.Regex.Replace(sql, @"\$\{(\w+)\}", m => getSessionString(m.Groups[1].Value));
+            Npgsql.NpgsqlCommand cmd = new Npgsql.NpgsqlCommand(sql, conn, tran);
+            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(sql, @"(?<![@\w])@(\w+)"))
+            {
+                string name = m.Groups[1].Value;
+                if (cmd.Parameters.Contains(name)) continue;
+                string value = getSessionString(name);
+                Npgsql.NpgsqlParameter prm = new Npgsql.NpgsqlParameter(name, NpgsqlTypes.NpgsqlDbType.Unknown);
+                prm.Value = String.IsNullOrEmpty(value) ? (object)DBNull.Value : value;
+                cmd.Parameters.Add(prm);
+            }
+            return cmd;
+        }
+
+        /// <summary>
+        /// 節を実行する (トランザクション中はその中で、外では単独の接続で)
+        /// </summary>
+        private ArrayList runScript(string sectionId, bool isQuery)
+        {
+            string sql = getScript(sectionId);
+            if (sql == null)
+            {
+                return null;
+            }
+            if (transaction != null)
+            {
+                using (Npgsql.NpgsqlCommand cmd = createScriptCommand(sql, tranConnection, transaction))
+                {
+                    if (isQuery) return DbUtil.readRows(cmd);
+                    cmd.ExecuteNonQuery();
+                    return null;
+                }
+            }
+            using (Npgsql.NpgsqlConnection conn = DbUtil.openConnection())
+            using (Npgsql.NpgsqlCommand cmd = createScriptCommand(sql, conn, null))
+            {
+                if (isQuery) return DbUtil.readRows(cmd);
+                cmd.ExecuteNonQuery();
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// 節の検索結果の先頭行の列をロジック固有のセッションに写す
+        /// </summary>
+        protected void selectScript(string sectionId)
+        {
+            ArrayList rows = selectScriptList(sectionId);
+            if (rows.Count == 0)
+            {
+                return;
+            }
+            foreach (DictionaryEntry col in (Hashtable)rows[0])
+            {
+                setSessionLocalString((string)col.Key, DbUtil.getDbString(col.Value));
+            }
+        }
+
+        /// <summary>
+        /// 節の検索結果 (列名をキーとする Hashtable の一覧、節が無ければ空)
+        /// </summary>
+        public ArrayList selectScriptList(string sectionId)
+        {
+            return runScript(sectionId, true) ?? new ArrayList();
+        }
+
+        /// <summary>
+        /// 節の更新を実行する (開いているトランザクションの中で)。節が無ければ何もしない
+        /// </summary>
+        protected bool updateScript(string sectionId)
+        {
+            runScript(sectionId, false);
+            return true;
+        }
+
+        /// <summary>
+        /// 節の更新を別の接続・別トランザクションで実行し確定する
+        /// </summary>
+        protected bool updateScriptCommit(string sectionId)
+        {
+            string sql = getScript(sectionId);
+            if (sql == null)
+            {
+                return true;
+            }
+            using (Npgsql.NpgsqlConnection conn = DbUtil.openConnection())
+            using (Npgsql.NpgsqlTransaction tran = conn.BeginTransaction())
+            using (Npgsql.NpgsqlCommand cmd = createScriptCommand(sql, conn, tran))
+            {
+                cmd.ExecuteNonQuery();
+                tran.Commit();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// 一覧のイベント行の列の値 (行が無ければ "")
+        /// </summary>
+        public string getListFieldString(string listFieldId, string colId)
+        {
+            BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
+            int rowNo = oGrid.getEventRowNo();
+            if (rowNo < 0 || rowNo >= oGrid.RowCount)
+            {
+                return "";
+            }
+            return oGrid.getCellString(oGrid.Rows[rowNo].Cells[colId].Value);
+        }
+
+        /// <summary>
+        /// 一覧のイベント行の列に値を設定する
+        /// </summary>
+        public void setListFieldString(string listFieldId, string colId, string value)
+        {
+            BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
+            oGrid.Rows[oGrid.getEventRowNo()].Cells[colId].Value = value;
+        }
+
+        /// <summary>
+        /// 一覧の行・列にカーソルを置く (イベント行もその行にする)
+        /// </summary>
+        public void setListFieldFocus(string listFieldId, int rowNo, string colId)
+        {
+            BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
+            oGrid.CurrentCell = oGrid.Rows[rowNo].Cells[colId];
+            oGrid.setEventRowNo(rowNo);
+        }
+
+        /// <summary>
+        /// 一覧の現在行の列の値を "/" でつないだもの (行が無ければ "")
+        /// </summary>
+        protected string getListFieldSelectedValue(string listFieldId, string[] colIds)
+        {
+            BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
+            if (oGrid.CurrentCell == null)
+            {
+                return "";
+            }
+            return getRowKey(oGrid, oGrid.CurrentCell.RowIndex, colIds, "/");
+        }
+
+        /// <summary>
+        /// 行の列の値を sep でつなぐ
+        /// </summary>
+        internal static string getRowKey(BaseGrid oGrid, int rowNo, string[] colIds, string sep)
+        {
+            DataGridViewRow row = oGrid.Rows[rowNo];
+            if (row.IsNewRow)
+            {
+                return "";
+            }
+            string[] vals = new string[colIds.Length];
+            for (int i = 0; i < colIds.Length; i++)
+            {
+                vals[i] = oGrid.getCellString(row.Cells[colIds[i].Trim()].Value);
+            }
+            return String.Join(sep, vals);
+        }
+
+        /// <summary>
+        /// 一覧と同じ名の節を実行して、列名の合う列に結果を入れる。件数は CountObject に出す
+        /// </summary>
+        /// <param name="listFieldId">一覧 (節の名)</param>
+        /// <param name="showMessage">0件なら HMSVCOMN_05 を出す</param>
+        /// <param name="option">(使わない)</param>
+        protected void searchGrid(string listFieldId, bool showMessage, bool option)
+        {
+            BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
+            ArrayList rows = selectScriptList(listFieldId);
+            oGrid.Rows.Clear();
+            foreach (Hashtable row in rows)
+            {
+                int rowNo = oGrid.Rows.Add();
+                foreach (DataGridViewColumn col in oGrid.Columns)
+                {
+                    if (row.ContainsKey(col.Name))
+                    {
+                        object value = row[col.Name];
+                        oGrid.Rows[rowNo].Cells[col.Index].Value = (value == DBNull.Value) ? null : value;
+                    }
+                }
+            }
+            if (oGrid.CountObject != null)
+            {
+                oGrid.CountObject.Value = rows.Count.ToString();
+                oGrid.CountObject.Text = rows.Count.ToString();
+            }
+            if (showMessage && rows.Count == 0)
+            {
+                MessageUtil.showMessage("HMSVCOMN_05");
+            }
+        }
+
+        /// <summary>
+        /// 入力できる一覧 (StaticMode, ReadOnly でないもの) の行追加の可否
+        /// </summary>
+        protected void setGridAddMode(bool addMode)
+        {
+            foreach (Control ctl in thisForm.AllControls)
+            {
+                BaseGrid oGrid = ctl as BaseGrid;
+                if (oGrid == null || oGrid.StaticMode) continue;
+                oGrid.AllowUserToAddRows = addMode && !oGrid.ReadOnly;
+            }
+        }
+
+        /// <summary>
+        /// 一覧の現在行に count 行挿入する
+        /// </summary>
+        protected void insertRow(string listFieldId, int count)
+        {
+            BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
+            int rowNo = (oGrid.CurrentCell == null) ? 0 : oGrid.CurrentCell.RowIndex;
+            oGrid.insertRow(rowNo, count);
+        }
+
+        /// <summary>
+        /// 一覧の現在行を削除する (needConfirm なら HMSVCOMN_13 で確認)
+        /// </summary>
+        /// <returns>削除したら true</returns>
+        protected bool deleteSelectedRow(string listFieldId, bool needConfirm)
+        {
+            BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
+            if (oGrid.CurrentCell == null)
+            {
+                return false;
+            }
+            int rowNo = oGrid.CurrentCell.RowIndex;
+            if (oGrid.Rows[rowNo].IsNewRow)
+            {
+                return false;
+            }
+            if (needConfirm && MessageUtil.showMessage("HMSVCOMN_13") != DialogResult.OK)
+            {
+                return false;
+            }
+            oGrid.Rows.RemoveAt(rowNo);
+            return true;
+        }
+
+        /// <summary>
+        /// 一覧のセルの検索: getSearchForm の画面で選んだキーの先頭をイベント行の列に入れ、eventId を起こす
+        /// </summary>
+        public void searchGridItem(string fieldId, string colId, string searchId, string eventId)
+        {
+            BaseSearchForm oForm = getSearchForm(searchId) as BaseSearchForm;
+            if (oForm == null)
+            {
+                return;
+            }
+            string val = getSearchValue(oForm);
+            if (String.IsNullOrEmpty(val))
+            {
+                return;
+            }
+            string sep = String.IsNullOrEmpty(oForm.SelectedKeySeparator) ? "/" : oForm.SelectedKeySeparator;
+            setListFieldString(fieldId, colId, val.Split(new string[] { sep }, StringSplitOptions.None)[0]);
+            if (!String.IsNullOrEmpty(eventId))
+            {
+                checkFormEvent(eventId);
+            }
+        }
+
+        /// <summary>
+        /// 検索画面を選択モードのダイアログで開き、選んだキーを返す (取消なら "")。
+        /// 複数行を選んだときは SelectedAllValues に全部が入る
+        /// </summary>
+        public string getSearchValue(BaseSearchForm oForm)
+        {
+            oForm.SelectMode = true;
+            oForm.SelectedAllValues = null;
+            DialogResult res = oForm.ShowDialog();
+            if (res != DialogResult.OK || oForm.SelectedAllValues == null || oForm.SelectedAllValues.Count == 0)
+            {
+                return "";
+            }
+            return (string)oForm.SelectedAllValues.GetByIndex(0);
+        }
+
+        /// <summary>
+        /// 画面をモーダルで開く
+        /// </summary>
+        protected void showModal(BaseForm oForm)
+        {
+            oForm.ShowDialog();
+        }
 
         // ---------------------------------------------------------------- end of the issue 7 block
     }

@@ -13,7 +13,7 @@ namespace torrelio
 	{
 		// ロジック制御 //
 		protected abstract BaseForm getViewForm();
-		protected abstract string getKeyFieldId();
+		protected abstract override string getKeyFieldId();
 		protected virtual void setSearchCond()
 		{
 		}
