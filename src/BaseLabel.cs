@@ -12,6 +12,10 @@ namespace torrelio
         public int MaxLength { get; set; }
         public string Prefix { get; set; }
         public ControlUtil.TextKinds TextKind { get; set; }
-        public string Value { get; set; }
+        /// <summary>値 (Text と同じ)</summary>
+        public string Value {
+            get { return Text; }
+            set { Text = value ?? ""; }
+        }
     }
 }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace torrelio
 {
-    public class BaseSearchForm : BaseForm {
+    public class BaseSearchForm : BaseForm, ISearchForm {
         public bool SelectMode { get; set; }
         public bool AutoSelectMode { get; set; }
         public Hashtable initValues { get; set; }

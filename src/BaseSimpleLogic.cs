@@ -13,31 +13,180 @@ namespace torrelio
     {
         protected BaseForm thisForm;
 
-        public BaseSimpleLogic(BaseForm f) { throw new NotImplementedException("issue 6"); }
+        public BaseSimpleLogic(BaseForm f)
+        {
+            thisForm = f;
+            if (f != null)
+            {
+                // 画面からロジックへ (setKeys がセッションに書く)
+                f.formLogic = this;
+            }
+        }
 
         protected virtual ISearchForm getSearchForm(string p) { return null; }
 
         // ================================================================ 画面・項目 (issue 6)
 
-        public void init() { throw new NotImplementedException("issue 6"); }
-        public void end() { throw new NotImplementedException("issue 6"); }
+        /// <summary>
+        /// 初期処理: 画面タイトルの上書き (区分 92)
+        /// </summary>
+        public void init()
+        {
+            SystemUtil.setFormTitle(thisForm);
+        }
 
-        public string getFieldString(string fieldId) { throw new NotImplementedException("issue 6"); }
-        public void setFieldString(string fieldId, string value) { throw new NotImplementedException("issue 6"); }
-        protected bool getFieldVisible(string fieldId) { throw new NotImplementedException("issue 6"); }
-        protected void setFieldVisible(string fieldId, bool visible) { throw new NotImplementedException("issue 6"); }
-        protected bool getFieldEnabled(string fieldId) { throw new NotImplementedException("issue 6"); }
-        protected void setFieldEnabled(string fieldId, bool enabled) { throw new NotImplementedException("issue 6"); }
-        public void setFieldTitle(string fieldId, string title) { throw new NotImplementedException("issue 6"); }
-        protected void focusField(string fieldId) { throw new NotImplementedException("issue 6"); }
+        /// <summary>
+        /// 画面を閉じる
+        /// </summary>
+        public void end()
+        {
+            thisForm.Close();
+        }
 
-        public void checkFormEvent(string eventId) { throw new NotImplementedException("issue 6"); }
-        public void searchItem(string objectId, string searchId) { throw new NotImplementedException("issue 6"); }
+        /// <summary>
+        /// 項目の値 (Name で画面全体から探す。フレームワークの項目は Value、無ければ "")
+        /// </summary>
+        public string getFieldString(string fieldId)
+        {
+            return BaseForm.getValue(thisForm.getControl(fieldId));
+        }
 
-        protected void setTitle(string title) { throw new NotImplementedException("issue 6"); }
-        protected void setBackColor(Color color) { throw new NotImplementedException("issue 6"); }
-        protected void cursorWait(Form oForm) { throw new NotImplementedException("issue 6"); }
-        protected void cursorNormal(Form oForm) { throw new NotImplementedException("issue 6"); }
+        /// <summary>
+        /// 項目に値を設定 (無い項目は何もしない)
+        /// </summary>
+        public void setFieldString(string fieldId, string value)
+        {
+            Control ctl = thisForm.getControl(fieldId);
+            if (ctl != null)
+            {
+                BaseForm.setValue(ctl, value);
+            }
+        }
+
+        /// <summary>
+        /// 項目自身の表示設定 (親が未表示でも設定した値)
+        /// </summary>
+        protected bool getFieldVisible(string fieldId)
+        {
+            Control ctl = thisForm.getControl(fieldId);
+            if (ctl == null)
+            {
+                return false;
+            }
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            // Control.Visible is false while a parent is hidden (during Load, too): read the control's own flag
+            System.Reflection.FieldInfo monoFlag = typeof(Control).GetField("is_visible", flags);
+            if (monoFlag != null)
+            {
+                return (bool)monoFlag.GetValue(ctl);
+            }
+            System.Reflection.MethodInfo getState = typeof(Control).GetMethod("GetState", flags, null, new Type[] { typeof(int) }, null);
+            if (getState != null)
+            {
+                return (bool)getState.Invoke(ctl, new object[] { 2 });
+            }
+            return ctl.Visible;
+        }
+
+        protected void setFieldVisible(string fieldId, bool visible)
+        {
+            Control ctl = thisForm.getControl(fieldId);
+            if (ctl != null)
+            {
+                ctl.Visible = visible;
+            }
+        }
+
+        protected bool getFieldEnabled(string fieldId)
+        {
+            Control ctl = thisForm.getControl(fieldId);
+            return ctl != null && ctl.Enabled;
+        }
+
+        protected void setFieldEnabled(string fieldId, bool enabled)
+        {
+            Control ctl = thisForm.getControl(fieldId);
+            if (ctl != null)
+            {
+                ctl.Enabled = enabled;
+            }
+        }
+
+        /// <summary>
+        /// 項目の見出し (ラベル・ボタン等の表示文字列。入力欄の値は変えない)
+        /// </summary>
+        public void setFieldTitle(string fieldId, string title)
+        {
+            Control ctl = thisForm.getControl(fieldId);
+            if (ctl == null || ctl is TextBoxBase)
+            {
+                return;
+            }
+            if (ctl is BaseLabel)
+            {
+                ((BaseLabel)ctl).Value = title;
+            }
+            else
+            {
+                ctl.Text = title;
+            }
+        }
+
+        protected void focusField(string fieldId)
+        {
+            Control ctl = thisForm.getControl(fieldId);
+            if (ctl != null)
+            {
+                ctl.Focus();
+            }
+        }
+
+        /// <summary>
+        /// 画面イベントを起こす (画面の Dispatch)
+        /// </summary>
+        public void checkFormEvent(string eventId)
+        {
+            thisForm.checkFormEvent(eventId);
+        }
+
+        /// <summary>
+        /// 項目検索: getSearchForm(検索ID、無ければ項目ID) の検索画面で選んだ値を項目へ入れ、項目イベントを起こす
+        /// </summary>
+        public void searchItem(string objectId, string searchId)
+        {
+            string procId = string.IsNullOrEmpty(searchId) ? objectId : searchId;
+            ISearchForm oForm = getSearchForm(procId);
+            if (!(oForm is BaseSearchForm))
+            {
+                return;
+            }
+            string val = getSearchValue((BaseSearchForm)oForm);
+            if (!string.IsNullOrEmpty(val))
+            {
+                setFieldString(objectId, val);
+                thisForm.checkEvent(thisForm.getControl(objectId));
+            }
+        }
+
+        protected void setTitle(string title)
+        {
+            thisForm.setFormTitle(title);
+        }
+
+        protected void setBackColor(Color color)
+        {
+            thisForm.BackColor = color;
+        }
+
+        protected void cursorWait(Form oForm)
+        {
+            oForm.Cursor = Cursors.WaitCursor;
+        }
+
+        protected void cursorNormal(Form oForm)
+        {
+            oForm.Cursor = Cursors.Default;
+        }
 
         // ---------------------------------------------------------------- end of the issue 6 block
 
