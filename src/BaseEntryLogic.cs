@@ -164,7 +164,8 @@ namespace torrelio
                 thisForm.refMode = refMode;
                 thisForm.clearAll();
                 setGridAddMode(false);
-                thisForm.lockControls(true, false, needKeyLock());
+                // キーは入力し直すのでクリア扱い (ロックしない)
+                thisForm.lockControls(true, true, needKeyLock());
                 beginEntryNone();
             }
             finally

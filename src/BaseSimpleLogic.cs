@@ -510,6 +510,11 @@ namespace torrelio
             foreach (Hashtable row in rows)
             {
                 int rowNo = oGrid.Rows.Add();
+                if (oGrid.Rows[rowNo].DefaultCellStyle == oGrid.RowTemplate.DefaultCellStyle)
+                {
+                    // Mono shares the template's style among the rows: each row its own (row colours)
+                    oGrid.Rows[rowNo].DefaultCellStyle = new DataGridViewCellStyle(oGrid.RowTemplate.DefaultCellStyle);
+                }
                 foreach (DataGridViewColumn col in oGrid.Columns)
                 {
                     if (row.ContainsKey(col.Name))

@@ -1,0 +1,319 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using ClosedXML.Excel;
+using torrelio;
+
+namespace torrelio.Tests
+{
+    /// <summary>
+    /// Screens as an application writes them (list, entry, maintenance) over the t7_item / t7_line
+    /// tables, their script files under a temporary configPath, and the UI steps the tests use.
+    /// </summary>
+    public static class Kit
+    {
+        public static readonly string Dir = Path.Combine(Path.GetTempPath(), "t7scripts");
+
+        /// <summary>Sets an appSetting in the configuration Mono's ConfigurationManager holds.</summary>
+        public static void setConfig(string key, string value)
+        {
+            ConfigurationManager.AppSettings.Get(key);
+            object cs = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Configuration cfg = (Configuration)cs.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cs);
+            cfg.AppSettings.Settings.Remove(key);
+            cfg.AppSettings.Settings.Add(key, value);
+        }
+
+        /// <summary>Points configPath at Dir; makes the tables and scripts.</summary>
+        public static void setup()
+        {
+            Directory.CreateDirectory(Dir);
+            setConfig("configPath", Dir);
+            watch();
+            SessionUtil.setGlobal("login_id", "tester");
+            SessionUtil.setGlobal("login_auth_kino_list", "");
+            TestDb.exec(@"drop table if exists t7_item; drop table if exists t7_line; drop table if exists t7_log;
+create table t7_item (item_cd text primary key, item_name text, qty int, upd_time timestamp default clock_timestamp());
+create table t7_line (item_cd text, line_no int, part text);
+create table t7_log (what text);
+insert into t7_item (item_cd, item_name, qty) values ('A01','Apple',5), ('A02','Apricot',7), ('B01','Banana',3);
+insert into t7_line values ('A01',1,'stem'), ('A01',2,'seed');
+delete from m_hanyo where mst_kbn = '99' and han_cd in ('f12-nv','f12-save','grd-sizesv');");
+            script("T7List", @"[grdList]
+select item_cd, item_name, qty from t7_item where (@item_name::text is null or item_name like @item_name || '%') order by item_cd");
+            string entry = @"[select]
+select item_cd, item_name, qty::text as qty from t7_item where item_cd = @item_cd
+[grdList]
+select line_no, part from t7_line where item_cd = @item_cd order by line_no
+[existKey]
+select 1 from t7_item where item_cd = @item_cd
+[insert]
+insert into t7_item (item_cd, item_name, qty) values (@item_cd, @item_name, @qty)
+[update]
+update t7_item set item_name = @item_name, qty = @qty, upd_time = clock_timestamp() where item_cd = @item_cd
+[delete]
+delete from t7_item where item_cd = @item_cd
+[doDelete]
+delete from t7_item where item_cd = @item_cd; insert into t7_log values ('doDelete')
+[loadExclusiveTime]
+select upd_time::text as w_exclusive_time from t7_item where item_cd = @item_cd
+[getExclusiveNowTime]
+select upd_time::text as w_exclusive_time from t7_item where item_cd = @item_cd
+[deleteRecord]
+delete from t7_line where item_cd = @item_cd
+[insertRecord]
+insert into t7_line values (@item_cd, @line_no::int, @part)
+[updateRecord]
+update t7_item set qty = (select count(*) from t7_line where item_cd = @item_cd) where item_cd = @item_cd
+[loadOriginal]
+insert into t7_log values ('load ' || @item_cd)
+[updateOriginal]
+insert into t7_log values ('upd ' || @item_cd)
+[deleteOriginal]
+insert into t7_log values ('delorig')
+";
+            script("T7Entry", entry);
+            script("T7Mainte", entry);
+        }
+
+        /// <summary>Texts of message boxes nobody answered within 3 s (closed by the watchdog).</summary>
+        public static List<string> Unanswered = new List<string>();
+        private static Timer watchdog;
+        private static Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
+
+        /// <summary>Closes a message box left unanswered (an error from parseError) so no test hangs.</summary>
+        public static void watch()
+        {
+            Unanswered.Clear();
+            if (watchdog != null) return;
+            watchdog = new Timer();
+            watchdog.Interval = 200;
+            watchdog.Tick += (o, e) =>
+            {
+                foreach (Form f in UiTestHelper.openForms())
+                {
+                    if (f.GetType().Name.IndexOf("MessageBox", StringComparison.Ordinal) < 0 || !f.Visible) continue;
+                    if (!seen.ContainsKey(f)) seen[f] = DateTime.Now;
+                    else if (DateTime.Now - seen[f] > TimeSpan.FromSeconds(3))
+                    {
+                        Unanswered.Add(UiTestHelper.messageText(f));
+                        f.DialogResult = DialogResult.Cancel;
+                    }
+                }
+            };
+            watchdog.Start();
+        }
+
+        public static void script(string formName, string text)
+        {
+            File.WriteAllText(Path.Combine(Dir, formName + ".sql"), text);
+        }
+
+        public static string rows(string sql)
+        {
+            List<string> l = new List<string>();
+            foreach (Hashtable r in TestDb.rows(sql))
+            {
+                List<string> v = new List<string>();
+                foreach (object o in r.Values) v.Add(DbUtil.getDbString(o));
+                v.Sort();
+                l.Add(string.Join("|", v));
+            }
+            return string.Join(";", l);
+        }
+
+        public static void pump()
+        {
+            for (int i = 0; i < 5; i++) Application.DoEvents();
+        }
+
+        public static void press(Form f, string btn)
+        {
+            ((Button)((BaseForm)f).getControl(btn)).PerformClick();
+            pump();
+        }
+
+        /// <summary>Types a value into a field and leaves it (the field's check event runs).</summary>
+        public static void type(BaseTextBox tb, string value)
+        {
+            tb.Value = value;
+            ((BaseForm)tb.FindForm()).checkEvent(tb);
+            pump();
+        }
+
+        /// <summary>Runs act while answering the message boxes it opens in turn; returns their texts.</summary>
+        public static List<string> msgs(Action act, params DialogResult[] answers)
+        {
+            List<string> texts = new List<string>();
+            List<Func<bool>> steps = new List<Func<bool>>();
+            foreach (DialogResult a in answers) steps.Add(UiTestHelper.answer(a, texts));
+            using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, steps.ToArray()))
+            {
+                act();
+                for (int i = 0; i < 40 && texts.Count < answers.Length; i++) { System.Threading.Thread.Sleep(20); pump(); }
+                s.check();
+            }
+            return texts;
+        }
+
+        /// <summary>A step answering a Mono open/save file dialog with path.</summary>
+        public static Func<bool> fileDialog(string path)
+        {
+            return () =>
+            {
+                foreach (Form f in UiTestHelper.openForms())
+                {
+                    if (f.GetType().Name != "DialogForm" || !f.Visible) continue;
+                    object dlg = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                    BindingFlags fl = BindingFlags.NonPublic | BindingFlags.Instance;
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", fl).GetValue(dlg)).Text = path;
+                    typeof(FileDialog).GetMethod("OnClickOpenSaveButton", fl).Invoke(dlg, new object[] { null, EventArgs.Empty });
+                    return true;
+                }
+                return false;
+            };
+        }
+
+        public static BaseTextBox field(Control parent, string name, int x, int y)
+        {
+            BaseTextBox tb = new BaseTextBox();
+            tb.Name = name;
+            tb.Location = new Point(x, y);
+            tb.Size = new Size(120, 23);
+            parent.Controls.Add(tb);
+            return tb;
+        }
+
+        public static void columns(DataGridView g, params string[] names)
+        {
+            g.Columns.Clear();
+            foreach (string n in names)
+            {
+                DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                c.Name = n;
+                c.HeaderText = n;
+                g.Columns.Add(c);
+            }
+        }
+
+        public static string cells(DataGridView g, string col)
+        {
+            List<string> l = new List<string>();
+            foreach (DataGridViewRow r in g.Rows) if (!r.IsNewRow) l.Add(Convert.ToString(r.Cells[col].Value));
+            return string.Join(",", l);
+        }
+    }
+
+    /// <summary>List of items with a name condition; F9/F10 open T7Entry.</summary>
+    public class T7List : ViewListForm
+    {
+        public BaseTextBox item_name;
+        public T7List()
+        {
+            Name = "T7List";
+            item_name = Kit.field(splitContainer1.Panel1, "item_name", 10, 10);
+            Kit.columns(grdList, "item_cd", "item_name", "qty");
+            logic = Logic = new T7ListLogic(this);
+        }
+        public BaseGrid Grid { get { return grdList; } }
+        public BaseLabel Count { get { return lbl_listCount; } }
+        public T7ListLogic Logic;
+    }
+
+    public class T7ListLogic : ViewListLogic
+    {
+        public string keyId = "item_cd";
+        public bool autoSearch = false;
+        public Color current = Color.Empty;
+        public BaseEntryForm opened;
+        public Action<BaseEntryForm> onOpen;
+        public T7ListLogic(BaseSearchForm f) : base(f) { }
+        protected override BaseForm getViewForm()
+        {
+            opened = new T7Entry();
+            return opened;
+        }
+        protected override string getKeyFieldId() { return keyId; }
+        protected override bool autoInitSearch() { return autoSearch; }
+        protected override void setDefaultCustom() { setFieldString("item_name", "A"); }
+        protected override Color getListCurrentColor() { return current; }
+        public void focus(int row) { setListFieldFocus("grdList", row, "item_cd"); }
+    }
+
+    /// <summary>Entry of one item (key item_cd) with its lines in grdList.</summary>
+    public class T7Entry : RegistStdForm
+    {
+        public BaseTextBox item_cd, item_name, qty, cond_part;
+        public T7Entry()
+        {
+            Name = "T7Entry";
+            KeyFields = "item_cd";
+            item_cd = Kit.field(splitContainer1.Panel1, "item_cd", 60, 4);
+            item_name = Kit.field(splitContainer1.Panel1, "item_name", 190, 4);
+            qty = Kit.field(splitContainer1.Panel1, "qty", 320, 4);
+            cond_part = Kit.field(splitContainer1.Panel1, "cond_part", 450, 4);
+            Kit.columns(grdList, "line_no", "part");
+            btnF08.Visible = true;
+            btnCopy.Visible = true;
+            logic = Logic = new T7EntryLogic(this);
+        }
+        public BaseGrid Grid { get { return grdList; } }
+        public string Mode { get { return mode_disp.Value; } }
+        public T7EntryLogic Logic;
+    }
+
+    public class T7EntryLogic : RegistStdLogic
+    {
+        public T7EntryLogic(BaseEntryForm f) : base(f) { }
+        protected override void initCustom() { }
+        protected override void settingForm(bool isUpdated) { }
+        protected override bool checkPrepareSaveCustom() { return true; }
+        protected override bool isNeedCheckUniqueKey() { return true; }
+        protected override bool isNeedExclusive() { return true; }
+        protected override bool parseImportLine(IXLWorksheet oSheet, int seqNo, int rowNo)
+        {
+            string part = getCellString(oSheet, rowNo, 1);
+            if (part == "") return false;
+            setSessionLocalString("line_no", (seqNo + 1).ToString());
+            setSessionLocalString("part", part);
+            return true;
+        }
+        // what a screen's lookup buttons would call
+        public void lookupKey(BaseSearchForm f) { searchLoadKey(f, "item_cd"); }
+        public void findLine() { SortedList m = new SortedList(); m.Add(0, new string[] { "part", "like" }); searchEntryList("grdList", m, "part"); }
+        public string session(string key) { return getSessionString(key); }
+    }
+
+    /// <summary>Maintenance screen of an item; switches as the test sets them.</summary>
+    public class T7Mainte : RegistMainteForm
+    {
+        public BaseTextBox item_cd, item_name, qty;
+        public T7Mainte(T7MainteLogic.Opt opt)
+        {
+            Name = "T7Mainte";
+            KeyFields = "item_cd";
+            item_cd = Kit.field(this, "item_cd", 60, 40);
+            item_name = Kit.field(this, "item_name", 190, 40);
+            qty = Kit.field(this, "qty", 320, 40);
+            logic = new T7MainteLogic(this, opt);
+        }
+        public string Mode { get { return ((BaseTextBox)getControl("mode_disp")).Value; } }
+    }
+
+    public class T7MainteLogic : RegistMainteLogic
+    {
+        [Flags] public enum Opt { None = 0, StoredProc = 1, NewAfterDelete = 2, CloseAfterDelete = 4, CloseAfterRegist = 8 }
+        private readonly Opt opt;
+        public T7MainteLogic(BaseEntryForm f, Opt opt) : base(f) { this.opt = opt; }
+        protected override bool useStoredProc() { return (opt & Opt.StoredProc) != 0; }
+        protected override bool isModeNewAfterDeleted() { return (opt & Opt.NewAfterDelete) != 0; }
+        protected override bool isCloseAfterDeleted() { return (opt & Opt.CloseAfterDelete) != 0; }
+        protected override bool isCloseAfterRegisted() { return (opt & Opt.CloseAfterRegist) != 0; }
+        protected override bool needRegistedMessage() { return false; }
+    }
+}
