@@ -112,6 +112,22 @@ namespace torrelio
         }
 
         /// <summary>
+        /// 画面のクリア (一覧の現在セルは先に無しにする: Mono は消した行の現在セルを残して失敗する)
+        /// </summary>
+        private void clearForm()
+        {
+            foreach (Control ctl in thisForm.AllControls)
+            {
+                if (ctl is BaseGrid)
+                {
+                    ((BaseGrid)ctl).EndEdit();
+                    resetCurrentCell((BaseGrid)ctl);
+                }
+            }
+            thisForm.clearAll();
+        }
+
+        /// <summary>
         /// 新規モード: 画面とキーをクリアし、行追加可にして beginEntryNew
         /// </summary>
         public void modeNew()
@@ -125,7 +141,7 @@ namespace torrelio
             {
                 thisForm.entryMode = EntryInf.MODE.NEW;
                 thisForm.refMode = EntryInf.REFMODE.NEW;
-                thisForm.clearAll();
+                clearForm();
                 thisForm.clearNewKey();
                 setGridAddMode(true);
                 thisForm.lockControls(false, true, needKeyLock());
@@ -162,7 +178,7 @@ namespace torrelio
             {
                 thisForm.entryMode = EntryInf.MODE.REF;
                 thisForm.refMode = refMode;
-                thisForm.clearAll();
+                clearForm();
                 setGridAddMode(false);
                 // キーは入力し直すのでクリア扱い (ロックしない)
                 thisForm.lockControls(true, true, needKeyLock());

@@ -506,6 +506,11 @@ namespace torrelio
         {
             BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
             ArrayList rows = selectScriptList(listFieldId);
+            // Mono keeps the current cell of cleared rows (and then fails on leaving it): forget it
+            oGrid.EndEdit();
+            resetCurrentCell(oGrid);
+            bool addRows = oGrid.AllowUserToAddRows;
+            oGrid.AllowUserToAddRows = false;
             oGrid.Rows.Clear();
             foreach (Hashtable row in rows)
             {
@@ -524,6 +529,7 @@ namespace torrelio
                     }
                 }
             }
+            oGrid.AllowUserToAddRows = addRows;
             if (oGrid.CountObject != null)
             {
                 oGrid.CountObject.Value = rows.Count.ToString();
@@ -532,6 +538,22 @@ namespace torrelio
             if (showMessage && rows.Count == 0)
             {
                 MessageUtil.showMessage("HMSVCOMN_05");
+            }
+        }
+
+        /// <summary>
+        /// 現在セルを無しにする (Mono では CurrentCell = null が効かないので内部の値も)
+        /// </summary>
+        internal static void resetCurrentCell(BaseGrid oGrid)
+        {
+            oGrid.CurrentCell = null;
+            System.Reflection.BindingFlags fl = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            System.Reflection.FieldInfo cell = typeof(DataGridView).GetField("currentCell", fl);
+            System.Reflection.FieldInfo addr = typeof(DataGridView).GetField("currentCellAddress", fl);
+            if (cell != null && addr != null)
+            {
+                cell.SetValue(oGrid, null);
+                addr.SetValue(oGrid, new Point(-1, -1));
             }
         }
 

@@ -96,5 +96,70 @@ namespace torrelio.Tests
                 f.Close();
             }
         }
+
+        static T7Entry entry()
+        {
+            T7Entry e = new T7Entry();
+            e.Show();
+            Kit.pump();
+            return e;
+        }
+
+        [Fact]
+        public void EntryLoadsSavesChecksKeysAndTimesCopiesDeletesAndAsksBeforeLosingChanges()
+        {
+            T7Entry e = entry();
+            Assert.Equal("新規", e.Mode);
+            // F1 in new mode: a duplicate key stops at HMSVCOMN_18
+            Kit.type(e.item_cd, "A01");
+            Kit.type(e.item_name, "X");
+            Assert.Equal(new[] { "既に登録されています。" }, Kit.msgs(() => Kit.press(e, "btnF01"), OK));
+            Assert.Equal("Apple", Kit.rows("select item_name from t7_item where item_cd = 'A01'"));
+            // a new key: confirm, insert, done, then the next new entry
+            Kit.type(e.item_cd, "C01");
+            Kit.type(e.qty, "9");
+            Assert.Equal(2, Kit.msgs(() => Kit.press(e, "btnF01"), OK, OK).Count);
+            Assert.Equal("9|C01|X", Kit.rows("select item_cd, item_name, qty from t7_item where item_cd = 'C01'"));
+            Assert.Equal("新規:", e.Mode + ":" + e.item_cd.Value);
+            // F10, then the key loads the record into update mode (fields and lines)
+            Kit.press(e, "btnF10");
+            Assert.Equal("修正", e.Mode);
+            Assert.False(e.getControl("btnF01").Enabled);
+            Kit.type(e.item_cd, "A01");
+            Assert.Equal(EntryInf.MODE.UPD, e.entryMode);
+            Assert.Equal("Apple|5|stem,seed", e.item_name.Value + "|" + e.qty.Value + "|" + Kit.cells(e.Grid, "part"));
+            Assert.True(e.getControl("btnF01").Enabled && e.getControl("btnSF10").Enabled);
+            Kit.type(e.item_name, "Apple2");
+            Kit.msgs(() => Kit.press(e, "btnF01"), OK, OK);
+            Assert.Equal("Apple2", Kit.rows("select item_name from t7_item where item_cd = 'A01'"));
+            // changed by someone else since loading: HMSVCOMN_19, nothing saved, reloaded
+            TestDb.exec("update t7_item set item_name = 'Other', upd_time = clock_timestamp() + interval '1 s' where item_cd = 'A01'");
+            Kit.type(e.item_name, "Mine");
+            Assert.Equal(new[] { "他のユーザーによって変更されています。データを読み直しますか？" }, Kit.msgs(() => Kit.press(e, "btnF01"), OK));
+            Assert.Equal("Other", Kit.rows("select item_name from t7_item where item_cd = 'A01'"));
+            Assert.Equal("Other", e.item_name.Value);
+            // copy: a new entry from the shown one, only the key cleared
+            Kit.press(e, "btnCopy");
+            Assert.Equal("新規::Other", e.Mode + ":" + e.item_cd.Value + ":" + e.item_name.Value);
+            Kit.type(e.item_cd, "D01");
+            Kit.msgs(() => Kit.press(e, "btnF01"), OK, OK);
+            Assert.Equal("Other", Kit.rows("select item_name from t7_item where item_cd = 'D01'"));
+            // SF10: HMSVCOMN_13, deleted, back to reference mode; cancel deletes nothing
+            Kit.press(e, "btnF10");
+            Kit.type(e.item_cd, "C01");
+            Kit.msgs(() => Kit.press(e, "btnSF10"), CANCEL);
+            Assert.Equal("C01", Kit.rows("select item_cd from t7_item where item_cd = 'C01'"));
+            Assert.Equal(new[] { "削除します。よろしいですか？" }, Kit.msgs(() => Kit.press(e, "btnSF10"), OK));
+            Assert.Equal("", Kit.rows("select item_cd from t7_item where item_cd = 'C01'"));
+            Assert.Equal(EntryInf.MODE.REF, e.entryMode);
+            // closing with a change asks first (HMSVCOMN_03): cancel keeps the screen, OK closes
+            Kit.type(e.item_cd, "A02");
+            Kit.type(e.item_name, "Changed");
+            Assert.Equal(new[] { "変更内容が失われます。よろしいですか？" }, Kit.msgs(() => e.Close(), CANCEL));
+            Assert.True(e.Visible);
+            Kit.msgs(() => e.Close(), OK);
+            Assert.False(e.Visible);
+            Assert.Equal("Apricot", Kit.rows("select item_name from t7_item where item_cd = 'A02'"));
+        }
     }
 }

@@ -141,8 +141,9 @@ insert into t7_log values ('delorig')
         /// <summary>Types a value into a field and leaves it (the field's check event runs).</summary>
         public static void type(BaseTextBox tb, string value)
         {
+            UiTestHelper.invoke(tb, "OnEnter", new object[] { EventArgs.Empty }, typeof(EventArgs));
             tb.Value = value;
-            ((BaseForm)tb.FindForm()).checkEvent(tb);
+            UiTestHelper.invoke(tb, "OnValidated", new object[] { EventArgs.Empty }, typeof(EventArgs));
             pump();
         }
 
