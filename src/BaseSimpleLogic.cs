@@ -461,7 +461,15 @@ namespace torrelio
         public void setListFieldFocus(string listFieldId, int rowNo, string colId)
         {
             BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
-            oGrid.CurrentCell = oGrid.Rows[rowNo].Cells[colId];
+            DataGridViewCell cell = oGrid.Rows[rowNo].Cells[colId];
+            oGrid.EndEdit();
+            oGrid.CurrentCell = cell;
+            if (oGrid.CurrentCellAddress != new Point(cell.ColumnIndex, rowNo))
+            {
+                // Mono does not leave a cell in edit mode: start from no current cell
+                resetCurrentCell(oGrid);
+                oGrid.CurrentCell = cell;
+            }
             oGrid.setEventRowNo(rowNo);
         }
 
@@ -576,7 +584,7 @@ namespace torrelio
         protected void insertRow(string listFieldId, int count)
         {
             BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
-            int rowNo = (oGrid.CurrentCell == null) ? 0 : oGrid.CurrentCell.RowIndex;
+            int rowNo = Math.Max(oGrid.CurrentCellAddress.Y, 0);
             oGrid.insertRow(rowNo, count);
         }
 
@@ -587,11 +595,11 @@ namespace torrelio
         protected bool deleteSelectedRow(string listFieldId, bool needConfirm)
         {
             BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
-            if (oGrid.CurrentCell == null)
+            int rowNo = oGrid.CurrentCellAddress.Y;
+            if (rowNo < 0)
             {
                 return false;
             }
-            int rowNo = oGrid.CurrentCell.RowIndex;
             if (oGrid.Rows[rowNo].IsNewRow)
             {
                 return false;

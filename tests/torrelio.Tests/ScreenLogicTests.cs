@@ -161,5 +161,67 @@ namespace torrelio.Tests
             Assert.False(e.Visible);
             Assert.Equal("Apricot", Kit.rows("select item_name from t7_item where item_cd = 'A02'"));
         }
+
+        [Fact]
+        public void EntryRowsImportReadOnlyPermissionAndF12Saving()
+        {
+            T7Entry e = entry();
+            Kit.press(e, "btnF10");
+            Kit.type(e.item_cd, "A01");
+            // SF5 inserts a row at the current row, SF6 deletes it after HMSVCOMN_13
+            e.Logic.setListFieldFocus("grdList", 1, "part");
+            Kit.press(e, "btnSF05");
+            Assert.Equal("stem,,seed", Kit.cells(e.Grid, "part"));
+            e.Logic.setListFieldFocus("grdList", 1, "part");
+            Assert.Equal(new[] { "削除します。よろしいですか？" }, Kit.msgs(() => Kit.press(e, "btnSF06"), OK));
+            Assert.Equal("stem,seed", Kit.cells(e.Grid, "part"));
+            // F8: the lines of the chosen .xlsx (from row 2) replace the stored ones
+            string xlsx = Path.Combine(Kit.Dir, "lines.xlsx");
+            using (XLWorkbook wb = new XLWorkbook())
+            {
+                IXLWorksheet ws = wb.Worksheets.Add("s");
+                ws.Cell(1, 1).Value = "part";
+                ws.Cell(2, 1).Value = "leaf";
+                ws.Cell(3, 1).Value = "core";
+                ws.Cell(4, 1).Value = "peel";
+                wb.SaveAs(xlsx);
+            }
+            using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, Kit.fileDialog(xlsx)))
+            {
+                Kit.press(e, "btnF08");
+                s.check();
+            }
+            Assert.Equal("leaf,core,peel", Kit.cells(e.Grid, "part"));
+            Assert.Equal("3", Kit.rows("select qty from t7_item where item_cd = 'A01'"));
+            e.Logic.setChangeFlg(false);
+            e.Close();
+
+            // "<form>.R" permission: no saving in new or update mode
+            AuthUtil.setKinoList(new ArrayList { new Hashtable { { "kino_id", "T7Entry.R" } } });
+            e = entry();
+            Assert.False(e.getControl("btnF01").Enabled);
+            Kit.press(e, "btnF10");
+            Kit.type(e.item_cd, "A01");
+            Assert.False(e.getControl("btnF01").Enabled || e.getControl("btnSF10").Enabled);
+            e.Close();
+            AuthUtil.setKinoList(new ArrayList());
+
+            // "f12-nv" + "f12-save": F1 hidden, F12 saves; "f12-nv" alone: F12 hidden
+            TestDb.code("99", "f12-nv", "1");
+            TestDb.code("99", "f12-save", "1");
+            e = entry();
+            Assert.False(e.getControl("btnF01").Visible);
+            Assert.Equal("F12:登録実行", e.getControl("btnF12").Text);
+            Kit.type(e.item_cd, "E01");
+            Kit.msgs(() => Kit.press(e, "btnF12"), OK, OK);
+            Assert.Equal("E01", Kit.rows("select item_cd from t7_item where item_cd = 'E01'"));
+            Assert.True(e.Visible);
+            e.Close();
+            TestDb.code("99", "f12-save", "0");
+            e = entry();
+            Assert.False(e.getControl("btnF12").Visible);
+            Assert.True(e.getControl("btnF01").Visible);
+            e.Close();
+        }
     }
 }
