@@ -223,5 +223,65 @@ namespace torrelio.Tests
             Assert.True(e.getControl("btnF01").Visible);
             e.Close();
         }
+
+        static T7Mainte mainte(T7MainteLogic.Opt opt, string key)
+        {
+            T7Mainte m = new T7Mainte(opt);
+            m.Show();
+            Kit.pump();
+            if (key != null)
+            {
+                Kit.press(m, "btnF10");
+                Kit.type(m.item_cd, key);
+            }
+            return m;
+        }
+
+        [Fact]
+        public void MainteSavesAndDeletesWithAndWithoutStoredProcAndClosesAsSet()
+        {
+            // without stored procedures: base delete (section delete), back to reference mode
+            T7Mainte m = mainte(T7MainteLogic.Opt.None, "A01");
+            Assert.Equal("修正:Apple", m.Mode + ":" + m.item_name.Value);
+            Assert.Equal(new[] { "削除します。よろしいですか？" }, Kit.msgs(() => Kit.press(m, "btnSF10"), OK));
+            Assert.Equal("", Kit.rows("select 1 from t7_item where item_cd = 'A01'"));
+            Assert.Equal(EntryInf.MODE.REF, m.entryMode);
+            Kit.press(m, "btnF09");
+            Kit.type(m.item_cd, "A02");
+            Assert.Equal(new[] { "既に登録されています。" }, Kit.msgs(() => Kit.press(m, "btnF01"), OK));
+            Kit.type(m.item_cd, "F01");
+            Assert.Equal(new[] { "登録します。よろしいですか？" }, Kit.msgs(() => Kit.press(m, "btnF01"), OK));
+            Assert.Equal("F01", Kit.rows("select item_cd from t7_item where item_cd = 'F01'"));
+            Assert.Equal("新規", m.Mode);
+            Assert.Equal("", Kit.rows("select * from t7_log"));
+            m.Close();
+            // with stored procedures: loadOriginal on reading, updateOriginal/deleteOriginal in the
+            // save, doDelete, then new mode after the delete
+            m = mainte(T7MainteLogic.Opt.StoredProc | T7MainteLogic.Opt.NewAfterDelete, "A02");
+            Kit.type(m.item_name, "Apricot2");
+            Kit.msgs(() => Kit.press(m, "btnF01"), OK);
+            Assert.Equal("Apricot2", Kit.rows("select item_name from t7_item where item_cd = 'A02'"));
+            Kit.msgs(() => Kit.press(m, "btnSF10"), OK);
+            Assert.Equal("", Kit.rows("select 1 from t7_item where item_cd = 'A02'"));
+            Assert.Equal("新規", m.Mode);
+            Assert.Equal("load A02,upd A02,delorig,load A02,doDelete", string.Join(",", rowList("select what from t7_log")));
+            m.Close();
+            // isCloseAfterDeleted, isCloseAfterRegisted close the screen
+            m = mainte(T7MainteLogic.Opt.StoredProc | T7MainteLogic.Opt.CloseAfterDelete, "B01");
+            Kit.msgs(() => Kit.press(m, "btnSF10"), OK);
+            Assert.False(m.Visible);
+            m = mainte(T7MainteLogic.Opt.CloseAfterRegist, null);
+            Kit.type(m.item_cd, "G01");
+            Kit.msgs(() => Kit.press(m, "btnF01"), OK);
+            Assert.Equal("G01", Kit.rows("select item_cd from t7_item where item_cd = 'G01'"));
+            Assert.False(m.Visible);
+        }
+
+        static List<string> rowList(string sql)
+        {
+            List<string> l = new List<string>();
+            foreach (Hashtable r in TestDb.rows(sql)) foreach (object v in r.Values) l.Add(DbUtil.getDbString(v));
+            return l;
+        }
     }
 }
