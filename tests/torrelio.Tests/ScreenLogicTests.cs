@@ -283,5 +283,129 @@ namespace torrelio.Tests
             foreach (Hashtable r in TestDb.rows(sql)) foreach (object v in r.Values) l.Add(DbUtil.getDbString(v));
             return l;
         }
+
+        class Mainte : MainteLogic { public Mainte(BaseEntryForm f) : base(f) { } }
+        class ListMainte : ListMainteLogic { public ListMainte(BaseEntryForm f) : base(f) { } }
+        class Entry : EntryLogic { public Entry(BaseEntryForm f) : base(f) { } }
+        class SearchMainte : SearchMainteLogic
+        {
+            public string hooks = "";
+            public SearchMainte(BaseSearchForm f) : base(f) { }
+            protected override void beginModeNew() { hooks += "n" + isNewMode(); }
+            protected override void beginModeUpd() { hooks += "u" + isUpdMode(); }
+            protected override void beginModeDel() { hooks += "d" + isDelMode(); }
+            protected override void beginModeCopy() { hooks += "c" + isCopyMode(); }
+        }
+        class SearchStd : SearchStdLogic
+        {
+            public int saved = 0, inited = 0;
+            public SearchStd(BaseSearchForm f) : base(f) { }
+            protected override void initCustom() { inited++; }
+            protected override void registCustom() { saved++; }
+        }
+        class Std : StdLogic
+        {
+            public int inited = 0;
+            public Std(BaseForm f) : base(f) { }
+            protected override void initCustom() { inited++; }
+        }
+
+        static T form<T>(params string[] names) where T : BaseForm, new()
+        {
+            T f = new T();
+            int x = 0;
+            foreach (string n in names)
+            {
+                Control c = n.StartsWith("btn") ? (Control)new BaseButton() : new BaseTextBox();
+                c.Name = n;
+                c.Text = n == "btnF01" ? "F1:保存" : n;
+                c.Location = new Point(x += 110, 10);
+                f.Controls.Add(c);
+            }
+            return f;
+        }
+
+        static string banner(BaseForm f)
+        {
+            BaseTextBox b = (BaseTextBox)f.getControl("mode_disp");
+            return b.Value + "/" + b.BackColor.Name + "/" + (f.BackColor == Color.Red ? "red" : "-");
+        }
+
+        [Fact]
+        public void ModeBannersShowTheModeInItsColours()
+        {
+            BaseEntryForm f = form<BaseEntryForm>("mode_disp");
+            Mainte m = new Mainte(f);
+            m.modeNew();
+            Assert.Equal("新規/Blue/-", banner(f));
+            m.modeRef(EntryInf.REFMODE.UPDATE);
+            Assert.Equal("修正/Green/-", banner(f));
+            m.modeRef(EntryInf.REFMODE.DELETE);
+            Assert.Equal("削除/Red/red", banner(f));
+            m.modeRef(EntryInf.REFMODE.VIEW);
+            Assert.Equal("参照/Purple/-", banner(f));
+
+            f = form<BaseEntryForm>("mode_disp");
+            ListMainte l = new ListMainte(f);
+            l.modeRef(EntryInf.REFMODE.NEW);
+            Assert.Equal("新規/Blue/-", banner(f));
+            l.modeRef(EntryInf.REFMODE.SEEK);
+            Assert.Equal("参照/Purple/-", banner(f));
+            l.modeRef(EntryInf.REFMODE.DEL);
+            Assert.Equal("削除/Red/red", banner(f));
+
+            f = form<BaseEntryForm>("mode_disp");
+            Entry e = new Entry(f);
+            e.modeRef(EntryInf.REFMODE.DEL);
+            Assert.Equal("削除/Red/red", banner(f));
+            e.modeNew();
+            Assert.Equal("新規/Blue/-", banner(f));
+            e.modeRef(EntryInf.REFMODE.UPD);
+            Assert.Equal("修正/Green/-", banner(f));
+
+            BaseSearchForm sf = form<BaseSearchForm>("mode_disp");
+            SearchMainte s = new SearchMainte(sf);
+            s.modeListNew();
+            Assert.Equal("新規/Blue/-", banner(sf));
+            s.modeListUpd();
+            Assert.Equal("修正/Green/-", banner(sf));
+            s.modeListDel();
+            Assert.Equal("削除/Red/red", banner(sf));
+            s.modeListCopy();
+            Assert.Equal("参照/Yellow/-", banner(sf));
+            Assert.Equal("nTrueuTruedTruecTrue", s.hooks);
+        }
+
+        [Fact]
+        public void StdScreensSwitchF12ToSavingOrHideIt()
+        {
+            TestDb.code("99", "f12-nv", "1");
+            TestDb.code("99", "f12-save", "1");
+            BaseSearchForm sf = form<BaseSearchForm>("btnF01", "btnF12");
+            sf.Show();
+            SearchStd s = new SearchStd(sf);
+            s.init();
+            Assert.False(sf.getControl("btnF01").Visible);
+            Assert.Equal("F12:保存", sf.getControl("btnF12").Text);
+            s.procF12();
+            s.processRegist();
+            Assert.Equal("1/2/True", s.inited + "/" + s.saved + "/" + sf.Visible);
+
+            TestDb.code("99", "f12-save", "0");
+            sf = form<BaseSearchForm>("btnF01", "btnF12");
+            sf.Show();
+            s = new SearchStd(sf);
+            s.init();
+            Assert.False(sf.getControl("btnF12").Visible);
+            s.procF12();
+            Assert.Equal("0/False", s.saved + "/" + sf.Visible);
+
+            BaseForm f = form<BaseForm>("btnF12");
+            f.Show();
+            Std std = new Std(f);
+            std.init();
+            Assert.Equal("1/False", std.inited + "/" + f.getControl("btnF12").Visible);
+            f.Close();
+        }
     }
 }
