@@ -180,6 +180,16 @@ insert into t7_log values ('delorig')
             };
         }
 
+        /// <summary>A list in select mode that searches with the name and picks a single row itself.</summary>
+        public static T7List picker(string name)
+        {
+            T7List l = new T7List();
+            l.Logic.autoSearch = true;
+            l.AutoSelectMode = true;
+            l.initValues = new Hashtable { { "item_name", name } };
+            return l;
+        }
+
         public static BaseTextBox field(Control parent, string name, int x, int y)
         {
             BaseTextBox tb = new BaseTextBox();
@@ -288,6 +298,7 @@ insert into t7_log values ('delorig')
         public void lookupKey(BaseSearchForm f) { searchLoadKey(f, "item_cd"); }
         public void findLine() { SortedList m = new SortedList(); m.Add(0, new string[] { "part", "like" }); searchEntryList("grdList", m, "part"); }
         public string session(string key) { return getSessionString(key); }
+        protected override ISearchForm getSearchForm(string p) { return Kit.picker("Ban"); }
     }
 
     /// <summary>Maintenance screen of an item; switches as the test sets them.</summary>

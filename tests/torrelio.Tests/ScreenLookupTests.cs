@@ -1,0 +1,105 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using torrelio;
+using Xunit;
+
+namespace torrelio.Tests
+{
+    /// <summary>
+    /// Lookups from a screen through a list opened in select mode (getSearchValue), and the
+    /// entry helpers over grid rows.
+    /// </summary>
+    public class ScreenLookupTests : IDisposable
+    {
+        public ScreenLookupTests()
+        {
+            Kit.setup();
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in UiTestHelper.openForms()) f.Close();
+            Assert.Empty(Kit.Unanswered);
+        }
+
+        /// <summary>In the open list: search with name, choose the rows, F1 (or Esc when rows is empty).</summary>
+        static string pick(Func<string> call, string name, params int[] rows)
+        {
+            string res = null;
+            using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<T7List>(l =>
+            {
+                Kit.pump();
+                if (rows.Length == 0) { l.Close(); return; }
+                Kit.type(l.item_name, name);
+                Kit.press(l, "btnF05");
+                l.Logic.focus(rows[0]);
+                l.Grid.ClearSelection();
+                foreach (int r in rows) l.Grid.Rows[r].Cells[0].Selected = true;
+                Kit.press(l, "btnF01");
+            })))
+            {
+                res = call();
+                s.check();
+            }
+            Kit.pump();
+            return res;
+        }
+
+        [Fact]
+        public void EntryLookupsFillFieldsAndRowsFromTheChosenKeys()
+        {
+            T7Entry e = new T7Entry();
+            e.Show();
+            Kit.pump();
+            // searchWithParams: the name goes to the list, which picks its single row; the key
+            // is written and its check event loads the record
+            Kit.press(e, "btnF10");
+            e.item_name.Value = "Ban";
+            e.Logic.searchWithParams(Kit.picker(null), new[] { "item_name" }, "item_cd");
+            Kit.pump();
+            Assert.Equal("B01:3:修正", e.item_cd.Value + ":" + e.qty.Value + ":" + e.Mode);
+            // searchLoadKey: F1 in the list returns the chosen row's key; Esc returns nothing
+            Kit.press(e, "btnF10");
+            pick(() => { e.Logic.lookupKey(new T7List()); return ""; }, "Ap", 1);
+            Assert.Equal("A02", e.item_cd.Value);
+            e.item_cd.Value = "";
+            pick(() => { e.Logic.lookupKey(new T7List()); return ""; }, "Ap");
+            Assert.Equal("", e.item_cd.Value);
+            // searchWithListParams with several rows: the first into the event row, the others
+            // into rows inserted below it
+            Kit.type(e.item_cd, "A01");
+            e.Logic.setListFieldFocus("grdList", 0, "part");
+            string first = pick(() => e.Logic.searchWithListParams(new T7List(), "grdList", new ArrayList { new[] { "part", "part" } }, null, "part", null, true), "", 0, 2);
+            Assert.Equal("A01", first);
+            Assert.Equal("A01,B01,seed", Kit.cells(e.Grid, "part"));
+            // a grid cell's item search (getSearchForm)
+            e.Logic.setListFieldFocus("grdList", 2, "part");
+            e.Logic.searchGridItem("grdList", "part", "item", "");
+            Assert.Equal("A01,B01,B01", Kit.cells(e.Grid, "part"));
+            e.Logic.setChangeFlg(false);
+            e.Close();
+        }
+
+        [Fact]
+        public void ListLookupsWriteTheKeyOrItsFirstPart()
+        {
+            T7List f = new T7List();
+            f.Show();
+            Kit.pump();
+            f.checkFormEvent("_search");
+            // searchWithParams: into a field
+            pick(() => { f.Logic.searchWithParams(new T7List(), new[] { "item_name" }, "item_name"); return ""; }, "B", 0);
+            Assert.Equal("B01", f.item_name.Value);
+            // searchWithListParams: "A02/7" returned, its first part into the cell
+            T7List lookup = new T7List();
+            lookup.Logic.keyId = "item_cd,qty";
+            f.Logic.focus(2);
+            string val = pick(() => f.Logic.searchWithListParams(lookup, "grdList", new ArrayList(), null, "item_name", null), "Ap", 1);
+            Assert.Equal("A02/7", val);
+            Assert.Equal("A02", f.Grid.Rows[2].Cells["item_name"].Value);
+            f.Close();
+        }
+    }
+}
