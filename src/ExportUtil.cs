@@ -328,6 +328,11 @@ namespace torrelio
                                 noteList.Add(colId);
                             }
                         }
+                        if (colId.IndexOf('@') > 0)
+                        {
+                            // A column without a type marker still carries "@name": cut it off too.
+                            colId = colId.Substring(0, colId.IndexOf('@'));
+                        }
                         colList.Add(colId);
 
                         // パラメータ設定が含まれています。
