@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Runtime.Serialization;
 using System.Text;
 using System.Windows.Forms;
 using ClosedXML.Excel;
@@ -143,11 +142,10 @@ delete from m_hanyo where han_cd like 'IMP1%';");
 
         // ---------------------------------------------------------------- export
 
-        /// <summary>Logic object for the export calls; it only runs selectDb outside a transaction.
-        /// The BaseSimpleLogic constructor needs a form (issue 6), which outputFromDb never uses.</summary>
+        /// <summary>Logic of a screen; outputFromDb only runs its selectDb, outside a transaction.</summary>
         static BaseSimpleLogic logic()
         {
-            return (BaseSimpleLogic)FormatterServices.GetUninitializedObject(typeof(BaseSimpleLogic));
+            return new BaseSimpleLogic(null);
         }
 
         static void exportSetup(string header)
