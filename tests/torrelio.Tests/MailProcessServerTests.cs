@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -30,9 +32,16 @@ namespace torrelio.Tests
             throw new DirectoryNotFoundException("stubs");
         }
 
-        /// <summary>A python3 server started by a test (killed on Dispose); its stdout lines are collected.</summary>
+        /// <summary>
+        /// A python3 server started by a test (killed on Dispose); its stdout lines are collected.
+        /// Under the xunit runner the first use of System.Web (HttpUtility in ServerUtil) puts its own
+        /// configuration system in place, after which appSettings reads empty: Dispose puts back the one
+        /// found at start.
+        /// </summary>
         class Server : IDisposable
         {
+            static readonly FieldInfo ConfigSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            readonly object config = ConfigSystem.GetValue(null);
             readonly Process proc = new Process();
             readonly List<string> lines = new List<string>();
 
@@ -58,6 +67,7 @@ namespace torrelio.Tests
             public void Dispose()
             {
                 try { proc.Kill(); proc.WaitForExit(5000); } catch { }
+                ConfigSystem.SetValue(null, config);
             }
         }
 
@@ -226,6 +236,70 @@ namespace torrelio.Tests
             FileUtil.execShowReportApp(file);
             for (int i = 0; i < 100 && !File.Exists(log); i++) Thread.Sleep(50);
             Assert.Equal(file, File.ReadAllText(log).Trim());
+        }
+
+        /// <summary>The HTTP stand-in on a free port serving dir; ServerUtil points at it.</summary>
+        static Server StartHttp(string dir, string idPass)
+        {
+            Server s = new Server("\"" + Path.Combine(Stubs, "httpserver.py") + "\" \"" + dir + "\" 0 " + idPass);
+            string port = s.WaitFor(l => l.Length > 0)[0].Split(' ')[1];
+            ServerUtil.gstrServerURL = "http://127.0.0.1:" + port + "/";
+            ServerUtil.gstrBasicId = string.Empty;
+            ServerUtil.gstrBasicPass = string.Empty;
+            return s;
+        }
+
+        static string TempDir(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), name);
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            Directory.CreateDirectory(Path.Combine(dir, "rep"));
+            return dir;
+        }
+
+        [Fact]
+        public void ServerRequestsSendQueryDownloadAndUpload()
+        {
+            string dir = TempDir("h5web");
+            File.WriteAllText(Path.Combine(dir, "page.txt"), "答え ok");
+            byte[] pdf = Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray();
+            File.WriteAllBytes(Path.Combine(dir, "rep", "r1.pdf"), pdf);
+            string upload = Path.Combine(Path.GetTempPath(), "h5upload.csv");
+            File.WriteAllText(upload, "a,b\n1,2\n");
+            using (Server web = StartHttp(dir, ""))
+            {
+                Assert.Equal("答え ok", ServerUtil.RequestSimple("page.txt", new[] { "q", "名" }, new[] { "a b&c", @"x\\y日" }));
+                Assert.Equal("GET /page.txt?q=a+b%26c&%e5%90%8d=x%5cy%e6%97%a5 -", web.WaitFor(l => l.Length > 1)[1], true);
+
+                string saved = Path.Combine(Path.GetTempPath(), "h5saved.pdf");
+                ServerUtil.RequestDownload("rep/r1.pdf", new string[] { }, new string[] { }, saved);
+                Assert.Equal(pdf, File.ReadAllBytes(saved));
+
+                Assert.Equal("h5upload.csv", ServerUtil.RequestUpload("up", new[] { "id" }, new[] { "7" }, upload));
+                Assert.Equal(File.ReadAllBytes(upload), File.ReadAllBytes(Path.Combine(dir, "h5upload.csv")));
+            }
+        }
+
+        [Fact]
+        public void ServerRequestsSendBasicCredentialsOnlyWhenIdSet()
+        {
+            string dir = TempDir("h5webauth");
+            File.WriteAllText(Path.Combine(dir, "page.txt"), "secret");
+            string upload = Path.Combine(Path.GetTempPath(), "h5upload2.txt");
+            File.WriteAllText(upload, "x");
+            using (Server web = StartHttp(dir, "user:pw"))
+            {
+                WebException e = Assert.Throws<WebException>(() => ServerUtil.RequestSimple("page.txt", null, null));
+                Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse)e.Response).StatusCode);
+                ServerUtil.gstrBasicId = "user";
+                ServerUtil.gstrBasicPass = "pw";
+                Assert.Equal("secret", ServerUtil.RequestSimple("page.txt", null, null));
+                Assert.Equal("h5upload2.txt", ServerUtil.RequestUpload("up", null, null, upload));
+                Assert.Contains("GET /page.txt Basic dXNlcjpwdw==", web.Lines);
+                Assert.Contains("POST /up Basic dXNlcjpwdw==", web.Lines);
+                ServerUtil.gstrBasicId = string.Empty;
+                ServerUtil.gstrBasicPass = string.Empty;
+            }
         }
 
         [Fact]
