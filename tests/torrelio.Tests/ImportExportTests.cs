@@ -239,6 +239,23 @@ delete from m_hanyo where han_cd like 'EXP1%';");
             Assert.Equal("HMSVCOMN_05;", answerMessages(() => ok = ExportUtil.outputFromDb(logic(), true, "EXP1", "and cd = 'none'", none)));
             Assert.False(ok);
             Assert.False(File.Exists(none));
+
+            // "exp-view" 1: the file is opened (stubs/xdg-open records it) instead of the done message
+            TestDb.code("99", "exp-view", "1");
+            DirectoryInfo d = new DirectoryInfo(Path.GetDirectoryName(typeof(ExportUtil).Assembly.Location));
+            while (!File.Exists(Path.Combine(d.FullName, "stubs", "xdg-open"))) d = d.Parent;
+            string path = Environment.GetEnvironmentVariable("PATH"), stubs = Path.Combine(d.FullName, "stubs");
+            if (!path.StartsWith(stubs)) Environment.SetEnvironmentVariable("PATH", stubs + ":" + path);
+            string log = Path.Combine(dir, "open.log"), view = Path.Combine(dir, "view.xlsx");
+            Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
+            try
+            {
+                Assert.Equal("", answerMessages(() => ok = ExportUtil.outputFromDb(logic(), true, "EXP1", "", view)));
+                Assert.True(ok);
+                for (int i = 0; i < 100 && !File.Exists(log); i++) System.Threading.Thread.Sleep(50);
+                Assert.Equal(new[] { view }, File.ReadAllLines(log));
+            }
+            finally { Environment.SetEnvironmentVariable("XDG_OPEN_LOG", null); }
         }
 
         static string row(IXLWorksheet ws, int r)
