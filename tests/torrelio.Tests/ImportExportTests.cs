@@ -258,6 +258,36 @@ delete from m_hanyo where han_cd like 'EXP1%';");
             finally { Environment.SetEnvironmentVariable("XDG_OPEN_LOG", null); }
         }
 
+        [Fact]
+        public void DoExportWritesScriptResultUnderCustomHeader()
+        {
+            exportSetup("");
+            // the section comes from <configPath>/<form Name>.sql; configPath "" is the current folder
+            File.WriteAllText(Path.Combine(dir, "ExpForm.sql"), "[exp_list]\nselect * from exp_src where cd <> @skip order by cd\n");
+            BaseForm form = new BaseForm();
+            form.Name = "ExpForm";
+            BaseSimpleLogic l = new BaseSimpleLogic(form);
+            l.setSessionLocalString("skip", "X");
+            string f = Path.Combine(dir, "script.xlsx"), cwd = Environment.CurrentDirectory;
+            bool ok = false;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                Assert.Equal("HMSVCOMN_12;", answerMessages(() => ok = ExportUtil.doExport(null, f, null, l, "exp_list",
+                    new[] { "cd", "amt#", "name", "dt#d" }, "Code,Amount,Name,Date")));
+            }
+            finally { Environment.CurrentDirectory = cwd; form.Dispose(); }
+            Assert.True(ok);
+            using (XLWorkbook wb = new XLWorkbook(f))
+            {
+                IXLWorksheet ws = wb.Worksheet(1);
+                Assert.Equal("Code|Amount|Name|Date", row(ws, 2));
+                Assert.Equal("002|-1|名|", row(ws, 3));
+                Assert.Equal("010|3|c|20210131", row(ws, 5));
+                Assert.Equal(5, ws.LastRowUsed().RowNumber());
+            }
+        }
+
         static string row(IXLWorksheet ws, int r)
         {
             string s = "";
