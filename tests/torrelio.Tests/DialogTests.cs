@@ -13,6 +13,7 @@ namespace torrelio.Tests
     public class DialogTests
     {
         private static Control ctl(BaseForm f, string name) { return f.getControl(name); }
+        private static DataGridView grid(BaseForm f) { return (DataGridView)f.getControl("grdList"); }
 
         [Fact]
         public void PrintSettingStartsAtOneAndF1ReturnsTheTypedPositionF12Nothing()
@@ -134,6 +135,152 @@ namespace torrelio.Tests
                 Assert.Equal(0, sel);
                 Assert.False(f.PrintFlg);
                 Assert.Equal("", f.SelectPrinterName);
+            }
+        }
+
+        private static Hashtable code(string cd, string name, string kana, string limit, string pKey)
+        {
+            Hashtable h = new Hashtable { { "han_cd", cd }, { "han_name", name }, { "sort_key", cd }, { "koumoku3", kana }, { "limit_cd", limit } };
+            if (pKey != null)
+            {
+                h["p_han_cd"] = "P" + cd; h["p_han_name"] = "親" + cd; h["p_key"] = pKey;
+                h["pp_han_cd"] = "PP" + cd; h["pp_han_name"] = "祖" + cd; h["pp_key"] = "pp" + pKey;
+            }
+            return h;
+        }
+
+        private static SortedList codes(string pKey, params Hashtable[] rows)
+        {
+            SortedList l = new SortedList();
+            foreach (Hashtable h in rows) l.Add(h["han_cd"], h);
+            return l;
+        }
+
+        private static SortedList fruits(string pKey)
+        {
+            return codes(pKey, code("01", "APPLE", "ｱｯﾌﾟﾙ", "", pKey), code("02", "APRICOT", "ｱﾌﾟﾘｺｯﾄ", "L1", pKey),
+                code("03", "HASSAKU", "ﾊｯｻｸ", "", pKey), code("04", "KIWI", "ｷｳｲ", "L1", pKey));
+        }
+
+        private static List<string> names(SearchChildForm f)
+        {
+            List<string> l = new List<string>();
+            foreach (DataGridViewRow r in grid(f).Rows) l.Add((string)r.Cells["han_name"].Value);
+            return l;
+        }
+
+        /// <summary>A form with a code field "fld" and its logic; Dispatch records the events raised.</summary>
+        private static BaseForm host(List<string> events, out BaseSimpleLogic logic)
+        {
+            BaseForm f = new BaseForm { Name = "frmHost" };
+            f.Controls.Add(new BaseTextBox { Name = "fld" });
+            f.Dispatch += (o, e) => events.Add(e.paramAry[1]);
+            logic = new BaseSimpleLogic(f);
+            return f;
+        }
+
+        [Fact]
+        public void SearchChildViewFiltersByKeywordAndKanaGroupAndWritesTheChosenCode()
+        {
+            List<string> events = new List<string>();
+            BaseSimpleLogic logic;
+            using (BaseForm f = host(events, out logic))
+            {
+                List<string> byKeyword = null, all = null, byGroup = null;
+                bool r;
+                using (Steps s = schedule(10000, on<SearchChildForm>(x =>
+                {
+                    byKeyword = names(x);
+                    ((BaseTextBox)ctl(x, "keyword")).Value = "";
+                    all = names(x);
+                    ((RadioButton)ctl(x, "rdo_5")).Checked = true;
+                    byGroup = names(x);
+                    screenshot(x, "search-child");
+                    key(grid(x), Keys.Enter);
+                })))
+                {
+                    r = SearchChildUtil.view(logic, f, f.getControl("fld"), fruits(null), "fld", "ev1", " ap ", "", true, true);
+                    s.check();
+                }
+                Assert.Equal(new[] { "APPLE", "APRICOT" }, byKeyword);
+                Assert.Equal(4, all.Count);
+                Assert.Equal(new[] { "HASSAKU" }, byGroup);
+                Assert.True(r);
+                Assert.Equal("03", logic.getFieldString("fld"));
+                Assert.Equal(new[] { "ev1" }, events);
+
+                // the same code again with changeOnly: false and no event; Esc writes nothing
+                using (Steps s = schedule(10000, on<SearchChildForm>(x =>
+                {
+                    grid(x).CurrentCell = grid(x).Rows[2].Cells["han_name"];
+                    key(grid(x), Keys.Enter);
+                })))
+                {
+                    r = SearchChildUtil.view(logic, f, f.getControl("fld"), fruits(null), "fld", "ev1", "", "", true);
+                    s.check();
+                }
+                Assert.False(r);
+                using (Steps s = schedule(10000, on<SearchChildForm>(x => key(grid(x), Keys.Escape))))
+                {
+                    r = SearchChildUtil.view(logic, f, f.getControl("fld"), fruits(null), "fld", "ev1", "", "", false);
+                    s.check();
+                }
+                Assert.False(r);
+                Assert.Equal("03", logic.getFieldString("fld"));
+                Assert.Equal(new[] { "ev1" }, events);
+            }
+        }
+
+        [Fact]
+        public void SearchChildViewListFiltersByLimitCodeAndWritesCodeAndParentKeysIntoTheRow()
+        {
+            List<string> events = new List<string>();
+            BaseSimpleLogic logic;
+            using (BaseForm f = host(events, out logic))
+            {
+                BaseGrid g = new BaseGrid { Name = "grd" };
+                foreach (string c in new[] { "cd", "p_cd", "pp_cd", "sub" }) g.Columns.Add(c, c);
+                f.Controls.Add(g);
+                g.Rows.Add(2);
+                g.Rows[1].Cells["sub"].Value = "old";
+                SortedList limits = codes(null, code("L1", "限定1", "", "", null), code("L2", "限定2", "", "", null));
+                List<string> noLimit = null, limited = null;
+                bool r;
+                using (Steps s = schedule(10000,
+                    on<SearchChildForm>(x =>
+                    {
+                        noLimit = names(x);
+                        ((Button)ctl(x, "btn_limit_cd")).PerformClick();   // opens the limit code list
+                    }),
+                    () =>
+                    {
+                        SearchChildForm inner = find<SearchChildForm>();
+                        if (inner.getControl("btn_limit_cd").Visible) return false;
+                        grid(inner).CurrentCell = grid(inner).Rows[0].Cells["han_name"];
+                        key(grid(inner), Keys.Enter);
+                        return true;
+                    },
+                    () =>
+                    {
+                        SearchChildForm x = find<SearchChildForm>();
+                        if (!x.getControl("btn_limit_cd").Visible) return false;
+                        limited = names(x);
+                        grid(x).CurrentCell = grid(x).Rows[1].Cells[6];   // a click: mouse down moves the cell, then CellClick
+                        invoke(grid(x), "OnCellClick", new object[] { new DataGridViewCellEventArgs(6, 1) }, typeof(DataGridViewCellEventArgs));
+                        return true;
+                    }))
+                {
+                    r = SearchChildUtil.viewList(logic, f, "grd", 1, "p_cd", fruits("k"), "cd", "sub", "ev2", "", "pp_cd", "", "", true, limits);
+                    s.check();
+                }
+                Assert.Equal(new[] { "APPLE", "HASSAKU" }, noLimit);
+                Assert.Equal(new[] { "APRICOT", "KIWI" }, limited);
+                Assert.True(r);
+                DataGridViewRow row = g.Rows[1];
+                Assert.Equal("04|k|ppk|", row.Cells["cd"].Value + "|" + row.Cells["p_cd"].Value + "|" + row.Cells["pp_cd"].Value + "|" + row.Cells["sub"].Value);
+                Assert.Equal(1, g.getEventRowNo());
+                Assert.Equal(new[] { "ev2" }, events);
+                Assert.Null(g.Rows[0].Cells["cd"].Value);
             }
         }
     }

@@ -35,7 +35,7 @@ namespace torrelio.Tests
 
         public sealed class Steps : IDisposable
         {
-            private readonly Timer timer = new Timer();
+            private readonly List<Timer> timers = new List<Timer>();
             private readonly Func<bool>[] steps;
             private readonly DateTime limit;
             private int next = 0;
@@ -46,13 +46,25 @@ namespace torrelio.Tests
             {
                 this.steps = steps;
                 limit = DateTime.Now.AddMilliseconds(timeoutMs);
-                timer.Interval = 50;
-                timer.Tick += tick;
-                timer.Start();
+                startTimer();
+            }
+
+            /// <summary>
+            /// Mono does not fire a timer again while its Tick runs, so a step that opens a nested
+            /// modal window goes on with a new timer.
+            /// </summary>
+            private void startTimer()
+            {
+                Timer t = new Timer();
+                t.Interval = 50;
+                t.Tick += tick;
+                timers.Add(t);
+                t.Start();
             }
 
             private void tick(object sender, EventArgs e)
             {
+                Timer timer = (Timer)sender;
                 if (DateTime.Now > limit)
                 {
                     timer.Stop();
@@ -66,6 +78,8 @@ namespace torrelio.Tests
                 }
                 // a step may open a nested modal window: the next ticks go on inside it
                 int i = next++;
+                timer.Stop();
+                startTimer();
                 bool done;
                 try { done = steps[i](); }
                 catch (Exception ex) { Error = Error ?? ex; done = true; }
@@ -81,8 +95,11 @@ namespace torrelio.Tests
 
             public void Dispose()
             {
-                timer.Stop();
-                timer.Dispose();
+                foreach (Timer t in timers)
+                {
+                    t.Stop();
+                    t.Dispose();
+                }
             }
         }
 
