@@ -23,13 +23,13 @@ namespace torrelio.Tests
         public void FieldsAreFoundByNameAnywhereAndTheFormEventsAreRaised()
         {
             BaseForm f = new BaseForm { Name = "frm6", KeyFields = "k1,k2", KeyPreview = true };
-            Panel p = new Panel { Name = "pnl" };
+            Panel p = new Panel { Name = "pnl", TabIndex = 1 };
             BaseTextBox k1 = new BaseTextBox { Name = "k1", SearchMode = true, SearchId = "s1" }, k2 = new BaseTextBox { Name = "k2" };
             SearchButton sb = new SearchButton { Name = "btnK1", LinkObject = k1 };
             BaseLabel cap = new BaseLabel { Name = "cap", Value = "見出し" }, dyn = new BaseLabel { Name = "dyn", IsDynamic = true };
             BaseButton f4 = new BaseButton { Name = "btnF04" };
             p.Controls.AddRange(new Control[] { k1, k2, sb, cap, dyn });
-            f.Controls.AddRange(new Control[] { p, f4, new BaseTextBox { Name = "fix", StaticMode = true, Value = "S" } });
+            f.Controls.AddRange(new Control[] { new BaseTextBox { Name = "fix", StaticMode = true, Value = "S", TabIndex = 9 }, f4, p });
             List<string> ev = new List<string>();
             f.ItemSearch += (o, e) => ev.Add("search:" + e.ObjectId + "/" + e.SearchId);
             f.KeyValidated += (o, e) => ev.Add("keys");
@@ -40,7 +40,9 @@ namespace torrelio.Tests
             f.Load += (o, e) => { logic.hide("dyn"); inLoad = logic.visible("cap") + " " + logic.visible("dyn"); logic.setFieldString("dyn", "x"); };
             run(f, step(() =>
             {
-                k1.Focus(); key(k1, Keys.F4);           // search field: the form's ItemSearch, not btnF04
+                f.focusFirstObject();
+                ev.Add(f.ActiveControl.Name);
+                key(k1, Keys.F4);           // search field: the form's ItemSearch, not btnF04
                 k2.Focus(); key(k2, Keys.F4);
                 sb.PerformClick();
                 logic.setFieldString("k2", "B");
@@ -54,7 +56,7 @@ namespace torrelio.Tests
                 ev.Add(k1.Enabled + " " + f.getLastObject());
                 logic.end();
             }));
-            Assert.Equal(new[] { "search:k1/s1", "F4", "search:k1/s1", "keys", "frm6/_search", "True False", "False True ", "False k2" }, ev);
+            Assert.Equal(new[] { "k1", "search:k1/s1", "F4", "search:k1/s1", "keys", "frm6/_search", "True False", "False True ", "False k2" }, ev);
             Assert.Equal("True False", inLoad);
             Assert.Equal("x", logic.getFieldString("dyn"));
             Assert.Null(f.getControl("none"));
