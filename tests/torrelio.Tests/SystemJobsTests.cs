@@ -163,13 +163,23 @@ namespace torrelio.Tests
                 Assert.Equal("Header1|orig2", grid.Columns["c1"].HeaderText + "|" + grid.Columns["c2"].HeaderText);
             }
 
-            // without a row the form and its logic are left alone
-            using (BaseForm form = new BaseForm { Name = "frmNone", Text = "orig" })
+            TestDb.code("92", "frmT", "Custom title");
+            using (BaseForm form = new BaseForm { Name = "frmT", Text = "orig" })
             {
+                Label lbl = new Label { Name = "lbl1", Text = "origL" };
+                form.Controls.Add(lbl);
+                BaseSimpleLogic logic = new BaseSimpleLogic(form);
+                SystemUtil.setFieldTitle(logic, "lbl1", "none");
+                Assert.Equal("origL", lbl.Text);
+                SystemUtil.setFieldTitle(logic, "lbl1", "fld1");
+                Assert.Equal("Header1", lbl.Text);
+                SystemUtil.setFormTitle(form);
+                Assert.Equal("Custom title", form.Text);
+                form.Name = "frmNone";
+                form.Text = "orig";
                 SystemUtil.setFormTitle(form);
                 Assert.Equal("orig", form.Text);
             }
-            SystemUtil.setFieldTitle(null, "txt1", "none");
         }
 
         [Fact]
