@@ -149,7 +149,7 @@ namespace torrelio.Tests
             return h;
         }
 
-        private static SortedList codes(string pKey, params Hashtable[] rows)
+        private static SortedList codes(params Hashtable[] rows)
         {
             SortedList l = new SortedList();
             foreach (Hashtable h in rows) l.Add(h["han_cd"], h);
@@ -158,7 +158,7 @@ namespace torrelio.Tests
 
         private static SortedList fruits(string pKey)
         {
-            return codes(pKey, code("01", "APPLE", "ｱｯﾌﾟﾙ", "", pKey), code("02", "APRICOT", "ｱﾌﾟﾘｺｯﾄ", "L1", pKey),
+            return codes(code("01", "APPLE", "ｱｯﾌﾟﾙ", "", pKey), code("02", "APRICOT", "ｱﾌﾟﾘｺｯﾄ", "L1", pKey),
                 code("03", "HASSAKU", "ﾊｯｻｸ", "", pKey), code("04", "KIWI", "ｷｳｲ", "L1", pKey));
         }
 
@@ -243,7 +243,7 @@ namespace torrelio.Tests
                 f.Controls.Add(g);
                 g.Rows.Add(2);
                 g.Rows[1].Cells["sub"].Value = "old";
-                SortedList limits = codes(null, code("L1", "限定1", "", "", null), code("L2", "限定2", "", "", null));
+                SortedList limits = codes(code("L1", "限定1", "", "", null), code("L2", "限定2", "", "", null));
                 List<string> noLimit = null, limited = null;
                 bool r;
                 using (Steps s = schedule(10000,
