@@ -452,7 +452,13 @@ namespace torrelio
         public void setListFieldString(string listFieldId, string colId, string value)
         {
             BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
-            oGrid.Rows[oGrid.getEventRowNo()].Cells[colId].Value = value;
+            DataGridViewCell cell = oGrid.Rows[oGrid.getEventRowNo()].Cells[colId];
+            cell.Value = value;
+            if (oGrid.IsCurrentCellInEditMode && oGrid.CurrentCellAddress == new Point(cell.ColumnIndex, cell.RowIndex))
+            {
+                // 編集中のセルは表示も合わせる (でないと編集の終わりに元の値に戻る)
+                oGrid.RefreshEdit();
+            }
         }
 
         /// <summary>

@@ -25,7 +25,11 @@ namespace torrelio.Tests
 
         public void Dispose()
         {
-            foreach (Form f in UiTestHelper.openForms()) f.Close();
+            foreach (Form f in UiTestHelper.openForms())
+            {
+                if (f is T7Entry) ((T7Entry)f).Logic.setChangeFlg(false);
+                f.Close();
+            }
             Assert.Empty(Kit.Unanswered);
         }
 

@@ -20,7 +20,11 @@ namespace torrelio.Tests
 
         public void Dispose()
         {
-            foreach (Form f in UiTestHelper.openForms()) f.Close();
+            foreach (Form f in UiTestHelper.openForms())
+            {
+                if (f is T7Entry) ((T7Entry)f).Logic.setChangeFlg(false);
+                f.Close();
+            }
             Assert.Empty(Kit.Unanswered);
         }
 
@@ -100,6 +104,58 @@ namespace torrelio.Tests
             Assert.Equal("A02/7", val);
             Assert.Equal("A02", f.Grid.Rows[2].Cells["item_name"].Value);
             f.Close();
+        }
+
+        [Fact]
+        public void EntryListHelpersFindRowsImportRowsAndRestoreWidths()
+        {
+            T7Entry e = new T7Entry();
+            e.Show();
+            Kit.pump();
+            Kit.press(e, "btnF10");
+            Kit.type(e.item_cd, "A01");
+            // searchEntryList over cond_part: first match, the next on the same condition, wrap,
+            // HMSVCOMN_05 when nothing matches
+            List<int> at = new List<int>();
+            e.cond_part.Value = "e";
+            for (int i = 0; i < 3; i++) { e.Logic.findLine(); at.Add(e.Grid.CurrentCellAddress.Y); }
+            Assert.Equal(new[] { 0, 1, 0 }, at);
+            e.cond_part.Value = "zz";
+            Assert.Equal(new[] { "該当するデータがありません。" }, Kit.msgs(() => e.Logic.findLine(), DialogResult.OK));
+            // loadListItemsFromImportExcel: the configured columns of the chosen sheet go into
+            // rows inserted at the current row
+            TestDb.exec("delete from m_hanyo where han_cd like 'T7X%'");
+            TestDb.code("97", "T7X", "lines", "", "", "", "2", "1", "part");
+            TestDb.code("AY", "T7X-01", "part", "", "1", "part", "");
+            string xlsx = System.IO.Path.Combine(Kit.Dir, "parts.xlsx");
+            using (ClosedXML.Excel.XLWorkbook wb = new ClosedXML.Excel.XLWorkbook())
+            {
+                ClosedXML.Excel.IXLWorksheet ws = wb.Worksheets.Add("s");
+                ws.Cell(1, 1).Value = "part";
+                ws.Cell(2, 1).Value = "leaf";
+                ws.Cell(3, 1).Value = "core";
+                wb.SaveAs(xlsx);
+            }
+            e.Logic.setListFieldFocus("grdList", 1, "part");
+            bool done = false;
+            using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, Kit.fileDialog(xlsx)))
+            {
+                done = e.Logic.importLines();
+                s.check();
+            }
+            Assert.True(done);
+            Assert.Equal("stem,leaf,core,seed", Kit.cells(e.Grid, "part"));
+            e.Logic.setChangeFlg(false);
+            e.Close();
+            // loadAllListColSize (maintenance init under "grd-sizesv"): the stored widths
+            TestDb.code("99", "grd-sizesv", "1");
+            SystemUtil.saveLocalStorage(null, "colsize:T7Mainte.grdLines", "part:177", "", "", "", "", "", "", "");
+            T7Mainte m = new T7Mainte(T7MainteLogic.Opt.None);
+            m.Show();
+            Kit.pump();
+            Assert.Equal(177, m.Grid.Columns["part"].Width);
+            Assert.True(m.Grid.SaveColumnSize);
+            m.Close();
         }
     }
 }

@@ -296,6 +296,7 @@ insert into t7_log values ('delorig')
         }
         // what a screen's lookup buttons would call
         public void lookupKey(BaseSearchForm f) { searchLoadKey(f, "item_cd"); }
+        public bool importLines() { return loadListItemsFromImportExcel("T7X", "grdList", "part"); }
         public void findLine() { SortedList m = new SortedList(); m.Add(0, new string[] { "part", "like" }); searchEntryList("grdList", m, "part"); }
         public string session(string key) { return getSessionString(key); }
         protected override ISearchForm getSearchForm(string p) { return Kit.picker("Ban"); }
@@ -312,9 +313,15 @@ insert into t7_log values ('delorig')
             item_cd = Kit.field(this, "item_cd", 60, 40);
             item_name = Kit.field(this, "item_name", 190, 40);
             qty = Kit.field(this, "qty", 320, 40);
+            Grid = new BaseGrid();
+            Grid.Name = "grdLines";
+            Grid.Location = new Point(10, 80);
+            Kit.columns(Grid, "part");
+            Controls.Add(Grid);
             logic = new T7MainteLogic(this, opt);
         }
         public string Mode { get { return ((BaseTextBox)getControl("mode_disp")).Value; } }
+        public BaseGrid Grid;
     }
 
     public class T7MainteLogic : RegistMainteLogic
