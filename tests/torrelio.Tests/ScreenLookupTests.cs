@@ -28,7 +28,8 @@ namespace torrelio.Tests
             Assert.Empty(Kit.Unanswered);
         }
 
-        /// <summary>In the open list: search with name, choose the rows, F1 (or Esc when rows is empty).</summary>
+        /// <summary>In the open list: search with name, choose the rows, F1 (or a double click when
+        /// name is "B"; Esc when rows is empty).</summary>
         static string pick(Func<string> call, string name, params int[] rows)
         {
             string res = null;
@@ -41,7 +42,10 @@ namespace torrelio.Tests
                 l.Logic.focus(rows[0]);
                 l.Grid.ClearSelection();
                 foreach (int r in rows) l.Grid.Rows[r].Cells[0].Selected = true;
-                Kit.press(l, "btnF01");
+                if (name == "B") // a row choice (double click) instead of F1
+                    UiTestHelper.invoke(l.Grid, "OnCellDoubleClick", new object[] { new DataGridViewCellEventArgs(0, rows[0]) }, typeof(DataGridViewCellEventArgs));
+                else
+                    Kit.press(l, "btnF01");
             })))
             {
                 res = call();
@@ -93,7 +97,7 @@ namespace torrelio.Tests
             f.Show();
             Kit.pump();
             f.checkFormEvent("_search");
-            // searchWithParams: into a field
+            // searchWithParams: into a field (the row chosen by a double click)
             pick(() => { f.Logic.searchWithParams(new T7List(), new[] { "item_name" }, "item_name"); return ""; }, "B", 0);
             Assert.Equal("B01", f.item_name.Value);
             // searchWithListParams: "A02/7" returned, its first part into the cell
@@ -156,6 +160,74 @@ namespace torrelio.Tests
             Assert.Equal(177, m.Grid.Columns["part"].Width);
             Assert.True(m.Grid.SaveColumnSize);
             m.Close();
+        }
+
+        class ImpLogic : StdLogic
+        {
+            public ImpLogic(BaseForm f) : base(f) { }
+            public void insert() { updateScript("insertLine"); }
+        }
+
+        /// <summary>Lines "code,qty" into t7_imp; a line "STOP" fails.</summary>
+        class LineImport : AbstractImport
+        {
+            readonly ArrayList fields = new ArrayList { new ImportStdItem(0, "item_cd", "", 0, "code"), new ImportStdItem(1, "qty", "n", 0, "qty") };
+            public LineImport(BaseSimpleLogic l) : base(l) { }
+            protected override string getPid() { return "T7I"; }
+            protected override string getFileEncoding() { return "utf-8"; }
+            protected override void doBegin() { setRegFieldIds(fields); }
+            protected override void doEnd() { }
+            protected override bool parseLineMain(object objLine)
+            {
+                string[] items = ((string)objLine).Split(',');
+                if (items[0] == "STOP") return false;
+                setInsertParams(fields, items);
+                ((ImpLogic)logic).insert();
+                return true;
+            }
+        }
+
+        [Fact]
+        public void ImportRunsEveryLineInOneTransactionAndExportRunsAScript()
+        {
+            TestDb.exec("drop table if exists t7_imp; create table t7_imp (file_row int, item_cd text, qty int)");
+            Kit.script("T7Imp", @"[insertLine]
+insert into t7_imp (file_row${import_reg_fields}) values (@import_row_no::int, ${import_value_0}, ${import_value_1})
+[export]
+select item_cd, item_name, qty from t7_item where qty > @min_qty::int order by item_cd");
+            BaseForm f = new BaseForm();
+            f.Name = "T7Imp";
+            ImpLogic logic = new ImpLogic(f);
+            string file = System.IO.Path.Combine(Kit.Dir, "imp.txt");
+            System.IO.File.WriteAllText(file, "K1,4\nK'2,\n");
+            Assert.True(new LineImport(logic).loadFile(file));
+            Assert.Equal("1|4|K1;|2|K'2", Kit.rows("select file_row, item_cd, qty from t7_imp order by file_row"));
+            // a failing line or a bad number rolls back the lines before it
+            TestDb.exec("delete from t7_imp");
+            System.IO.File.WriteAllText(file, "K3,1\nSTOP\n");
+            Assert.False(new LineImport(logic).loadFile(file));
+            System.IO.File.WriteAllText(file, "K4,1\nK5,x\n");
+            Assert.Throws<FormatException>(() => new LineImport(logic).loadFile(file));
+            Assert.Equal("", Kit.rows("select * from t7_imp"));
+            Assert.False(new LineImport(logic).loadFile(file + ".none"));
+
+            // outputExcelScript: the script's rows under the given header, to the chosen file
+            logic.setSessionLocalString("min_qty", "4");
+            string xlsx = System.IO.Path.Combine(Kit.Dir, "out.xlsx");
+            System.IO.File.Delete(xlsx);
+            List<string> texts = new List<string>();
+            using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, Kit.fileDialog(xlsx), UiTestHelper.answer(DialogResult.OK, texts)))
+            {
+                Assert.True(ExportUtil.outputExcelScript(logic, "export", new[] { "item_cd", "item_name", "qty#" }, "コード,名称,数量"));
+                s.check();
+            }
+            using (ClosedXML.Excel.XLWorkbook wb = new ClosedXML.Excel.XLWorkbook(xlsx))
+            {
+                ClosedXML.Excel.IXLWorksheet ws = wb.Worksheet(1);
+                Assert.Equal("コード|A01|A02|", ws.Cell(2, 1).GetString() + "|" + ws.Cell(3, 1).GetString() + "|" + ws.Cell(4, 1).GetString() + "|" + ws.Cell(5, 1).GetString());
+                Assert.Equal("Apricot/7", ws.Cell(4, 2).GetString() + "/" + ws.Cell(4, 3).GetString());
+            }
+            Assert.Equal(new[] { "出力しました。" }, texts);
         }
     }
 }
