@@ -528,20 +528,19 @@ namespace torrelio
             oGrid.Rows.Clear();
             foreach (Hashtable row in rows)
             {
-                int rowNo = oGrid.Rows.Add();
-                if (oGrid.Rows[rowNo].DefaultCellStyle == oGrid.RowTemplate.DefaultCellStyle)
-                {
-                    // Mono shares the template's style among the rows: each row its own (row colours)
-                    oGrid.Rows[rowNo].DefaultCellStyle = new DataGridViewCellStyle(oGrid.RowTemplate.DefaultCellStyle);
-                }
+                // 行は値を入れてから加える。行ごとに自分のスタイル (Mono は雛形のスタイルを行で共有する)
+                DataGridViewRow gridRow = (DataGridViewRow)oGrid.RowTemplate.Clone();
+                gridRow.CreateCells(oGrid);
+                gridRow.DefaultCellStyle = new DataGridViewCellStyle(oGrid.RowTemplate.DefaultCellStyle);
                 foreach (DataGridViewColumn col in oGrid.Columns)
                 {
                     if (row.ContainsKey(col.Name))
                     {
                         object value = row[col.Name];
-                        oGrid.Rows[rowNo].Cells[col.Index].Value = (value == DBNull.Value) ? null : value;
+                        gridRow.Cells[col.Index].Value = (value == DBNull.Value) ? null : value;
                     }
                 }
+                oGrid.Rows.Add(gridRow);
             }
             oGrid.AllowUserToAddRows = addRows;
             if (oGrid.CountObject != null)

@@ -30,6 +30,7 @@ namespace torrelio.Tests
                 if (f is T7Entry) ((T7Entry)f).Logic.setChangeFlg(false);
                 f.Close();
             }
+            Kit.teardown();
             Assert.Empty(Kit.Unanswered);
         }
 
@@ -48,6 +49,7 @@ namespace torrelio.Tests
                 Kit.press(f, "btnF05");
                 Assert.Equal("A01,A02", Kit.cells(f.Grid, "item_cd"));
                 Assert.Equal("2", f.Count.Value);
+                UiTestHelper.screenshot(f, "t7_list");
                 List<string> t = Kit.msgs(() => { Kit.type(f.item_name, "Zz"); Kit.press(f, "btnF05"); }, OK);
                 Assert.Equal(new[] { "該当するデータがありません。" }, t);
                 Assert.Equal("0", f.Count.Value);
@@ -133,6 +135,7 @@ namespace torrelio.Tests
             Assert.Equal(EntryInf.MODE.UPD, e.entryMode);
             Assert.Equal("Apple|5|stem,seed", e.item_name.Value + "|" + e.qty.Value + "|" + Kit.cells(e.Grid, "part"));
             Assert.True(e.getControl("btnF01").Enabled && e.getControl("btnSF10").Enabled);
+            UiTestHelper.screenshot(e, "t7_entry");
             Kit.type(e.item_name, "Apple2");
             Kit.msgs(() => Kit.press(e, "btnF01"), OK, OK);
             Assert.Equal("Apple2", Kit.rows("select item_name from t7_item where item_cd = 'A01'"));

@@ -25,6 +25,7 @@ namespace torrelio.Tests
                 if (f is T7Entry) ((T7Entry)f).Logic.setChangeFlg(false);
                 f.Close();
             }
+            Kit.teardown();
             Assert.Empty(Kit.Unanswered);
         }
 

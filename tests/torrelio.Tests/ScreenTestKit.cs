@@ -19,6 +19,12 @@ namespace torrelio.Tests
     {
         public static readonly string Dir = Path.Combine(Path.GetTempPath(), "t7scripts");
 
+        /// <summary>Puts configPath back as the config file has it.</summary>
+        public static void teardown()
+        {
+            setConfig("configPath", "");
+        }
+
         /// <summary>Sets an appSetting in the configuration Mono's ConfigurationManager holds.</summary>
         public static void setConfig(string key, string value)
         {
@@ -227,6 +233,7 @@ insert into t7_log values ('delorig')
         public T7List()
         {
             Name = "T7List";
+            StartPosition = FormStartPosition.Manual;
             item_name = Kit.field(splitContainer1.Panel1, "item_name", 10, 10);
             Kit.columns(grdList, "item_cd", "item_name", "qty");
             logic = Logic = new T7ListLogic(this);
@@ -263,11 +270,12 @@ insert into t7_log values ('delorig')
         public T7Entry()
         {
             Name = "T7Entry";
+            StartPosition = FormStartPosition.Manual;
             KeyFields = "item_cd";
-            item_cd = Kit.field(splitContainer1.Panel1, "item_cd", 60, 4);
-            item_name = Kit.field(splitContainer1.Panel1, "item_name", 190, 4);
-            qty = Kit.field(splitContainer1.Panel1, "qty", 320, 4);
-            cond_part = Kit.field(splitContainer1.Panel1, "cond_part", 450, 4);
+            item_cd = Kit.field(splitContainer1.Panel1, "item_cd", 10, 44);
+            item_name = Kit.field(splitContainer1.Panel1, "item_name", 140, 44);
+            qty = Kit.field(splitContainer1.Panel1, "qty", 270, 44);
+            cond_part = Kit.field(splitContainer1.Panel1, "cond_part", 400, 44);
             Kit.columns(grdList, "line_no", "part");
             btnF08.Visible = true;
             btnCopy.Visible = true;
