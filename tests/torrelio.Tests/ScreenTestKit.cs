@@ -19,9 +19,13 @@ namespace torrelio.Tests
     {
         public static readonly string Dir = Path.Combine(Path.GetTempPath(), "t7scripts");
 
-        /// <summary>Puts configPath back as the config file has it.</summary>
+        /// <summary>Stops the watchdog; puts configPath back as the config file has it.</summary>
         public static void teardown()
         {
+            watchdog.Stop();
+            watchdog.Dispose();
+            watchdog = null;
+            seen.Clear();
             setConfig("configPath", "");
         }
 
