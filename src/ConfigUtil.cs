@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Configuration;
+using System.IO;
+using System.Text;
 
 namespace torrelio
 {
@@ -14,6 +16,23 @@ namespace torrelio
             return ConfigurationManager.AppSettings[key] ?? "";
         }
 
-        public static SortedList getPrintConfig(string pid) { throw new NotImplementedException("issue 8"); }
+        /// <summary>
+        /// 印刷レイアウト: &lt;configPath&gt;/&lt;pid&gt;.properties の key=value 行 (# で始まる行と = のない行は読まない)
+        /// </summary>
+        public static SortedList getPrintConfig(string pid)
+        {
+            SortedList config = new SortedList();
+            string fileName = getAppConfig("configPath") + "/" + pid + ".properties";
+            foreach (string line in File.ReadAllLines(fileName, Encoding.UTF8))
+            {
+                int pos = line.IndexOf('=');
+                if (line.TrimStart().StartsWith("#") || pos < 0)
+                {
+                    continue;
+                }
+                config[line.Substring(0, pos).Trim()] = line.Substring(pos + 1).Trim();
+            }
+            return config;
+        }
     }
 }

@@ -2,11 +2,115 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
 using System.Windows.Forms;
+using ClosedXML.Excel;
 
 namespace torrelio
 {
+    /// <summary>
+    /// OpenXML 帳票: テンプレート &lt;configPath&gt;/&lt;帳票ID&gt;.xlsx のセルの %n% をパラメタ n に置き換えて保存し、
+    /// プレビュー (表示) または印刷する
+    /// </summary>
     public class ReportUtil {
-        public bool printMain(string[] args, string printerId) { throw new NotImplementedException("issue 8"); }
+        private XLWorkbook printBook;
+        private int sheetNo;
+
+        /// <summary>
+        /// args[0] プレビュー ("1")、args[1] 帳票ID、args[2..] パラメタ (%1%, %2%, ...)
+        /// printerId 印刷先のプリンタ名 (空のとき通常使うプリンタ)
+        /// テンプレートがないとき false
+        /// </summary>
+        public bool printMain(string[] args, string printerId)
+        {
+            bool isPreview = "1".Equals(args[0]);
+            string pid = args[1];
+
+            string template = ConfigUtil.getAppConfig("configPath") + "/" + pid + ".xlsx";
+            if (!File.Exists(template))
+            {
+                return false;
+            }
+
+            string outputPath = ConfigUtil.getAppConfig("outputPath");
+            if (string.IsNullOrEmpty(outputPath))
+            {
+                outputPath = Path.GetTempPath();
+            }
+            string fileName = outputPath + pid + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".xlsx";
+
+            using (XLWorkbook wb = new XLWorkbook(template, XLEventTracking.Disabled))
+            {
+                foreach (IXLWorksheet ws in wb.Worksheets)
+                {
+                    foreach (IXLCell cell in ws.CellsUsed())
+                    {
+                        if (cell.HasFormula || !(cell.Value is string))
+                        {
+                            continue;
+                        }
+                        string text = (string)cell.Value;
+                        if (text.IndexOf('%') < 0)
+                        {
+                            continue;
+                        }
+                        // パラメタ番号の大きい方から置き換える (%1% が %10% の一部にならないよう)
+                        for (int n = args.Length - 2; n >= 1; n--)
+                        {
+                            text = text.Replace("%" + n.ToString() + "%", args[n + 1]);
+                        }
+                        cell.Value = text;
+                    }
+                }
+                wb.SaveAs(fileName);
+
+                if (isPreview)
+                {
+                    FileUtil.execShowReportApp(fileName);
+                    return true;
+                }
+
+                // 印刷: シートごとに 1 ページ、使用範囲のセルの表示値を列幅・行高の位置に描く
+                printBook = wb;
+                sheetNo = 1;
+                PrintDocument pd = new PrintDocument();
+                pd.DocumentName = Path.GetFileName(fileName);
+                if (!string.IsNullOrEmpty(printerId))
+                {
+                    pd.PrinterSettings.PrinterName = printerId;
+                }
+                pd.PrintPage += new PrintPageEventHandler(this.pd_PrintPage);
+                pd.Print();
+            }
+            return true;
+        }
+
+        // ページイベント（シート印刷）
+        private void pd_PrintPage(object sender, PrintPageEventArgs e)
+        {
+            e.Graphics.PageUnit = GraphicsUnit.Point;
+            IXLRange range = printBook.Worksheet(sheetNo).RangeUsed();
+            if (range != null)
+            {
+                using (Font font = new Font(FontFamily.GenericSansSerif, 10f))
+                {
+                    float y = e.MarginBounds.Top * 72f / 100f;
+                    foreach (IXLRangeRow row in range.Rows())
+                    {
+                        float x = e.MarginBounds.Left * 72f / 100f;
+                        foreach (IXLCell cell in row.Cells())
+                        {
+                            e.Graphics.DrawString(cell.GetFormattedString(), font, Brushes.Black, x, y);
+                            // 列幅は文字数単位 (1 文字 約 5.7pt)
+                            x += (float)cell.WorksheetColumn().Width * 5.7f;
+                        }
+                        y += (float)row.WorksheetRow().Height;
+                    }
+                }
+            }
+            sheetNo++;
+            e.HasMorePages = sheetNo <= printBook.Worksheets.Count;
+        }
     }
 }
