@@ -1,0 +1,324 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ClosedXML.Excel;
+using Xunit;
+using torrelio;
+using Timer = System.Windows.Forms.Timer;
+
+namespace torrelio.Tests
+{
+    /// <summary>
+    /// Report output (issue 8): ReportCaller's routes (Direct to the CUPS PDF printer, Web, OpenXML, Excel)
+    /// and the report builders. Each test gets its own configPath / outputPath folder.
+    /// </summary>
+    public class ReportTests : IDisposable
+    {
+        static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+        static readonly string PdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "/root", "PDF");
+        readonly string dir = Path.Combine(Path.GetTempPath(), "rep8_" + Guid.NewGuid().ToString("N"));
+        readonly string openLog;
+
+        public ReportTests()
+        {
+            Directory.CreateDirectory(dir);
+            openLog = dir + "/xdg-open.log";
+            setting("configPath", dir);
+            setting("outputPath", dir + "/");
+            setting("reportOpenXML", "");
+            Environment.SetEnvironmentVariable("XDG_OPEN_LOG", openLog);
+            string path = Environment.GetEnvironmentVariable("PATH");
+            if (!path.StartsWith(Root + "/stubs:")) Environment.SetEnvironmentVariable("PATH", Root + "/stubs:" + path);
+            TestDb.exec("delete from m_hanyo where mst_kbn in ('97', '98', 'R8', 'printer') or (mst_kbn = '92' and han_cd like 'RW8%')");
+        }
+
+        public void Dispose()
+        {
+            setting("configPath", "");
+            setting("outputPath", "");
+            setting("reportOpenXML", "");
+        }
+
+        /// <summary>
+        /// Changes one appSettings value in memory (Dispose puts the empty values back). Mono reads the config
+        /// file once and keeps it in its config system's "cfg"; RefreshSection does not read it again.
+        /// </summary>
+        static void setting(string key, string value)
+        {
+            ConfigUtil.getAppConfig(key);
+            object cs = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Configuration cfg = (Configuration)cs.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cs);
+            cfg.AppSettings.Settings[key].Value = value;
+        }
+
+        /// <summary>
+        /// Runs the code while a timer answers what it opens: a message box (its caption is the message id) gets
+        /// <paramref name="press"/>, the printer dialog gets the printer "PDF" and F2. Gives the windows seen, in order.
+        /// </summary>
+        static List<string> respond(DialogResult press, Action run)
+        {
+            List<string> seen = new List<string>();
+            HashSet<Form> done = new HashSet<Form>();
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                List<Form> forms = new List<Form>();
+                foreach (Form f in Application.OpenForms) forms.Add(f);
+                foreach (Form f in forms)
+                {
+                    if (!f.Visible || !done.Add(f)) continue;
+                    if (f is SelectPrinterForm)
+                    {
+                        seen.Add("printer");
+                        ComboBox cb = (ComboBox)f.Controls["printerName"];
+                        cb.SelectedIndex = cb.Items.IndexOf("PDF");
+                        ((Button)f.Controls["btnF02"]).PerformClick();
+                    }
+                    else
+                    {
+                        seen.Add(f.Text);
+                        f.DialogResult = press;
+                    }
+                }
+            };
+            t.Start();
+            try { run(); } finally { t.Dispose(); }
+            return seen;
+        }
+
+        /// <summary>
+        /// The PDF that CUPS-PDF writes for a print job started by <paramref name="run"/> (its windows answered OK, see
+        /// <paramref name="seen"/>): its pages' text.
+        /// </summary>
+        static string[] printed(Action run, out string pdf, out List<string> seen)
+        {
+            Directory.CreateDirectory(PdfDir);
+            HashSet<string> before = new HashSet<string>(Directory.GetFiles(PdfDir));
+            seen = respond(DialogResult.OK, run);
+            pdf = null;
+            long size = -1;
+            for (int i = 0; i < 300; i++)
+            {
+                string f = Directory.GetFiles(PdfDir, "*.pdf").FirstOrDefault(x => !before.Contains(x));
+                if (f != null && new FileInfo(f).Length > 0 && new FileInfo(f).Length == size) { pdf = f; break; }
+                size = f == null ? -1 : new FileInfo(f).Length;
+                Thread.Sleep(200);
+            }
+            Assert.NotNull(pdf);
+            string text = tool("pdftotext", "-layout \"" + pdf + "\" -");
+            return text.Split('\f').Take(text.Split('\f').Length - 1).ToArray();
+        }
+
+        static string tool(string exe, string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output;
+            }
+        }
+
+        /// <summary>Dark pixels of page 1 of the PDF (turned into a PNG at 50 dpi) inside the rectangle given in points.</summary>
+        static int darkPixels(string pdf, int x, int y, int w, int h)
+        {
+            string png = Path.GetTempPath() + "rep8page";
+            tool("pdftoppm", "-r 72 -png -f 1 -l 1 -singlefile \"" + pdf + "\" " + png);
+            int n = 0;
+            using (Bitmap bmp = new Bitmap(png + ".png"))
+            {
+                for (int i = x; i < x + w; i++)
+                    for (int j = y; j < y + h; j++)
+                        if (bmp.GetPixel(i, j).GetBrightness() < 0.5f) n++;
+            }
+            return n;
+        }
+
+        /// <summary>Work table and function of the Direct reports: fnc_rep8(s_id, from, to) copies the rows of t_rep8 between from and to.</summary>
+        static void directData(params string[] rows)
+        {
+            TestDb.exec("create table if not exists t_rep8 (den_no text, tok_nm text, grp text, item text, stamp bytea)");
+            TestDb.exec("create table if not exists w_rep8 (s_id int, den_no text, tok_nm text, grp text, item text, stamp bytea)");
+            TestDb.exec("create or replace function fnc_rep8(p_sid int, p_from text, p_to text) returns void language sql as $$ "
+                + "delete from w_rep8 where s_id = p_sid; insert into w_rep8 select p_sid, * from t_rep8 where den_no between p_from and p_to $$");
+            TestDb.exec("delete from t_rep8");
+            byte[] stamp;
+            using (Bitmap bmp = new Bitmap(20, 20))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (Graphics g = Graphics.FromImage(bmp)) g.Clear(Color.Black);
+                bmp.Save(ms, ImageFormat.Png);
+                stamp = ms.ToArray();
+            }
+            foreach (string r in rows)
+            {
+                string[] v = r.Split(',');
+                TestDb.exec("insert into t_rep8 values (@p0, @p1, @p2, @p3, @p4)", v[0], v[1], v[2], v[3], stamp);
+            }
+        }
+
+        static ArrayList list(params string[] values)
+        {
+            return new ArrayList(values);
+        }
+
+        [Fact]
+        public void DirectReportPrintsOnePagePerRowOnTheChosenPrinterFromItsLayout()
+        {
+            directData("D1,Tokui One,A,a1", "D2,Tokui Two,A,a2", "D3,Tokui Three,B,b1", "D9,Not Asked,B,b9");
+            TestDb.code("97", "RD8", "direct", "Direct", "w_rep8", "fnc_rep8", "1:0", "", "f2=DejaVu Sans,16", "den_no");
+            File.WriteAllText(dir + "/RD8.properties", "# direct layout\n_fonts=f1,f2\nfont.f1=DejaVu Sans,12\nfont.f2=DejaVu Sans,9\n"
+                + "_columns=den_no,tok_nm,grp\nden_no=50,40,f1\ntok_nm=50,70,f2\n_shapes=r1,l1,v1\nr1=rect,30,30,400,70\nl1=line,30,65,430,65\n"
+                + "v1=imagev,30,150,300,150\n_svg=torrelio.SvgImageLogic\n_images=stamp\n");
+            File.WriteAllText(dir + "/RD8.svg", "<svg xmlns=\"http://www.w3.org/2000/svg\" xmlns:xlink=\"http://www.w3.org/1999/xlink\" width=\"200\" height=\"100\">"
+                + "<text id=\"tok_nm\" x=\"100\" y=\"50\">x</text><image id=\"stamp\" x=\"0\" y=\"0\" width=\"100\" height=\"100\" xlink:href=\"none.png\" /></svg>");
+
+            string pdf;
+            List<string> seen;
+            string[] pages = printed(() => Assert.True(ReportCaller.outputReport("RD8", false, list("D3", "D1"), true, "", "", "81")), out pdf, out seen);
+
+            Assert.Equal(new[] { "HMSVCOMN_11", "printer" }, seen);
+            Assert.Equal(3, pages.Length);
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Contains("D" + (i + 1), pages[i]);
+            }
+            Assert.Contains("Tokui Two", pages[1]);
+            Assert.DoesNotContain("Not Asked", string.Join("", pages));
+            // the vector template: the row's value in its temporary SVG, the stamp image (black) drawn in its place
+            string svg = Directory.GetFiles(Path.GetTempPath(), "*_RD8_1.svg").OrderBy(f => File.GetLastWriteTime(f)).Last();
+            Assert.Contains(">Tokui One<", File.ReadAllText(svg));
+            Assert.True(darkPixels(pdf, 60, 180, 60, 60) > 2000);
+            Assert.Equal(0, darkPixels(pdf, 250, 250, 60, 40));
+        }
+
+        [Fact]
+        public void DirectReportWithIterateFillsTheSubAreaAndPrintsOnePagePerBreakGroup()
+        {
+            directData("D1,T1,A,a1", "D2,T2,A,a2", "D3,T3,B,b1");
+            TestDb.code("97", "RD8I", "iterate", "Direct", "w_rep8", "fnc_rep8", "0:1", "", "", "grp, den_no");
+            File.WriteAllText(dir + "/RD8I.properties", "_fonts=f1\nfont.f1=DejaVu Sans,12\n_columns=grp,den_no,item\ngrp=50,40,f1\n"
+                + "_shapes=v1\nv1=imagev,30,80,300,300\n_svg=torrelio.SvgImageLogic\n_iterate=grp\n_sub_areas=det\ndet.y=100,20\n_sub_columns=item\n");
+            File.WriteAllText(dir + "/RD8I.svg", "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"300\" height=\"300\"><text id=\"grp\" x=\"0\" y=\"20\">g</text><g id=\"det\" /></svg>");
+            File.WriteAllText(dir + "/RD8I_det.svg", "<text id=\"item%ROW%\" x=\"10\" y=\"%POS_Y%\">i</text>");
+
+            string pdf;
+            List<string> seen;
+            string[] pages = printed(() => ReportCaller.outputReport("RD8I", false, list("D1", "D9"), false, "", "", "82"), out pdf, out seen);
+
+            Assert.Equal(2, pages.Length);
+            Assert.Contains("A", pages[0]);
+            Assert.Contains("B", pages[1]);
+            string[] svgs = Directory.GetFiles(Path.GetTempPath(), "*_RD8I_*.svg").OrderBy(f => File.GetLastWriteTime(f)).ToArray();
+            string first = File.ReadAllText(svgs[svgs.Length - 2]);
+            Assert.Contains("id=\"item1\" x=\"10\" y=\"100\">a1<", first);
+            Assert.Contains("id=\"item2\" x=\"10\" y=\"120\">a2<", first);
+            Assert.DoesNotContain("b1", first);
+            Assert.Contains("id=\"item1\" x=\"10\" y=\"100\">b1<", File.ReadAllText(svgs[svgs.Length - 1]));
+        }
+
+        [Fact]
+        public void DirectReportStopsOnCancelAndOnNoRows()
+        {
+            directData("D1,T1,A,a1");
+            TestDb.code("97", "RD8", "direct", "Direct", "w_rep8", "fnc_rep8", "0:1");
+            TestDb.exec("delete from w_rep8");
+            // cancelled confirmation: nothing run, no printer dialog
+            Assert.Equal(new[] { "HMSVCOMN_11" }, respond(DialogResult.Cancel, () => Assert.True(ReportCaller.outputReport("RD8", false, list("D1", "D9"), true))));
+            Assert.Empty(TestDb.rows("select * from w_rep8"));
+            // no rows: HMSVCOMN_05 and no printer dialog
+            Assert.Equal(new[] { "HMSVCOMN_05" }, respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RD8", false, list("X1", "X9"), false, "", "", "83"))));
+        }
+
+        [Fact]
+        public void OpenXmlReportFillsTheTemplateAndPrintsOrOpensIt()
+        {
+            using (XLWorkbook wb = new XLWorkbook())
+            {
+                IXLWorksheet ws = wb.AddWorksheet("S");
+                ws.Cell(1, 1).Value = "Slip %1%";
+                ws.Cell(2, 2).Value = "%2% and %3%";
+                ws.Cell(3, 1).Value = 5;
+                wb.SaveAs(dir + "/RX8.xlsx");
+            }
+            TestDb.code("97", "RX8", "openxml", "OpenXML");
+            TestDb.code("printer", "T8:R8-K1", "PDF");
+            SessionUtil.setGlobal("login_term", "T8");
+
+            string pdf;
+            List<string> seen;
+            string[] pages = printed(() => Assert.True(ReportCaller.outputReport("RX8", false, list("S-100", "Alpha", "Beta"), false, "R8", "K1")), out pdf, out seen);
+            Assert.Empty(seen);
+            Assert.Single(pages);
+            Assert.Contains("Slip S-100", pages[0]);
+            Assert.Contains("Alpha and Beta", pages[0]);
+            string saved = Directory.GetFiles(dir, "RX8_*.xlsx").Single();
+            Assert.Matches("/RX8_[0-9]{14}\\.xlsx$", saved);
+            using (XLWorkbook wb = new XLWorkbook(saved))
+            {
+                Assert.Equal("Slip S-100", wb.Worksheet(1).Cell(1, 1).GetString());
+                Assert.Equal(5.0, wb.Worksheet(1).Cell(3, 1).GetDouble());
+            }
+            File.Delete(saved);
+
+            // preview: the filled copy is opened; setting reportOpenXML = "1" routes a report of no kind here too
+            setting("reportOpenXML", "1");
+            TestDb.code("97", "RX8", "openxml", "");
+            Assert.Empty(respond(DialogResult.OK, () => ReportCaller.outputReport("RX8", true, list("P", "Q", "R"), false)));
+            saved = Directory.GetFiles(dir, "RX8_*.xlsx").Single();
+            Assert.Equal(saved, File.ReadAllLines(openLog).Single());
+            // no template: HMSVCOMN_05
+            Assert.Equal(new[] { "HMSVCOMN_05" }, respond(DialogResult.OK, () => ReportCaller.outputReport("RX9", true, list("P"), false)));
+        }
+
+        /// <summary>Runs the code against the HTTP server stand-in serving <c>dir/web</c>: gives the paths it was asked for.</summary>
+        List<string> webRequests(Action run)
+        {
+            Directory.CreateDirectory(dir + "/web");
+            File.WriteAllText(dir + "/web/rep8.pdf", "%PDF-1.4 stand-in");
+            List<string> log = new List<string>();
+            ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Root + "/stubs/httpserver.py\" \"" + dir + "/web\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(psi))
+            {
+                try
+                {
+                    TestDb.code("90", "web-url", "http://127.0.0.1:" + p.StandardOutput.ReadLine().Split(' ')[1] + "/");
+                    Thread reader = new Thread(() => { string l; while ((l = p.StandardOutput.ReadLine()) != null) lock (log) log.Add(l.Split(' ')[1]); }) { IsBackground = true };
+                    reader.Start();
+                    run();
+                    Thread.Sleep(200);
+                }
+                finally
+                {
+                    p.Kill();
+                    p.WaitForExit(5000);
+                }
+            }
+            lock (log) return new List<string>(log);
+        }
+
+        [Fact]
+        public void WebReportDownloadsThePdfFromTheServerAndOpensIt()
+        {
+            TestDb.code("97", "RW8", "web", "Web", "rep8.pdf?no=%1%&nm=%2%", "", "1:0");
+            string file = Path.GetTempPath() + "RW8_84.pdf";
+            File.Delete(file);
+            List<string> seen = null;
+            List<string> requests = webRequests(() => seen = respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RW8", true, list("N1", "A2"), true, "", "", "84"))));
+            Assert.Equal(new[] { "HMSVCOMN_11" }, seen);
+            Assert.Equal(new[] { "/rep8.pdf?no=A2&nm=N1" }, requests);
+            Assert.Equal("%PDF-1.4 stand-in", File.ReadAllText(file));
+            Assert.Equal(file, File.ReadAllLines(openLog).Single());
+        }
+    }
+}
