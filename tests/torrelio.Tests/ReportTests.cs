@@ -320,5 +320,86 @@ namespace torrelio.Tests
             Assert.Equal("%PDF-1.4 stand-in", File.ReadAllText(file));
             Assert.Equal(file, File.ReadAllLines(openLog).Single());
         }
+
+        /// <summary>A Web report <paramref name="pid"/> asking the server for rep8.pdf?<paramref name="query"/> (%n% = slot idx[n-1]).</summary>
+        static void webReport(string pid, string query, string idx)
+        {
+            TestDb.code("97", pid, pid, "Web", "rep8.pdf?" + query, "", idx);
+        }
+
+        [Fact]
+        public void UriDenExpandsTheComboAndCallsEachLayoutsReportsWithItsNames()
+        {
+            setting("outputPath", "");
+            webReport("RW8U", "r=U&k=%1%&f=%2%&d=%3%&p=%4%&o=%5%", "5:6:47:48:8");
+            webReport("RW8V", "r=V&k=%1%&f=%2%&d=%3%&p=%4%&o=%5%", "5:6:47:48:8");
+            TestDb.code("R8", "K1", "K1", "combo L1,L2");
+            TestDb.code("R8", "L1", "LayOne", "RW8U", "RW8V", "", "", "", "", "", "", "", "pdf");
+            TestDb.code("R8", "L2", "LayTwo", "RW8U", "", "", "", "", "opt6");
+            TestDb.code("98", "rfnm-R8-L1", "link", "PRE_");
+            TestDb.code("92", "RW8U", "Slip");
+            ArrayList names = new ArrayList();
+            Hashtable map = new Hashtable { { "den_s_id", "85" } };
+            Assert.Equal(new[] {
+                "/rep8.pdf?r=U&k=LayOne&f=PRE_nm.xlsx&d=PRE_nm.xlsx&p=L1&o=",
+                "/rep8.pdf?r=V&k=LayOne&f=PRE_nm.xlsx&d=PRE_nm.xlsx&p=L1&o=",
+                "/rep8.pdf?r=U&k=LayTwo&f=Slip_nm.xlsx&d=PRE_nm.xlsx&p=L2&o=opt6" },
+                webRequests(() => Assert.True(ReportCaller.reportUriDen("R8", "K1", map, "nm", true, names))));
+            Assert.Equal(new[] { "PRE_nm.xlsx", "PRE_nm.xlsx" }, names.Cast<string>());
+        }
+
+        [Fact]
+        public void SirDenCallsEachReportWithItsKindAndShoriAndRefusesAnUnknownKind()
+        {
+            setting("outputPath", "");
+            webReport("RW8S", "r=S&k=%1%&f=%2%&s=%3%&d=%4%", "5:6:7:32");
+            TestDb.code("R8", "S1", "SirKind", "RW8S", "RW8S:Other:Sh2", "", "", "", "Sh1", "", "", "", "pdf");
+            TestDb.code("92", "RW8S", "Buy");
+            ArrayList names = new ArrayList();
+            Hashtable map = new Hashtable { { "den_s_id", "86" } };
+            Assert.Equal(new[] {
+                "/rep8.pdf?r=S&k=SirKind&f=Buy_nm.xlsx&s=Sh1&d=Buy_nm.xlsx",
+                "/rep8.pdf?r=S&k=Other&f=Buy_nm.xlsx&s=Sh2&d=Buy_nm.xlsx" },
+                webRequests(() =>
+                {
+                    Assert.True(ReportCaller.reportSirDen("R8", "S1", map, "nm", true, names));
+                    Assert.False(ReportCaller.reportSirDen("R8", "NONE", map, "nm", true, names));
+                }));
+            Assert.Equal(new[] { "Buy_nm.xlsx", "Buy_nm.xlsx" }, names.Cast<string>());
+        }
+
+        [Fact]
+        public void KanriNormalCallsItsFirstTwoReportsWithTheKindsSettings()
+        {
+            webReport("RW8K", "r=K&n=%1%&m=%2%&b=%3%", "0:35:1");
+            TestDb.code("R8", "N1", "Kanri", "RW8K", "RW8K", "RW8K", "", "", "sm");
+            Hashtable map = new Hashtable { { "bum_cd", "B1" }, { "s_id", "87" } };
+            Assert.Equal(Enumerable.Repeat("/rep8.pdf?r=K&n=Kanri&m=sm&b=B1", 2),
+                webRequests(() => Assert.True(ReportCaller.reportKanriNormal("R8", "N1", map, true))));
+        }
+
+        [Fact]
+        public void SeikyuPrintsUriDenLinkedLayoutsAsSlipsAndTheOthersWithItsOwnList()
+        {
+            setting("outputPath", "");
+            webReport("RW8U", "r=U&k=%1%&f=%2%&d=%3%&p=%4%", "5:6:47:48");
+            webReport("RW8C", "r=C&s=%1%&n=%2%&h=%3%&d=%4%", "0:1:2:10");
+            webReport("RW8D", "r=D&a=%1%&b=%2%&c=%3%&e=%4%&g=%5%", "5:6:7:9:10");
+            TestDb.code("R8", "C1", "C1", "combo C2,C3");
+            TestDb.code("98", "rlnk-R8-C2", "link", "uriden");
+            TestDb.code("R8", "C2", "SeiUri", "RW8U");
+            TestDb.code("R8", "C3", "SeiKind", "RW8C", "RW8D:Named", "", "", "", "rn", "", "", "", "pdf");
+            TestDb.code("92", "RW8U", "Slip");
+            TestDb.code("92", "RW8C", "Inv");
+            TestDb.code("92", "RW8D", "Inv2");
+            ArrayList names = new ArrayList();
+            bool ok = false;
+            Assert.Equal(new[] {
+                "/rep8.pdf?r=U&k=SeiUri&f=Slip_nm.xlsx&d=&p=C2",
+                "/rep8.pdf?r=C&s=88&n=rn&h=SeiKind&d=Inv_nm.xlsx",
+                "/rep8.pdf?r=D&a=Named&b=Named_nm.xlsx&c=88&e=Named&g=Inv2_nm.xlsx" },
+                webRequests(() => Assert.True(ReportCaller.reportSeikyu("R8", "C1", new Hashtable { { "s_id", "88" } }, "nm", true, names, true, ref ok))));
+            Assert.Equal(new[] { "Inv_nm.xlsx", "Inv2_nm.xlsx" }, names.Cast<string>());
+        }
     }
 }
