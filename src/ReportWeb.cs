@@ -25,6 +25,9 @@ namespace torrelio
             {
                 System.Diagnostics.ProcessStartInfo p = new System.Diagnostics.ProcessStartInfo();
                 p.FileName = filename;
+                // Mono's shell execute refuses a file that is not executable ("Access denied"): there the
+                // document is opened through FileUtil.execShowReportApp (xdg-open).
+                if (Environment.OSVersion.Platform == PlatformID.Unix) { FileUtil.execShowReportApp(filename); } else
                 System.Diagnostics.Process.Start(p);
             }
             else 
@@ -38,6 +41,8 @@ namespace torrelio
                 proc.Verb = "print";
                 proc.FileName = filename;
                 proc.ErrorDialog = false;
+                // Mono has no shell verbs: there the PDF goes to the default printer through CUPS' lp.
+                if (Environment.OSVersion.Platform == PlatformID.Unix) { Process.Start("lp", "\"" + filename + "\"").WaitForExit(); } else
                 Process.Start(proc);
             }
 

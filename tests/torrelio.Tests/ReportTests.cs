@@ -118,6 +118,14 @@ namespace torrelio.Tests
             return text.Split('\f').Take(text.Split('\f').Length - 1).ToArray();
         }
 
+        /// <summary>The files given to the xdg-open stand-in so far (it runs on its own: waits a little for it).</summary>
+        string[] opened()
+        {
+            for (int i = 0; i < 50 && !File.Exists(openLog); i++) Thread.Sleep(100);
+            Thread.Sleep(100);
+            return File.Exists(openLog) ? File.ReadAllLines(openLog) : new string[0];
+        }
+
         static string tool(string exe, string args)
         {
             ProcessStartInfo psi = new ProcessStartInfo(exe, args) { UseShellExecute = false, RedirectStandardOutput = true };
@@ -276,16 +284,35 @@ namespace torrelio.Tests
             TestDb.code("97", "RX8", "openxml", "");
             Assert.Empty(respond(DialogResult.OK, () => ReportCaller.outputReport("RX8", true, list("P", "Q", "R"), false)));
             saved = Directory.GetFiles(dir, "RX8_*.xlsx").Single();
-            Assert.Equal(saved, File.ReadAllLines(openLog).Single());
+            Assert.Equal(saved, opened().Single());
             // no template: HMSVCOMN_05
             Assert.Equal(new[] { "HMSVCOMN_05" }, respond(DialogResult.OK, () => ReportCaller.outputReport("RX9", true, list("P"), false)));
+        }
+
+        /// <summary>A one-page PDF showing <paramref name="text"/>.</summary>
+        static string onePagePdf(string text)
+        {
+            string[] objs = {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Contents 4 0 R /Resources << /Font << /F1 5 0 R >> >> >>",
+                "<< /Length " + (text.Length + 35) + " >>\nstream\nBT /F1 24 Tf 72 700 Td (" + text + ") Tj ET\nendstream",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>" };
+            string pdf = "%PDF-1.4\n";
+            string xref = "xref\n0 6\n0000000000 65535 f \n";
+            for (int i = 0; i < objs.Length; i++)
+            {
+                xref += pdf.Length.ToString("D10") + " 00000 n \n";
+                pdf += (i + 1) + " 0 obj\n" + objs[i] + "\nendobj\n";
+            }
+            return pdf + xref + "trailer\n<< /Size 6 /Root 1 0 R >>\nstartxref\n" + pdf.Length + "\n%%EOF\n";
         }
 
         /// <summary>Runs the code against the HTTP server stand-in serving <c>dir/web</c>: gives the paths it was asked for.</summary>
         List<string> webRequests(Action run)
         {
             Directory.CreateDirectory(dir + "/web");
-            File.WriteAllText(dir + "/web/rep8.pdf", "%PDF-1.4 stand-in");
+            File.WriteAllText(dir + "/web/rep8.pdf", onePagePdf("Web Eight"));
             List<string> log = new List<string>();
             ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Root + "/stubs/httpserver.py\" \"" + dir + "/web\"") { UseShellExecute = false, RedirectStandardOutput = true };
             using (Process p = Process.Start(psi))
@@ -308,7 +335,7 @@ namespace torrelio.Tests
         }
 
         [Fact]
-        public void WebReportDownloadsThePdfFromTheServerAndOpensIt()
+        public void WebReportDownloadsThePdfFromTheServerAndOpensOrPrintsIt()
         {
             TestDb.code("97", "RW8", "web", "Web", "rep8.pdf?no=%1%&nm=%2%", "", "1:0");
             string file = Path.GetTempPath() + "RW8_84.pdf";
@@ -317,8 +344,14 @@ namespace torrelio.Tests
             List<string> requests = webRequests(() => seen = respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RW8", true, list("N1", "A2"), true, "", "", "84"))));
             Assert.Equal(new[] { "HMSVCOMN_11" }, seen);
             Assert.Equal(new[] { "/rep8.pdf?no=A2&nm=N1" }, requests);
-            Assert.Equal("%PDF-1.4 stand-in", File.ReadAllText(file));
-            Assert.Equal(file, File.ReadAllLines(openLog).Single());
+            Assert.Equal(File.ReadAllText(dir + "/web/rep8.pdf"), File.ReadAllText(file));
+            Assert.Equal(file, opened().Single());
+            // not preview: printed
+            string pdf;
+            string[] pages = null;
+            webRequests(() => pages = printed(() => ReportCaller.outputReport("RW8", false, list("N1", "A2"), false, "", "", "84"), out pdf, out seen));
+            Assert.Contains("Web Eight", pages.Single());
+            Assert.Single(opened());
         }
 
         /// <summary>A Web report <paramref name="pid"/> asking the server for rep8.pdf?<paramref name="query"/> (%n% = slot idx[n-1]).</summary>
