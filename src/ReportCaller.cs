@@ -87,7 +87,7 @@ namespace torrelio
             int processId = FileUtil.execProcess("hmsrepboot.exe", argList.Replace("\u0008", " "));
 
 			// Launch failure is inferred from a process id of 0.
-			bool format = processId == 0;
+			bool format = processId != 0;
 
 			if (!format)
 			{

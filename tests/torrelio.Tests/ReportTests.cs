@@ -434,5 +434,20 @@ namespace torrelio.Tests
                 webRequests(() => Assert.True(ReportCaller.reportSeikyu("R8", "C1", new Hashtable { { "s_id", "88" } }, "nm", true, names, true, ref ok))));
             Assert.Equal(new[] { "Inv_nm.xlsx", "Inv2_nm.xlsx" }, names.Cast<string>());
         }
+
+        [Fact]
+        public void ExcelReportStartsRepbootWithAtArgumentsEvenWhenOpenXmlIsSet()
+        {
+            setting("reportOpenXML", "1");
+            TestDb.code("97", "RE8", "excel", "Excel");
+            string log = Path.GetDirectoryName(typeof(ReportCaller).Assembly.Location) + "/hmsrepboot.log";
+            File.Delete(log);
+            Assert.Equal(new[] { "HMSVCOMN_11" }, respond(DialogResult.Cancel, () => Assert.True(ReportCaller.outputReport("RE8", true, list("a"), true))));
+            Assert.Empty(respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RE8", true, list("a b", "", "c"), false))));
+            for (int i = 0; i < 100 && !File.Exists(log); i++) Thread.Sleep(100);
+            string[] line = File.ReadAllLines(log).Single().Split('\t');
+            Process.GetProcessById(int.Parse(line[0])).Kill();
+            Assert.Equal(new[] { "1", "RE8", "@a b", "@", "@c" }, line.Skip(1));
+        }
     }
 }
