@@ -206,7 +206,7 @@ namespace torrelio.Tests
             // the vector template: the row's value in its temporary SVG, the stamp image (black) drawn in its place
             string svg = Directory.GetFiles(Path.GetTempPath(), "*_RD8_1.svg").OrderBy(f => File.GetLastWriteTime(f)).Last();
             Assert.Contains(">Tokui One<", File.ReadAllText(svg));
-            Assert.True(darkPixels(pdf, 60, 180, 60, 60) > 2000);
+            Assert.True(darkPixels(pdf, 40, 130, 60, 60) > 3000);
             Assert.Equal(0, darkPixels(pdf, 250, 250, 60, 40));
         }
 
