@@ -102,6 +102,8 @@ namespace torrelio.Tests
         static string[] printed(Action run, out string pdf, out List<string> seen)
         {
             Directory.CreateDirectory(PdfDir);
+            // earlier jobs (e.g. the Web reports' lp) finish first
+            for (int i = 0; i < 150 && tool("lpstat", "-o").Trim().Length > 0; i++) Thread.Sleep(200);
             HashSet<string> before = new HashSet<string>(Directory.GetFiles(PdfDir));
             seen = respond(DialogResult.OK, run);
             pdf = null;
