@@ -310,9 +310,14 @@ namespace torrelio.Tests
             return pdf + xref + "trailer\n<< /Size 6 /Root 1 0 R >>\nstartxref\n" + pdf.Length + "\n%%EOF\n";
         }
 
-        /// <summary>Runs the code against the HTTP server stand-in serving <c>dir/web</c>: gives the paths it was asked for.</summary>
+        /// <summary>
+        /// Runs the code against the HTTP server stand-in serving <c>dir/web</c>: gives the paths it was asked for.
+        /// System.Web (ServerUtil) may put its own configuration system in place: the one in use before is put back.
+        /// </summary>
         List<string> webRequests(Action run)
         {
+            FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+            object config = configSystem.GetValue(null);
             Directory.CreateDirectory(dir + "/web");
             File.WriteAllText(dir + "/web/rep8.pdf", onePagePdf("Web Eight"));
             List<string> log = new List<string>();
@@ -331,6 +336,7 @@ namespace torrelio.Tests
                 {
                     p.Kill();
                     p.WaitForExit(5000);
+                    configSystem.SetValue(null, config);
                 }
             }
             lock (log) return new List<string>(log);
