@@ -43,6 +43,7 @@ namespace torrelio.Tests
 
         public void Dispose()
         {
+            idle();
             setting("configPath", "");
             setting("outputPath", "");
             setting("reportOpenXML", "");
@@ -102,8 +103,7 @@ namespace torrelio.Tests
         static string[] printed(Action run, out string pdf, out List<string> seen)
         {
             Directory.CreateDirectory(PdfDir);
-            // earlier jobs (e.g. the Web reports' lp) finish first
-            for (int i = 0; i < 150 && tool("lpstat", "-o").Trim().Length > 0; i++) Thread.Sleep(200);
+            idle();
             HashSet<string> before = new HashSet<string>(Directory.GetFiles(PdfDir));
             seen = respond(DialogResult.OK, run);
             pdf = null;
@@ -126,6 +126,12 @@ namespace torrelio.Tests
             for (int i = 0; i < 50 && !File.Exists(openLog); i++) Thread.Sleep(100);
             Thread.Sleep(100);
             return File.Exists(openLog) ? File.ReadAllLines(openLog) : new string[0];
+        }
+
+        /// <summary>Waits (at most 30 s) until the print jobs sent so far (e.g. by the Web reports' lp) are done.</summary>
+        static void idle()
+        {
+            for (int i = 0; i < 150 && tool("lpstat", "-o").Trim().Length > 0; i++) Thread.Sleep(200);
         }
 
         static string tool(string exe, string args)
