@@ -21,7 +21,7 @@ namespace torrelio
         }
 
         /// <summary>
-        /// 検索結果を列名をキーとする Hashtable の一覧にする
+        /// 検索結果を列名をキーとする Hashtable の一覧にする (NULL は null)
         /// </summary>
         public static ArrayList readRows(NpgsqlCommand cmd)
         {
@@ -33,7 +33,7 @@ namespace torrelio
                     Hashtable row = new Hashtable();
                     for (int i = 0; i < reader.FieldCount; i++)
                     {
-                        row[reader.GetName(i)] = reader.GetValue(i);
+                        row[reader.GetName(i)] = reader.IsDBNull(i) ? null : reader.GetValue(i);
                     }
                     list.Add(row);
                 }

@@ -11,8 +11,8 @@ namespace torrelio
     {
         /// <summary>
         /// Any existing file is deleted first, even if read-only. This also happens when oStamp is
-        /// null (or DBNull, as a database row holds an empty column), which then returns false and
-        /// leaves no file. oStamp must be a byte[], null or DBNull, or the cast throws.
+        /// null, which then returns false and leaves no file. oStamp must be a byte[] or null, or
+        /// the cast throws.
         /// </summary>
         public static bool outputImageFile(string fileName, object oStamp)
         {
@@ -25,7 +25,7 @@ namespace torrelio
                     fileInfo.Delete();
                 }
 
-                byte[] imgByte = oStamp is DBNull ? null : (byte[])oStamp;
+                byte[] imgByte = (byte[])oStamp;
                 if (null == imgByte)
                 {
                     return false;

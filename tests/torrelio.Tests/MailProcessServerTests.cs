@@ -202,11 +202,21 @@ namespace torrelio.Tests
             ProcessUtil pu = new ProcessUtil();
             pu.execProcess("P01", "a b");
             pu.execProcess("P02", null);
-            for (int i = 0; i < 200 && LogLines("hmsboot").Length < 2; i++) Thread.Sleep(50);
-            string[][] started = LogLines("hmsboot").Select(l => l.Split('\t')).OrderBy(l => l[2]).ToArray();
-            Assert.Equal(new[] { "user5", "P01", "a", "b" }, started[0].Skip(1));
-            Assert.Equal(new[] { "user5", "P02" }, started[1].Skip(1));
-            Assert.True(pu.closeProcess());
+            string[][] started = new string[0][];
+            try
+            {
+                for (int i = 0; i < 200 && started.Length < 2; i++)
+                {
+                    Thread.Sleep(50);
+                    started = LogLines("hmsboot").Select(l => l.Split('\t')).Where(l => l.Length > 2).OrderBy(l => l[2]).ToArray();
+                }
+                Assert.Equal(new[] { "user5", "P01", "a", "b" }, started[0].Skip(1));
+                Assert.Equal(new[] { "user5", "P02" }, started[1].Skip(1));
+            }
+            finally
+            {
+                Assert.True(pu.closeProcess());
+            }
             for (int i = 0; i < 100 && started.Any(l => Running(int.Parse(l[0]))); i++) Thread.Sleep(50);
             Assert.False(started.Any(l => Running(int.Parse(l[0]))));
 
