@@ -16,18 +16,11 @@ namespace hmsstub
             string self = typeof(Boot).Assembly.Location;
             string log = Path.Combine(Path.GetDirectoryName(self), Path.GetFileNameWithoutExtension(self) + ".log");
             string line = Process.GetCurrentProcess().Id + "\t" + string.Join("\t", args) + Environment.NewLine;
-            for (int i = 0; ; i++)
+            // One write in append mode, shared: two instances started together never lock each other out.
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(line);
+            using (FileStream fs = new FileStream(log, FileMode.Append, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete))
             {
-                try
-                {
-                    File.AppendAllText(log, line);
-                    break;
-                }
-                catch (IOException)
-                {
-                    if (i == 50) throw;
-                    Thread.Sleep(20);
-                }
+                fs.Write(bytes, 0, bytes.Length);
             }
             Thread.Sleep(TimeSpan.FromMinutes(10));
         }
