@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -25,7 +24,7 @@ namespace torrelio
 
         protected virtual ISearchForm getSearchForm(string p) { return null; }
 
-        // ================================================================ 画面・項目 (issue 6)
+        // ---------------------------------------------------------------- 画面・項目
 
         /// <summary>
         /// 初期処理: 画面タイトルの上書き (区分 92)
@@ -188,11 +187,7 @@ namespace torrelio
             oForm.Cursor = Cursors.Default;
         }
 
-        // ---------------------------------------------------------------- end of the issue 6 block
-
-
-
-        // ================================================================ セッション・スクリプト・一覧 (issue 7)
+        // ---------------------------------------------------------------- セッション・スクリプト・一覧
 
         /// <summary>
         /// このロジックだけのセッション文字列
@@ -663,7 +658,5 @@ namespace torrelio
         {
             oForm.ShowDialog();
         }
-
-        // ---------------------------------------------------------------- end of the issue 7 block
     }
 }
