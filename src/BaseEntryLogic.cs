@@ -313,6 +313,31 @@ namespace torrelio
         }
 
         /// <summary>
+        /// 一つのトランザクションで work を実行し、true なら確定、false か例外なら取り消す
+        /// </summary>
+        private bool runInTran(Func<bool> work)
+        {
+            bool ok = false;
+            beginTran();
+            try
+            {
+                ok = work();
+                if (ok)
+                {
+                    commitTran();
+                }
+            }
+            finally
+            {
+                if (!ok)
+                {
+                    rollbackTran();
+                }
+            }
+            return ok;
+        }
+
+        /// <summary>
         /// 登録: 入力とキーを写し checkPrepareSave、確認 (HMSVCOMN_01) の後、一つのトランザクションで
         /// 節 insert (新規) か update と updateCustom を実行する
         /// </summary>
@@ -332,24 +357,7 @@ namespace torrelio
                 return false;
             }
             bool newContinue = isNewContinue();
-            bool ok = false;
-            beginTran();
-            try
-            {
-                ok = updateScript(thisForm.entryMode == EntryInf.MODE.NEW ? "insert" : "update") && updateCustom();
-                if (ok)
-                {
-                    commitTran();
-                }
-            }
-            finally
-            {
-                if (!ok)
-                {
-                    rollbackTran();
-                }
-            }
-            if (!ok)
+            if (!runInTran(() => updateScript(thisForm.entryMode == EntryInf.MODE.NEW ? "insert" : "update") && updateCustom()))
             {
                 return false;
             }
@@ -390,24 +398,7 @@ namespace torrelio
             }
             setInput();
             thisForm.setKeys();
-            bool ok = false;
-            beginTran();
-            try
-            {
-                ok = updateScript("delete");
-                if (ok)
-                {
-                    commitTran();
-                }
-            }
-            finally
-            {
-                if (!ok)
-                {
-                    rollbackTran();
-                }
-            }
-            if (!ok)
+            if (!runInTran(() => updateScript("delete")))
             {
                 return false;
             }

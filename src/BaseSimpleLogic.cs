@@ -531,8 +531,7 @@ namespace torrelio
                 {
                     if (row.ContainsKey(col.Name))
                     {
-                        object value = row[col.Name];
-                        gridRow.Cells[col.Index].Value = (value == DBNull.Value) ? null : value;
+                        gridRow.Cells[col.Index].Value = row[col.Name];
                     }
                 }
                 oGrid.Rows.Add(gridRow);

@@ -25,13 +25,7 @@ namespace torrelio.Tests
 
         public void Dispose()
         {
-            foreach (Form f in UiTestHelper.openForms())
-            {
-                if (f is T7Entry) ((T7Entry)f).Logic.setChangeFlg(false);
-                f.Close();
-            }
             Kit.teardown();
-            Assert.Empty(Kit.Unanswered);
         }
 
         [Fact]

@@ -20,13 +20,7 @@ namespace torrelio.Tests
 
         public void Dispose()
         {
-            foreach (Form f in UiTestHelper.openForms())
-            {
-                if (f is T7Entry) ((T7Entry)f).Logic.setChangeFlg(false);
-                f.Close();
-            }
             Kit.teardown();
-            Assert.Empty(Kit.Unanswered);
         }
 
         /// <summary>In the open list: search with name, choose the rows, F1 (or a double click when

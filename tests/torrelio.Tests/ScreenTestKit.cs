@@ -19,14 +19,21 @@ namespace torrelio.Tests
     {
         public static readonly string Dir = Path.Combine(Path.GetTempPath(), "t7scripts");
 
-        /// <summary>Stops the watchdog; puts configPath back as the config file has it.</summary>
+        /// <summary>Closes the open forms (dropping an entry's changes), stops the watchdog, puts configPath
+        /// back as the config file has it; no message box may have been left unanswered.</summary>
         public static void teardown()
         {
+            foreach (Form f in UiTestHelper.openForms())
+            {
+                if (f is T7Entry) ((T7Entry)f).Logic.setChangeFlg(false);
+                f.Close();
+            }
             watchdog.Stop();
             watchdog.Dispose();
             watchdog = null;
             seen.Clear();
             setConfig("configPath", "");
+            Xunit.Assert.Empty(Unanswered);
         }
 
         /// <summary>Sets an appSetting in the configuration Mono's ConfigurationManager holds.</summary>
