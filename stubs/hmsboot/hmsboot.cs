@@ -16,11 +16,24 @@ namespace hmsstub
             string self = typeof(Boot).Assembly.Location;
             string log = Path.Combine(Path.GetDirectoryName(self), Path.GetFileNameWithoutExtension(self) + ".log");
             string line = Process.GetCurrentProcess().Id + "\t" + string.Join("\t", args) + Environment.NewLine;
-            // One write in append mode, shared: two instances started together never lock each other out.
+            // Mono's append mode only seeks to the end, so two instances started together would write
+            // over each other: a lock file, made only when absent, lets one append at a time.
             byte[] bytes = System.Text.Encoding.UTF8.GetBytes(line);
-            using (FileStream fs = new FileStream(log, FileMode.Append, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete))
+            for (int i = 0; ; i++)
             {
-                fs.Write(bytes, 0, bytes.Length);
+                try
+                {
+                    using (new FileStream(log + ".lock", FileMode.CreateNew, FileAccess.Write, FileShare.None, 1, FileOptions.DeleteOnClose))
+                    using (FileStream fs = new FileStream(log, FileMode.Append, FileAccess.Write, FileShare.ReadWrite | FileShare.Delete))
+                    {
+                        fs.Write(bytes, 0, bytes.Length);
+                    }
+                    break;
+                }
+                catch (IOException) when (i < 200)
+                {
+                    Thread.Sleep(25);
+                }
             }
             Thread.Sleep(TimeSpan.FromMinutes(10));
         }
