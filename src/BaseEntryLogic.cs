@@ -97,10 +97,7 @@ namespace torrelio
             {
                 foreach (DictionaryEntry ent in initValues)
                 {
-                    if (thisForm.getControl((string)ent.Key) != null)
-                    {
-                        setFieldString((string)ent.Key, (string)ent.Value);
-                    }
+                    setFieldString((string)ent.Key, (string)ent.Value);
                 }
             }
             finally
@@ -134,12 +131,25 @@ namespace torrelio
             {
                 return;
             }
+            enterNew(true);
+            changeFlg = false;
+            thisForm.focusFirstObject();
+        }
+
+        /// <summary>
+        /// 新規モードにする (clear なら画面もクリア)。キーはクリアして入力可、行追加可にして beginEntryNew
+        /// </summary>
+        private void enterNew(bool clear)
+        {
             changeLocked = true;
             try
             {
                 thisForm.entryMode = EntryInf.MODE.NEW;
                 thisForm.refMode = EntryInf.REFMODE.NEW;
-                clearForm();
+                if (clear)
+                {
+                    clearForm();
+                }
                 thisForm.clearNewKey();
                 setGridAddMode(true);
                 thisForm.lockControls(false, true, needKeyLock());
@@ -149,8 +159,6 @@ namespace torrelio
             {
                 changeLocked = false;
             }
-            changeFlg = false;
-            thisForm.focusFirstObject();
         }
 
         /// <summary>
@@ -195,20 +203,7 @@ namespace torrelio
         /// </summary>
         public void copyNew()
         {
-            changeLocked = true;
-            try
-            {
-                thisForm.entryMode = EntryInf.MODE.NEW;
-                thisForm.refMode = EntryInf.REFMODE.NEW;
-                thisForm.clearNewKey();
-                setGridAddMode(true);
-                thisForm.lockControls(false, true, needKeyLock());
-                beginEntryNew();
-            }
-            finally
-            {
-                changeLocked = false;
-            }
+            enterNew(false);
             // 写した内容はまだ登録されていない
             changeFlg = true;
             thisForm.focusFirstObject();
@@ -257,7 +252,7 @@ namespace torrelio
                     }
                     else if (!String.IsNullOrEmpty(ctl.Name) && row.ContainsKey(ctl.Name))
                     {
-                        setFieldString(ctl.Name, DbUtil.getDbString(row[ctl.Name]));
+                        BaseForm.setValue(ctl, DbUtil.getDbString(row[ctl.Name]));
                     }
                 }
                 thisForm.entryMode = EntryInf.MODE.UPD;

@@ -29,10 +29,7 @@ namespace torrelio
             {
                 foreach (DictionaryEntry ent in thisForm.initValues)
                 {
-                    if (thisForm.getControl((string)ent.Key) != null)
-                    {
-                        setFieldString((string)ent.Key, (string)ent.Value);
-                    }
+                    setFieldString((string)ent.Key, (string)ent.Value);
                 }
             }
         }

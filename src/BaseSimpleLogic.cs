@@ -232,7 +232,7 @@ namespace torrelio
                 if (String.IsNullOrEmpty(ctl.Name)) continue;
                 if (ctl is TextBoxBase || ctl is BaseLabel || ctl is ComboBox || ctl is CheckBox || ctl is RadioButton)
                 {
-                    setSessionLocalString(ctl.Name, getFieldString(ctl.Name));
+                    setSessionLocalString(ctl.Name, BaseForm.getValue(ctl));
                 }
             }
         }
