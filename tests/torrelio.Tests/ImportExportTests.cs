@@ -163,26 +163,6 @@ delete from m_hanyo where han_cd like 'EXP1%';");
             TestDb.code("99", "exp-view", "0");
         }
 
-        /// <summary>Runs act while a timer answers every message box with OK; returns their captions.</summary>
-        static string answerMessages(Action act)
-        {
-            string seen = "";
-            Timer t = new Timer();
-            t.Interval = 50;
-            t.Tick += (s, e) =>
-            {
-                foreach (Form m in new ArrayList(Application.OpenForms))
-                {
-                    seen += m.Text + ";";
-                    m.DialogResult = DialogResult.OK;
-                }
-            };
-            t.Start();
-            try { act(); }
-            finally { t.Stop(); t.Dispose(); }
-            return seen;
-        }
-
         [Fact]
         public void OutputFromDbWritesCsvWithQuotesHeaderAndEncoding()
         {
@@ -210,7 +190,7 @@ delete from m_hanyo where han_cd like 'EXP1%';");
             exportSetup("");
             string f = Path.Combine(dir, "out.xlsx");
             bool ok = false;
-            Assert.Equal("HMSVCOMN_12;", answerMessages(() => ok = ExportUtil.outputFromDb(logic(), true, "EXP1", "and cd <> 'X'", f)));
+            Assert.Equal(new[] { "HMSVCOMN_12" }, UiTestHelper.respond(DialogResult.OK, () => ok = ExportUtil.outputFromDb(logic(), true, "EXP1", "and cd <> 'X'", f)));
             Assert.True(ok);
             using (XLWorkbook wb = new XLWorkbook(f))
             {
@@ -236,21 +216,18 @@ delete from m_hanyo where han_cd like 'EXP1%';");
 
             // an empty result: "no data" message, false, no file
             string none = Path.Combine(dir, "none.xlsx");
-            Assert.Equal("HMSVCOMN_05;", answerMessages(() => ok = ExportUtil.outputFromDb(logic(), true, "EXP1", "and cd = 'none'", none)));
+            Assert.Equal(new[] { "HMSVCOMN_05" }, UiTestHelper.respond(DialogResult.OK, () => ok = ExportUtil.outputFromDb(logic(), true, "EXP1", "and cd = 'none'", none)));
             Assert.False(ok);
             Assert.False(File.Exists(none));
 
             // "exp-view" 1: the file is opened (stubs/xdg-open records it) instead of the done message
             TestDb.code("99", "exp-view", "1");
-            DirectoryInfo d = new DirectoryInfo(Path.GetDirectoryName(typeof(ExportUtil).Assembly.Location));
-            while (!File.Exists(Path.Combine(d.FullName, "stubs", "xdg-open"))) d = d.Parent;
-            string path = Environment.GetEnvironmentVariable("PATH"), stubs = Path.Combine(d.FullName, "stubs");
-            if (!path.StartsWith(stubs)) Environment.SetEnvironmentVariable("PATH", stubs + ":" + path);
+            Kit.useStubs();
             string log = Path.Combine(dir, "open.log"), view = Path.Combine(dir, "view.xlsx");
             Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
             try
             {
-                Assert.Equal("", answerMessages(() => ok = ExportUtil.outputFromDb(logic(), true, "EXP1", "", view)));
+                Assert.Empty(UiTestHelper.respond(DialogResult.OK, () => ok = ExportUtil.outputFromDb(logic(), true, "EXP1", "", view)));
                 Assert.True(ok);
                 for (int i = 0; i < 100 && !File.Exists(log); i++) System.Threading.Thread.Sleep(50);
                 Assert.Equal(new[] { view }, File.ReadAllLines(log));
@@ -273,7 +250,7 @@ delete from m_hanyo where han_cd like 'EXP1%';");
             Environment.CurrentDirectory = dir;
             try
             {
-                Assert.Equal("HMSVCOMN_12;", answerMessages(() => ok = ExportUtil.doExport(null, f, null, l, "exp_list",
+                Assert.Equal(new[] { "HMSVCOMN_12" }, UiTestHelper.respond(DialogResult.OK, () => ok = ExportUtil.doExport(null, f, null, l, "exp_list",
                     new[] { "cd", "amt#", "name", "dt#d" }, "Code,Amount,Name,Date")));
             }
             finally { Environment.CurrentDirectory = cwd; form.Dispose(); }

@@ -21,16 +21,6 @@ namespace torrelio.Tests
     public class MailProcessServerTests
     {
         static readonly string LibDir = Path.GetDirectoryName(typeof(MailUtil).Assembly.Location);
-        static readonly string Stubs = FindStubs();
-
-        static string FindStubs()
-        {
-            for (DirectoryInfo d = new DirectoryInfo(LibDir); d != null; d = d.Parent)
-            {
-                if (File.Exists(Path.Combine(d.FullName, "stubs", "httpserver.py"))) return Path.Combine(d.FullName, "stubs");
-            }
-            throw new DirectoryNotFoundException("stubs");
-        }
 
         /// <summary>
         /// A python3 server started by a test (killed on Dispose); its stdout lines are collected.
@@ -236,8 +226,7 @@ namespace torrelio.Tests
         [Fact]
         public void ExecShowReportAppOpensFileThroughDesktop()
         {
-            string path = Environment.GetEnvironmentVariable("PATH");
-            if (!path.StartsWith(Stubs)) Environment.SetEnvironmentVariable("PATH", Stubs + ":" + path);
+            Kit.useStubs();
             string log = Path.Combine(Path.GetTempPath(), "h5open.log");
             File.Delete(log);
             Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
@@ -251,7 +240,7 @@ namespace torrelio.Tests
         /// <summary>The HTTP stand-in on a free port serving dir; ServerUtil points at it.</summary>
         static Server StartHttp(string dir, string idPass)
         {
-            Server s = new Server("\"" + Path.Combine(Stubs, "httpserver.py") + "\" \"" + dir + "\" 0 " + idPass);
+            Server s = new Server("\"" + Path.Combine(Kit.Stubs, "httpserver.py") + "\" \"" + dir + "\" 0 " + idPass);
             string port = s.WaitFor(l => l.Length > 0)[0].Split(' ')[1];
             ServerUtil.gstrServerURL = "http://127.0.0.1:" + port + "/";
             ServerUtil.gstrBasicId = string.Empty;

@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using ClosedXML.Excel;
 using Xunit;
 using torrelio;
-using Timer = System.Windows.Forms.Timer;
 
 namespace torrelio.Tests
 {
@@ -23,7 +22,6 @@ namespace torrelio.Tests
     /// </summary>
     public class ReportTests : IDisposable
     {
-        static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
         static readonly string PdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "/root", "PDF");
         readonly string dir = Path.Combine(Path.GetTempPath(), "rep8_" + Guid.NewGuid().ToString("N"));
         readonly string openLog;
@@ -32,68 +30,20 @@ namespace torrelio.Tests
         {
             Directory.CreateDirectory(dir);
             openLog = dir + "/xdg-open.log";
-            setting("configPath", dir);
-            setting("outputPath", dir + "/");
-            setting("reportOpenXML", "");
+            Kit.setConfig("configPath", dir);
+            Kit.setConfig("outputPath", dir + "/");
+            Kit.setConfig("reportOpenXML", "");
             Environment.SetEnvironmentVariable("XDG_OPEN_LOG", openLog);
-            string path = Environment.GetEnvironmentVariable("PATH");
-            if (!path.StartsWith(Root + "/stubs:")) Environment.SetEnvironmentVariable("PATH", Root + "/stubs:" + path);
+            Kit.useStubs();
             TestDb.exec("delete from m_hanyo where mst_kbn in ('97', '98', 'R8', 'printer') or (mst_kbn = '92' and han_cd like 'RW8%')");
         }
 
         public void Dispose()
         {
             idle();
-            setting("configPath", "");
-            setting("outputPath", "");
-            setting("reportOpenXML", "");
-        }
-
-        /// <summary>
-        /// Changes one appSettings value in memory (Dispose puts the empty values back). Mono reads the config
-        /// file once and keeps it in its config system's "cfg"; RefreshSection does not read it again.
-        /// </summary>
-        static void setting(string key, string value)
-        {
-            ConfigUtil.getAppConfig(key);
-            object cs = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            Configuration cfg = (Configuration)cs.GetType().GetField("cfg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cs);
-            cfg.AppSettings.Settings[key].Value = value;
-        }
-
-        /// <summary>
-        /// Runs the code while a timer answers what it opens: a message box (its caption is the message id) gets
-        /// <paramref name="press"/>, the printer dialog gets the printer "PDF" and F2. Gives the windows seen, in order.
-        /// </summary>
-        static List<string> respond(DialogResult press, Action run)
-        {
-            List<string> seen = new List<string>();
-            HashSet<Form> done = new HashSet<Form>();
-            Timer t = new Timer { Interval = 100 };
-            t.Tick += (s, e) =>
-            {
-                List<Form> forms = new List<Form>();
-                foreach (Form f in Application.OpenForms) forms.Add(f);
-                foreach (Form f in forms)
-                {
-                    if (!f.Visible || !done.Add(f)) continue;
-                    if (f is SelectPrinterForm)
-                    {
-                        seen.Add("printer");
-                        ComboBox cb = (ComboBox)f.Controls["printerName"];
-                        cb.SelectedIndex = cb.Items.IndexOf("PDF");
-                        ((Button)f.Controls["btnF02"]).PerformClick();
-                    }
-                    else
-                    {
-                        seen.Add(f.Text);
-                        f.DialogResult = press;
-                    }
-                }
-            };
-            t.Start();
-            try { run(); } finally { t.Dispose(); }
-            return seen;
+            Kit.setConfig("configPath", "");
+            Kit.setConfig("outputPath", "");
+            Kit.setConfig("reportOpenXML", "");
         }
 
         /// <summary>
@@ -105,7 +55,7 @@ namespace torrelio.Tests
             Directory.CreateDirectory(PdfDir);
             idle();
             HashSet<string> before = new HashSet<string>(Directory.GetFiles(PdfDir));
-            seen = respond(DialogResult.OK, run);
+            seen = UiTestHelper.respond(DialogResult.OK, run);
             pdf = null;
             long size = -1;
             for (int i = 0; i < 300; i++)
@@ -250,10 +200,10 @@ namespace torrelio.Tests
             TestDb.code("97", "RD8", "direct", "Direct", "w_rep8", "fnc_rep8", "0:1");
             TestDb.exec("delete from w_rep8");
             // cancelled confirmation: nothing run, no printer dialog
-            Assert.Equal(new[] { "HMSVCOMN_11" }, respond(DialogResult.Cancel, () => Assert.True(ReportCaller.outputReport("RD8", false, list("D1", "D9"), true))));
+            Assert.Equal(new[] { "HMSVCOMN_11" }, UiTestHelper.respond(DialogResult.Cancel, () => Assert.True(ReportCaller.outputReport("RD8", false, list("D1", "D9"), true))));
             Assert.Empty(TestDb.rows("select * from w_rep8"));
             // no rows: HMSVCOMN_05 and no printer dialog
-            Assert.Equal(new[] { "HMSVCOMN_05" }, respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RD8", false, list("X1", "X9"), false, "", "", "83"))));
+            Assert.Equal(new[] { "HMSVCOMN_05" }, UiTestHelper.respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RD8", false, list("X1", "X9"), false, "", "", "83"))));
         }
 
         [Fact]
@@ -288,13 +238,13 @@ namespace torrelio.Tests
             File.Delete(saved);
 
             // preview: the filled copy is opened; setting reportOpenXML = "1" routes a report of no kind here too
-            setting("reportOpenXML", "1");
+            Kit.setConfig("reportOpenXML", "1");
             TestDb.code("97", "RX8", "openxml", "");
-            Assert.Empty(respond(DialogResult.OK, () => ReportCaller.outputReport("RX8", true, list("P", "Q", "R"), false)));
+            Assert.Empty(UiTestHelper.respond(DialogResult.OK, () => ReportCaller.outputReport("RX8", true, list("P", "Q", "R"), false)));
             saved = Directory.GetFiles(dir, "RX8_*.xlsx").Single();
             Assert.Equal(saved, opened().Single());
             // no template: HMSVCOMN_05
-            Assert.Equal(new[] { "HMSVCOMN_05" }, respond(DialogResult.OK, () => ReportCaller.outputReport("RX9", true, list("P"), false)));
+            Assert.Equal(new[] { "HMSVCOMN_05" }, UiTestHelper.respond(DialogResult.OK, () => ReportCaller.outputReport("RX9", true, list("P"), false)));
         }
 
         /// <summary>A one-page PDF showing <paramref name="text"/>.</summary>
@@ -327,7 +277,7 @@ namespace torrelio.Tests
             Directory.CreateDirectory(dir + "/web");
             File.WriteAllText(dir + "/web/rep8.pdf", onePagePdf("Web Eight"));
             List<string> log = new List<string>();
-            ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Root + "/stubs/httpserver.py\" \"" + dir + "/web\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Kit.Stubs + "/httpserver.py\" \"" + dir + "/web\"") { UseShellExecute = false, RedirectStandardOutput = true };
             using (Process p = Process.Start(psi))
             {
                 try
@@ -355,7 +305,7 @@ namespace torrelio.Tests
             string file = Path.GetTempPath() + "RW8_84.pdf";
             File.Delete(file);
             List<string> seen = null;
-            List<string> requests = webRequests(() => seen = respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RW8", true, list("N1", "A2"), true, "", "", "84"))));
+            List<string> requests = webRequests(() => seen = UiTestHelper.respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RW8", true, list("N1", "A2"), true, "", "", "84"))));
             Assert.Equal(new[] { "HMSVCOMN_11" }, seen);
             Assert.Equal(new[] { "/rep8.pdf?no=A2&nm=N1" }, requests);
             Assert.Equal(File.ReadAllText(dir + "/web/rep8.pdf"), File.ReadAllText(file));
@@ -377,7 +327,7 @@ namespace torrelio.Tests
         [Fact]
         public void UriDenExpandsTheComboAndCallsEachLayoutsReportsWithItsNames()
         {
-            setting("outputPath", "");
+            Kit.setConfig("outputPath", "");
             webReport("RW8U", "r=U&k=%1%&f=%2%&d=%3%&p=%4%&o=%5%", "5:6:47:48:8");
             webReport("RW8V", "r=V&k=%1%&f=%2%&d=%3%&p=%4%&o=%5%", "5:6:47:48:8");
             TestDb.code("R8", "K1", "K1", "combo L1,L2");
@@ -398,7 +348,7 @@ namespace torrelio.Tests
         [Fact]
         public void SirDenCallsEachReportWithItsKindAndShoriAndRefusesAnUnknownKind()
         {
-            setting("outputPath", "");
+            Kit.setConfig("outputPath", "");
             webReport("RW8S", "r=S&k=%1%&f=%2%&s=%3%&d=%4%", "5:6:7:32");
             TestDb.code("R8", "S1", "SirKind", "RW8S", "RW8S:Other:Sh2", "", "", "", "Sh1", "", "", "", "pdf");
             TestDb.code("92", "RW8S", "Buy");
@@ -428,7 +378,7 @@ namespace torrelio.Tests
         [Fact]
         public void SeikyuPrintsUriDenLinkedLayoutsAsSlipsAndTheOthersWithItsOwnList()
         {
-            setting("outputPath", "");
+            Kit.setConfig("outputPath", "");
             webReport("RW8U", "r=U&k=%1%&f=%2%&d=%3%&p=%4%", "5:6:47:48");
             webReport("RW8C", "r=C&s=%1%&n=%2%&h=%3%&d=%4%", "0:1:2:10");
             webReport("RW8D", "r=D&a=%1%&b=%2%&c=%3%&e=%4%&g=%5%", "5:6:7:9:10");
@@ -452,12 +402,12 @@ namespace torrelio.Tests
         [Fact]
         public void ExcelReportStartsRepbootWithAtArgumentsEvenWhenOpenXmlIsSet()
         {
-            setting("reportOpenXML", "1");
+            Kit.setConfig("reportOpenXML", "1");
             TestDb.code("97", "RE8", "excel", "Excel");
             string log = Path.GetDirectoryName(typeof(ReportCaller).Assembly.Location) + "/hmsrepboot.log";
             File.Delete(log);
-            Assert.Equal(new[] { "HMSVCOMN_11" }, respond(DialogResult.Cancel, () => Assert.True(ReportCaller.outputReport("RE8", true, list("a"), true))));
-            Assert.Empty(respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RE8", true, list("a b", "", "c"), false))));
+            Assert.Equal(new[] { "HMSVCOMN_11" }, UiTestHelper.respond(DialogResult.Cancel, () => Assert.True(ReportCaller.outputReport("RE8", true, list("a"), true))));
+            Assert.Empty(UiTestHelper.respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RE8", true, list("a b", "", "c"), false))));
             for (int i = 0; i < 100 && !File.Exists(log); i++) Thread.Sleep(100);
             string[] line = File.ReadAllLines(log).Single().Split('\t');
             Process.GetProcessById(int.Parse(line[0])).Kill();

@@ -13,11 +13,31 @@ namespace torrelio.Tests
 {
     /// <summary>
     /// Screens as an application writes them (list, entry, maintenance) over the t7_item / t7_line
-    /// tables, their script files under a temporary configPath, and the UI steps the tests use.
+    /// tables, their script files under a temporary configPath, and the UI steps the tests use; the
+    /// settings and the stubs/ folder that every test file shares.
     /// </summary>
     public static class Kit
     {
         public static readonly string Dir = Path.Combine(Path.GetTempPath(), "t7scripts");
+
+        /// <summary>The project's stubs/ folder, found upward from the library's folder.</summary>
+        public static readonly string Stubs = findStubs();
+
+        private static string findStubs()
+        {
+            for (DirectoryInfo d = new DirectoryInfo(Path.GetDirectoryName(typeof(BaseForm).Assembly.Location)); d != null; d = d.Parent)
+            {
+                if (File.Exists(Path.Combine(d.FullName, "stubs", "httpserver.py"))) return Path.Combine(d.FullName, "stubs");
+            }
+            throw new DirectoryNotFoundException("stubs");
+        }
+
+        /// <summary>Puts stubs/ first on PATH, so the library starts the stand-ins (xdg-open, lp's printer).</summary>
+        public static void useStubs()
+        {
+            string path = Environment.GetEnvironmentVariable("PATH");
+            if (!path.StartsWith(Stubs)) Environment.SetEnvironmentVariable("PATH", Stubs + ":" + path);
+        }
 
         /// <summary>Closes the open forms (dropping an entry's changes), stops the watchdog, puts configPath
         /// back as the config file has it; no message box may have been left unanswered.</summary>

@@ -137,6 +137,41 @@ namespace torrelio.Tests
             };
         }
 
+        /// <summary>
+        /// Runs the code while a timer answers what it opens: a message box (its caption is the message id) gets
+        /// <paramref name="press"/>, the printer dialog gets the printer "PDF" and F2. Gives the windows seen, in order.
+        /// </summary>
+        public static List<string> respond(DialogResult press, Action run)
+        {
+            List<string> seen = new List<string>();
+            HashSet<Form> done = new HashSet<Form>();
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                List<Form> forms = new List<Form>();
+                foreach (Form f in Application.OpenForms) forms.Add(f);
+                foreach (Form f in forms)
+                {
+                    if (!f.Visible || !done.Add(f)) continue;
+                    if (f is SelectPrinterForm)
+                    {
+                        seen.Add("printer");
+                        ComboBox cb = (ComboBox)f.Controls["printerName"];
+                        cb.SelectedIndex = cb.Items.IndexOf("PDF");
+                        ((Button)f.Controls["btnF02"]).PerformClick();
+                    }
+                    else
+                    {
+                        seen.Add(f.Text);
+                        f.DialogResult = press;
+                    }
+                }
+            };
+            t.Start();
+            try { run(); } finally { t.Dispose(); }
+            return seen;
+        }
+
         /// <summary>The newest open window of type T (or null).</summary>
         public static T find<T>() where T : Form
         {
