@@ -137,7 +137,8 @@ namespace torrelio
         }
 
         /// <summary>
-        /// 新規モードにする (clear なら画面もクリア)。キーはクリアして入力可、行追加可にして beginEntryNew
+        /// 新規モードにする (clear なら画面もクリア)。キーはクリアして入力可、行追加可にして
+        /// beginEntryNone (refMode NEW)、beginEntryNew の順に呼ぶ
         /// </summary>
         private void enterNew(bool clear)
         {
@@ -153,11 +154,29 @@ namespace torrelio
                 thisForm.clearNewKey();
                 setGridAddMode(true);
                 thisForm.lockControls(false, true, needKeyLock());
+                beginEntryNone();
                 beginEntryNew();
             }
             finally
             {
                 changeLocked = false;
+            }
+        }
+
+        /// <summary>
+        /// プログラムが一覧を埋めるのは変更としない (利用者のセル編集だけが変更)
+        /// </summary>
+        protected override void searchGrid(string listFieldId, bool showMessage, bool option)
+        {
+            bool locked = changeLocked;
+            changeLocked = true;
+            try
+            {
+                base.searchGrid(listFieldId, showMessage, option);
+            }
+            finally
+            {
+                changeLocked = locked;
             }
         }
 

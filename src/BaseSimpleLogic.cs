@@ -511,7 +511,7 @@ namespace torrelio
         /// <param name="listFieldId">一覧 (節の名)</param>
         /// <param name="showMessage">0件なら HMSVCOMN_05 を出す</param>
         /// <param name="option">(使わない)</param>
-        protected void searchGrid(string listFieldId, bool showMessage, bool option)
+        protected virtual void searchGrid(string listFieldId, bool showMessage, bool option)
         {
             BaseGrid oGrid = (BaseGrid)thisForm.getControl(listFieldId);
             ArrayList rows = selectScriptList(listFieldId);

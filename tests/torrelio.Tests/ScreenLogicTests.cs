@@ -176,6 +176,9 @@ namespace torrelio.Tests
             e.Logic.setListFieldFocus("grdList", 1, "part");
             Assert.Equal(new[] { "削除します。よろしいですか？" }, Kit.msgs(() => Kit.press(e, "btnSF06"), OK));
             Assert.Equal("stem,seed", Kit.cells(e.Grid, "part"));
+            e.Logic.setChangeFlg(false);
+            e.Close();
+
             // F8: the lines of the chosen .xlsx (from row 2) replace the stored ones
             string xlsx = Path.Combine(Kit.Dir, "lines.xlsx");
             using (XLWorkbook wb = new XLWorkbook())
@@ -187,22 +190,34 @@ namespace torrelio.Tests
                 ws.Cell(4, 1).Value = "peel";
                 wb.SaveAs(xlsx);
             }
-            using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, Kit.fileDialog(xlsx)))
+            Action import = () =>
             {
-                Kit.press(e, "btnF08");
-                s.check();
-            }
+                using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, Kit.fileDialog(xlsx)))
+                {
+                    Kit.press(e, "btnF08");
+                    s.check();
+                }
+            };
+            e = entry();
+            Kit.press(e, "btnF10");
+            Kit.type(e.item_cd, "A01");
+            import();
             Assert.Equal("leaf,core,peel", Kit.cells(e.Grid, "part"));
             Assert.Equal("3", Kit.rows("select qty from t7_item where item_cd = 'A01'"));
-            e.Logic.setChangeFlg(false);
-            e.Close();
+            // lines the program reloads are no change: SF10 asks only HMSVCOMN_13, F12 closes at once
+            Assert.Equal(new[] { "削除します。よろしいですか？" }, Kit.msgs(() => Kit.press(e, "btnSF10"), OK));
+            Assert.Equal("", Kit.rows("select 1 from t7_item where item_cd = 'A01'"));
+            Kit.type(e.item_cd, "A02");
+            import();
+            Assert.Empty(Kit.msgs(() => Kit.press(e, "btnF12")));
+            Assert.False(e.Visible);
 
             // "<form>.R" permission: no saving in new or update mode
             AuthUtil.setKinoList(new ArrayList { new Hashtable { { "kino_id", "T7Entry.R" } } });
             e = entry();
             Assert.False(e.getControl("btnF01").Enabled);
             Kit.press(e, "btnF10");
-            Kit.type(e.item_cd, "A01");
+            Kit.type(e.item_cd, "A02");
             Assert.False(e.getControl("btnF01").Enabled || e.getControl("btnSF10").Enabled);
             e.Close();
             AuthUtil.setKinoList(new ArrayList());
@@ -354,6 +369,8 @@ namespace torrelio.Tests
             Assert.Equal("参照/Purple/-", banner(f));
             l.modeRef(EntryInf.REFMODE.DEL);
             Assert.Equal("削除/Red/red", banner(f));
+            l.modeNew();
+            Assert.Equal("新規/Blue/-", banner(f));
 
             f = form<BaseEntryForm>("mode_disp");
             Entry e = new Entry(f);
