@@ -332,7 +332,7 @@ namespace torrelio
 
 						// Matches on the first character only. For example, group 0 accepts a
 						// koumoku3 that starts with any small or normal a-row kana.
-						if (key.ToUpper().IndexOf(code) == 0)
+						if (key.ToUpper().IndexOf(code, StringComparison.Ordinal) == 0)
 						{
 							checkFlg = true;
 							break;

@@ -159,7 +159,8 @@ namespace torrelio.Tests
         private static SortedList fruits(string pKey)
         {
             return codes(code("01", "APPLE", "ｱｯﾌﾟﾙ", "", pKey), code("02", "APRICOT", "ｱﾌﾟﾘｺｯﾄ", "L1", pKey),
-                code("03", "HASSAKU", "ﾊｯｻｸ", "", pKey), code("04", "KIWI", "ｷｳｲ", "L1", pKey));
+                code("03", "HASSAKU", "ﾊｯｻｸ", "", pKey), code("04", "KIWI", "ｷｳｲ", "L1", pKey),
+                code("05", "BUNTAN", "ﾌﾞﾝﾀﾝ", "L2", pKey));
         }
 
         private static List<string> names(SearchChildForm f)
@@ -203,8 +204,8 @@ namespace torrelio.Tests
                     s.check();
                 }
                 Assert.Equal(new[] { "APPLE", "APRICOT" }, byKeyword);
-                Assert.Equal(4, all.Count);
-                Assert.Equal(new[] { "HASSAKU" }, byGroup);
+                Assert.Equal(5, all.Count);
+                Assert.Equal(new[] { "HASSAKU", "BUNTAN" }, byGroup);
                 Assert.True(r);
                 Assert.Equal("03", logic.getFieldString("fld"));
                 Assert.Equal(new[] { "ev1" }, events);
