@@ -3,9 +3,11 @@ using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using ClosedXML.Excel;
+using ExcelNumberFormat;
 
 namespace torrelio
 {
@@ -101,7 +103,7 @@ namespace torrelio
                         float x = e.MarginBounds.Left * 72f / 100f;
                         foreach (IXLCell cell in row.Cells())
                         {
-                            e.Graphics.DrawString(cell.GetFormattedString(), font, Brushes.Black, x, y);
+                            e.Graphics.DrawString(getCellText(cell), font, Brushes.Black, x, y);
                             // 列幅は文字数単位 (1 文字 約 5.7pt)
                             x += (float)cell.WorksheetColumn().Width * 5.7f;
                         }
@@ -111,6 +113,31 @@ namespace torrelio
             }
             sheetNo++;
             e.HasMorePages = sheetNo <= printBook.Worksheets.Count;
+        }
+
+        /// <summary>
+        /// セルの表示値。数値と数式 (計算値) はセルの数値書式で整える
+        /// (ClosedXML 0.95.4 の GetFormattedString は配布される ExcelNumberFormat 1.1 の Format を呼べず、
+        /// 書式なしの値、数式のセルは "" を返す)
+        /// </summary>
+        private static string getCellText(IXLCell cell)
+        {
+            if (!cell.HasFormula && cell.DataType != XLDataType.Number)
+            {
+                return cell.GetFormattedString();
+            }
+            object value;
+            try
+            {
+                value = cell.Value;
+            }
+            catch (Exception)
+            {
+                // 計算できない数式は保存されていた値
+                value = cell.CachedValue;
+            }
+            NumberFormat format = new NumberFormat(cell.Style.NumberFormat.Format);
+            return format.IsValid ? format.Format(value, CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -215,6 +215,8 @@ namespace torrelio.Tests
                 ws.Cell(1, 1).Value = "Slip %1%";
                 ws.Cell(2, 2).Value = "%2% and %3%";
                 ws.Cell(3, 1).Value = 5;
+                ws.Cell(4, 1).FormulaA1 = "A3*1000.5";
+                ws.Cell(4, 1).Style.NumberFormat.Format = "#,##0.00";
                 wb.SaveAs(dir + "/RX8.xlsx");
             }
             TestDb.code("97", "RX8", "openxml", "OpenXML");
@@ -228,6 +230,7 @@ namespace torrelio.Tests
             Assert.Single(pages);
             Assert.Contains("Slip S-100", pages[0]);
             Assert.Contains("Alpha and Beta", pages[0]);
+            Assert.Contains("5,002.50", pages[0]);
             string saved = Directory.GetFiles(dir, "RX8_*.xlsx").Single();
             Assert.Matches("/RX8_[0-9]{14}\\.xlsx$", saved);
             using (XLWorkbook wb = new XLWorkbook(saved))
