@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -18,6 +19,16 @@ namespace torrelio
     public class ReportUtil {
         private XLWorkbook printBook;
         private int sheetNo;
+
+        /// <summary>Excel の組み込み数値書式 (ECMA-376 Part 1 18.8.30、ID 1～49)</summary>
+        private static readonly Dictionary<int, string> builtinFormats = new Dictionary<int, string>
+        {
+            { 1, "0" }, { 2, "0.00" }, { 3, "#,##0" }, { 4, "#,##0.00" }, { 9, "0%" }, { 10, "0.00%" }, { 11, "0.00E+00" },
+            { 12, "# ?/?" }, { 13, "# ??/??" }, { 14, "mm-dd-yy" }, { 15, "d-mmm-yy" }, { 16, "d-mmm" }, { 17, "mmm-yy" },
+            { 18, "h:mm AM/PM" }, { 19, "h:mm:ss AM/PM" }, { 20, "h:mm" }, { 21, "h:mm:ss" }, { 22, "m/d/yy h:mm" },
+            { 37, "#,##0 ;(#,##0)" }, { 38, "#,##0 ;[Red](#,##0)" }, { 39, "#,##0.00;(#,##0.00)" }, { 40, "#,##0.00;[Red](#,##0.00)" },
+            { 45, "mm:ss" }, { 46, "[h]:mm:ss" }, { 47, "mmss.0" }, { 48, "##0.0E+0" }, { 49, "@" }
+        };
 
         /// <summary>
         /// args[0] プレビュー ("1")、args[1] 帳票ID、args[2..] パラメタ (%1%, %2%, ...)
@@ -116,13 +127,13 @@ namespace torrelio
         }
 
         /// <summary>
-        /// セルの表示値。数値と数式 (計算値) はセルの数値書式で整える
+        /// セルの表示値。数値、日付、時刻と数式 (計算値) はセルの数値書式 (コードのない組み込み書式は ID の書式) で整える
         /// (ClosedXML 0.95.4 の GetFormattedString は配布される ExcelNumberFormat 1.1 の Format を呼べず、
-        /// 書式なしの値、数式のセルは "" を返す)
+        /// 書式なしの値 (日付はシリアル値)、数式のセルは "" を返す)
         /// </summary>
         private static string getCellText(IXLCell cell)
         {
-            if (!cell.HasFormula && cell.DataType != XLDataType.Number)
+            if (!cell.HasFormula && cell.DataType != XLDataType.Number && cell.DataType != XLDataType.DateTime && cell.DataType != XLDataType.TimeSpan)
             {
                 return cell.GetFormattedString();
             }
@@ -136,7 +147,12 @@ namespace torrelio
                 // 計算できない数式は保存されていた値
                 value = cell.CachedValue;
             }
-            NumberFormat format = new NumberFormat(cell.Style.NumberFormat.Format);
+            string code = cell.Style.NumberFormat.Format;
+            if (code.Length == 0 && !builtinFormats.TryGetValue(cell.Style.NumberFormat.NumberFormatId, out code))
+            {
+                code = "";
+            }
+            NumberFormat format = new NumberFormat(code);
             return format.IsValid ? format.Format(value, CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }

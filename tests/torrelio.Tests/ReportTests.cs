@@ -217,6 +217,10 @@ namespace torrelio.Tests
                 ws.Cell(3, 1).Value = 5;
                 ws.Cell(4, 1).FormulaA1 = "A3*1000.5";
                 ws.Cell(4, 1).Style.NumberFormat.Format = "#,##0.00";
+                ws.Cell(5, 1).Value = new DateTime(2026, 12, 14);
+                ws.Cell(5, 1).Style.NumberFormat.Format = "yyyy/mm/dd";
+                ws.Cell(6, 1).Value = 1234567;
+                ws.Cell(6, 1).Style.NumberFormat.NumberFormatId = 3;
                 wb.SaveAs(dir + "/RX8.xlsx");
             }
             TestDb.code("97", "RX8", "openxml", "OpenXML");
@@ -231,6 +235,8 @@ namespace torrelio.Tests
             Assert.Contains("Slip S-100", pages[0]);
             Assert.Contains("Alpha and Beta", pages[0]);
             Assert.Contains("5,002.50", pages[0]);
+            Assert.Contains("2026/12/14", pages[0]);
+            Assert.Contains("1,234,567", pages[0]);
             string saved = Directory.GetFiles(dir, "RX8_*.xlsx").Single();
             Assert.Matches("/RX8_[0-9]{14}\\.xlsx$", saved);
             using (XLWorkbook wb = new XLWorkbook(saved))
