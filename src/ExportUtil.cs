@@ -376,7 +376,7 @@ namespace torrelio
                         ++colCnt;
                     }
                 }
-                else {
+                else if (_colIds == null) {
                     foreach (DataGridViewColumn curColumn in oList.Columns)
                     {
                         if (!curColumn.Visible) {
@@ -458,8 +458,8 @@ namespace torrelio
                                 }
 
                                 // The parameter value is written into the header row only once,
-                                // taken from the first data row.
-                                if (firstFlg && parameterMap.Count > 0)
+                                // taken from the first data row; without a header row it is not written.
+                                if (firstFlg && includeHeader && parameterMap.Count > 0)
                                 {
                                     if (parameterMap.ContainsKey(colName))
                                     {
@@ -561,6 +561,7 @@ namespace torrelio
                 }
                 if (oBook != null)
                 {
+                    oBook.Dispose();
                     oBook = null;
                 }
              }
@@ -666,7 +667,7 @@ namespace torrelio
                     {
                         strHeader += ",";
                     }
-                    strHeader = strHeader + "\"" + DbUtil.getDbString(rowMap["han_name"]) + "\"";
+                    strHeader = strHeader + "\"" + DbUtil.getDbString(rowMap["han_name"]).Replace("\"", "\"\"") + "\"";
                     cntHeader++;
                 }
                 if (includeHeader) { 
@@ -695,8 +696,8 @@ namespace torrelio
 
 
                         bool addquote = true;
-                        // Only kind "n" is written without quotes. Values are not escaped, so a
-                        // double quote inside a value ends up inside the quoted field unchanged.
+                        // Only kind "n" is written without quotes. A double quote inside a quoted
+                        // value is doubled.
                         if (cKind.Equals("n"))
                         {
                             addquote = false;
@@ -707,7 +708,7 @@ namespace torrelio
                         string val = DbUtil.getDbStringNoTrim(rowMap[cName]);
                         if (addquote)
                         {
-                            outBodyStr = outBodyStr + "\"" + val + "\"";
+                            outBodyStr = outBodyStr + "\"" + val.Replace("\"", "\"\"") + "\"";
                         }
                         else
                         {

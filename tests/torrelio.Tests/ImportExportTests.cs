@@ -182,6 +182,11 @@ delete from m_hanyo where han_cd like 'EXP1%';");
             string none = Path.Combine(dir, "none.csv");
             Assert.False(ExportUtil.outputFromDb(logic(), false, "EXP1", "and cd = 'none'", none));
             Assert.False(File.Exists(none));
+
+            // a double quote inside a quoted value is doubled
+            TestDb.exec("update exp_src set name = 'a\"b' where cd = '007'");
+            Assert.True(ExportUtil.outputFromDb(logic(), false, "EXP1", "and cd = '007'", f));
+            Assert.Equal("\"007\",\"a\"\"b   \",1234.5,\"" + new DateTime(2020, 3, 2) + "\"", File.ReadAllLines(f, SJIS)[0]);
         }
 
         [Fact]
@@ -212,6 +217,15 @@ delete from m_hanyo where han_cd like 'EXP1%';");
                 Assert.Equal(0, ws.SheetView.SplitColumn);
                 // columns were fitted to their contents: short names narrower than the dates
                 Assert.True(ws.Column(2).Width < ws.Column(1).Width);
+            }
+
+            // koumoku6 "N": data from row 1, and the "@param" values are not written over it
+            exportSetup("N");
+            string nohead = Path.Combine(dir, "nohead.xlsx");
+            UiTestHelper.respond(DialogResult.OK, () => ExportUtil.outputFromDb(logic(), true, "EXP1", "and cd <> 'X'", nohead));
+            using (XLWorkbook wb = new XLWorkbook(nohead))
+            {
+                Assert.Equal("010|c|3|20210131", row(wb.Worksheet(1), 1));
             }
 
             // an empty result: "no data" message, false, no file
@@ -245,16 +259,22 @@ delete from m_hanyo where han_cd like 'EXP1%';");
             form.Name = "ExpForm";
             BaseSimpleLogic l = new BaseSimpleLogic(form);
             l.setSessionLocalString("skip", "X");
-            string f = Path.Combine(dir, "script.xlsx"), cwd = Environment.CurrentDirectory;
+            string f = Path.Combine(dir, "script.xlsx"), ids = Path.Combine(dir, "ids.xlsx"), cwd = Environment.CurrentDirectory;
             bool ok = false;
             Environment.CurrentDirectory = dir;
             try
             {
                 Assert.Equal(new[] { "HMSVCOMN_12" }, UiTestHelper.respond(DialogResult.OK, () => ok = ExportUtil.doExport(null, f, null, l, "exp_list",
                     new[] { "cd", "amt#", "name", "dt#d" }, "Code,Amount,Name,Date")));
+                // the column ids alone, no header text and no grid: the same rows
+                UiTestHelper.respond(DialogResult.OK, () => ExportUtil.doExport(null, ids, null, l, "exp_list", new[] { "cd", "amt#", "name", "dt#d" }, null));
             }
             finally { Environment.CurrentDirectory = cwd; form.Dispose(); }
             Assert.True(ok);
+            using (XLWorkbook wb = new XLWorkbook(ids))
+            {
+                Assert.Equal("002|-1|名|", row(wb.Worksheet(1), 3));
+            }
             using (XLWorkbook wb = new XLWorkbook(f))
             {
                 IXLWorksheet ws = wb.Worksheet(1);
