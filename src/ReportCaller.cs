@@ -176,9 +176,10 @@ namespace torrelio
 				printform.KinoId = sMstKbn + "-" + sHanCd;
 			}
 			printform.ShowDialog();
-			// If the printer dialog is cancelled, it returns early without being disposed.
+			// If the printer dialog is cancelled, it is disposed and returns early.
 			if (!printform.PrintFlg)
 			{
+				printform.Dispose();
 				return true;
 			}
 
@@ -668,12 +669,13 @@ namespace torrelio
 					string outputPath = ConfigUtil.getAppConfig("outputPath");
 
 					Hashtable htKoumoku = CodeUtil.getObject(sMstKbn, koumokuCd);
+					// Reset per layout so one layout with an output type set turns off preview only
+					// for itself.
+					bool isPrev = isPreview;
 					string koumoku10 = DbUtil.getDbString(htKoumoku["koumoku10"]);
 					if (!string.IsNullOrEmpty(koumoku10))
 					{
-						// Changes the shared isPreview, so once a layout sets an output type,
-						// preview stays off for every later layout in the loop.
-						isPreview = false;
+						isPrev = false;
 					}
 					bool isPdf = false;
 					if ("pdf".Equals(koumoku10))
@@ -744,16 +746,14 @@ namespace torrelio
                             {
 								if (isPdf)
 								{
-									// Index 10 is dst_filename only in the plain form; in the
-									// "report:name" form it lands on koumoku8, and the list is
-									// then 18 long.
-									paramList[10] = strFilename;
+									// dst_filename is the last slot: index 10 in the plain form,
+									// 17 in the "report:name" form.
+									paramList[paramList.Count - 1] = strFilename;
 									outputFilenameList.Add(strFilename);
 								}
                             }
-							// Slot 0 serves as the session id: s_id in the plain form, but an
-							// empty string in the "report:name" form.
-							if (!outputReport(hanKbn, isPreview, paramList, false, sMstKbn, koumokuCd, (string)paramList[0], isMessage, ref successFlg))
+							// The invoice s_id serves as the session id in both forms.
+							if (!outputReport(hanKbn, isPrev, paramList, false, sMstKbn, koumokuCd, getReportParamValue(paramMap, "s_id"), isMessage, ref successFlg))
 							{
 								return false;
 							}

@@ -390,7 +390,7 @@ namespace torrelio.Tests
             Kit.setConfig("outputPath", "");
             webReport("RW8U", "r=U&k=%1%&f=%2%&d=%3%&p=%4%", "5:6:47:48");
             webReport("RW8C", "r=C&s=%1%&n=%2%&h=%3%&d=%4%", "0:1:2:10");
-            webReport("RW8D", "r=D&a=%1%&b=%2%&c=%3%&e=%4%&g=%5%", "5:6:7:9:10");
+            webReport("RW8D", "r=D&a=%1%&b=%2%&c=%3%&e=%4%&g=%5%&h=%6%", "5:6:7:9:10:17");
             TestDb.code("R8", "C1", "C1", "combo C2,C3");
             TestDb.code("98", "rlnk-R8-C2", "link", "uriden");
             TestDb.code("R8", "C2", "SeiUri", "RW8U");
@@ -400,11 +400,15 @@ namespace torrelio.Tests
             TestDb.code("92", "RW8D", "Inv2");
             ArrayList names = new ArrayList();
             bool ok = false;
+            // "report:name" form: the file goes to dst_filename (slot 17), not the title (10); the invoice s_id is the session id
+            string named = Path.GetTempPath() + "RW8D_88.pdf";
+            File.Delete(named);
             Assert.Equal(new[] {
                 "/rep8.pdf?r=U&k=SeiUri&f=Slip_nm.xlsx&d=&p=C2",
                 "/rep8.pdf?r=C&s=88&n=rn&h=SeiKind&d=Inv_nm.xlsx",
-                "/rep8.pdf?r=D&a=Named&b=Named_nm.xlsx&c=88&e=Named&g=Inv2_nm.xlsx" },
+                "/rep8.pdf?r=D&a=Named&b=Named_nm.xlsx&c=88&e=Named&g=&h=Inv2_nm.xlsx" },
                 webRequests(() => Assert.True(ReportCaller.reportSeikyu("R8", "C1", new Hashtable { { "s_id", "88" } }, "nm", true, names, true, ref ok))));
+            Assert.True(File.Exists(named));
             Assert.Equal(new[] { "Inv_nm.xlsx", "Inv2_nm.xlsx" }, names.Cast<string>());
         }
 
