@@ -36,9 +36,9 @@ namespace torrelio
             if (Environment.OSVersion.Platform == PlatformID.Unix) {
                 ProcessStartInfo processInfo = new ProcessStartInfo("xdg-open", "\"" + fileName + "\"");
                 processInfo.UseShellExecute = false;
-                Process.Start(processInfo);
+                using (Process.Start(processInfo)) { }
             } else {
-                Process.Start(fileName);
+                using (Process.Start(fileName)) { }
             }
         }
     }

@@ -244,9 +244,8 @@ namespace torrelio
                 // 列数、行数カウント
                 int rowCnt = config.startRow;
 
-                // LastRowUsed returns null for an empty sheet, so this call throws on a sheet with
-                // no data.
-                int maxRows = oSheet.LastRowUsed().RowNumber();
+                // LastRowUsed returns null for an empty sheet, which then gives an empty list.
+                int maxRows = oSheet.LastRowUsed()?.RowNumber() ?? 0;
                 while (rowCnt <= maxRows)
                 {
 

@@ -62,6 +62,11 @@ namespace torrelio
             results = _results;
             printerName = _printerName;
             pageCnt = 0;
+            // 該当データなしでは印刷しない（1ページ目が空リストを読むため）
+            if (results.Count < 1)
+            {
+                return false;
+            }
 
             // 印刷ドキュメント初期化
             PrintDocument pd = new PrintDocument();
@@ -256,9 +261,11 @@ namespace torrelio
         // 画像描画（ラスター）
         private void drawImageRaster(Graphics g, String imageId, int px, int py, int pweigth, int pheight)
         {
-            var image = Image.FromFile(imageId);
-            // A width or height of 0 or less falls back to the image's own pixel size.
-            g.DrawImage(image, px, py, pweigth > 0 ? pweigth : image.Width, pheight > 0 ? pheight : image.Height);
+            using (var image = Image.FromFile(imageId))
+            {
+                // A width or height of 0 or less falls back to the image's own pixel size.
+                g.DrawImage(image, px, py, pweigth > 0 ? pweigth : image.Width, pheight > 0 ? pheight : image.Height);
+            }
         }
 
         // 画像描画（ベクター）
@@ -422,7 +429,7 @@ namespace torrelio
                         var sFilename = recInfo[key2].ToString();
                         // The extension of the stored file name decides the temp image type;
                         // without one it defaults to .png.
-                        sExt = Path.GetExtension(sFilename);
+                        sExt = Path.HasExtension(sFilename) ? Path.GetExtension(sFilename) : sExt;
                     }
                     var sImageFilename = getTempImageFilename(imageNo, sExt);
                     var sFilename2 = vectorTempDir + sImageFilename;

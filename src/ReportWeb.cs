@@ -28,7 +28,7 @@ namespace torrelio
                 // Mono's shell execute refuses a file that is not executable ("Access denied"): there the
                 // document is opened through FileUtil.execShowReportApp (xdg-open).
                 if (Environment.OSVersion.Platform == PlatformID.Unix) { FileUtil.execShowReportApp(filename); } else
-                System.Diagnostics.Process.Start(p);
+                using (System.Diagnostics.Process.Start(p)) { }
             }
             else 
             {
@@ -42,8 +42,8 @@ namespace torrelio
                 proc.FileName = filename;
                 proc.ErrorDialog = false;
                 // Mono has no shell verbs: there the PDF goes to the default printer through CUPS' lp.
-                if (Environment.OSVersion.Platform == PlatformID.Unix) { Process.Start("lp", "\"" + filename + "\"").WaitForExit(); } else
-                Process.Start(proc);
+                if (Environment.OSVersion.Platform == PlatformID.Unix) { using (Process lp = Process.Start("lp", "\"" + filename + "\"")) { lp.WaitForExit(); } } else
+                using (Process.Start(proc)) { }
             }
 
             return true;

@@ -85,15 +85,20 @@ namespace torrelio
  
                 // レスポンスを取得
                 WebResponse response = request.GetResponse();
+                try
+                {
+                    //レスポンスの全ストリームを取得
+                    System.IO.Stream resst = response.GetResponseStream();
+                    // The response is decoded as UTF-8 whatever charset the server declares.
+                    System.IO.StreamReader sr = new System.IO.StreamReader(resst, System.Text.Encoding.GetEncoding(CONST_ENCODING));
+                    string resp = sr.ReadToEnd();
 
-                //レスポンスの全ストリームを取得
-                System.IO.Stream resst = response.GetResponseStream();
-                // The response is decoded as UTF-8 whatever charset the server declares.
-                System.IO.StreamReader sr = new System.IO.StreamReader(resst, System.Text.Encoding.GetEncoding(CONST_ENCODING));
-                string resp = sr.ReadToEnd();
-                response.Close();
-
-                return resp;
+                    return resp;
+                }
+                finally
+                {
+                    response.Close();
+                }
             }
             catch (Exception e)
             {
@@ -132,8 +137,14 @@ namespace torrelio
             // Unlike upload, download sets no proxy and no credentials.
             string makeUrl = ServerUtil.MakeUrl(pageId, ids, values);
             WebClient wc = new WebClient();
-            wc.DownloadFile(makeUrl, localFileName);
-            wc.Dispose();
+            try
+            {
+                wc.DownloadFile(makeUrl, localFileName);
+            }
+            finally
+            {
+                wc.Dispose();
+            }
         }
 
         /// <summary>
@@ -169,10 +180,16 @@ namespace torrelio
 				wc.Credentials = new NetworkCredential(ServerUtil.gstrBasicId,ServerUtil.gstrBasicPass);
 			}
 
-            byte[] resData = wc.UploadFile(makeUrl, localFileName);
+            byte[] resData;
+            try
+            {
+                resData = wc.UploadFile(makeUrl, localFileName);
+            }
+            finally
+            {
+                wc.Dispose();
+            }
             string resResult = System.Text.Encoding.UTF8.GetString(resData);
-
-            wc.Dispose();
 
             return resResult;
         }   
