@@ -149,8 +149,7 @@ namespace torrelio
 		protected override bool prepareSearch()
 		{
 			setSearchCond();
-			prepareSearchCustom();
-			return true;
+			return prepareSearchCustom();
 		}
 
 		/// <summary>
@@ -424,25 +423,34 @@ namespace torrelio
 		/// </summary>
 		protected void reloadList()
 		{
-			searchingFlg = true;
-			prepareSearchCustom();
-			BaseGrid oGrid = (BaseGrid)thisForm.getControl( "grdList" );
-			// Reload keeps the scroll position unconditionally. Unlike search(), it also runs no
-			// input checks and no setInput().
-			int firstRow = oGrid.FirstDisplayedScrollingRowIndex;
-			// searchingFlg is not reset if searchGrid throws, because there is no finally here.
-			searchGrid( "grdList" , true , false );	//エラー表示する、
-
 			try
 			{
-				oGrid.FirstDisplayedScrollingRowIndex = firstRow;
+				searchingFlg = true;
+				if ( ! prepareSearchCustom() )
+				{
+					return;
+				}
+				BaseGrid oGrid = (BaseGrid)thisForm.getControl( "grdList" );
+				// Reload keeps the scroll position unconditionally. Unlike search(), it also runs no
+				// input checks and no setInput().
+				int firstRow = oGrid.FirstDisplayedScrollingRowIndex;
+				searchGrid( "grdList" , true , false );	//エラー表示する、
+
+				try
+				{
+					oGrid.FirstDisplayedScrollingRowIndex = firstRow;
+				}
+				catch
+				{
+				}
+				searchCustom();
+				searchedFlg = true;
 			}
-			catch
+			finally
 			{
+				// Reset in finally, so a failed reload cannot leave later input checks suppressed.
+				searchingFlg = false;
 			}
-			searchCustom();
-			searchedFlg = true;
-			searchingFlg = false;
 		}
 
 		/// <summary>
@@ -663,11 +671,12 @@ namespace torrelio
 		public void doRowLeave( DataGridViewCellEventArgs e )
 		{
 			BaseGrid grdList = (BaseGrid)thisForm.getControl( "grdList" );
-			// Only the row that was highlighted gets its color back. saveDrawRowNo is not reset,
-			// so re-entering that row keeps it unhighlighted.
+			// Only the row that was highlighted gets its color back. saveDrawRowNo is reset, so
+			// re-entering that row highlights it again.
 			if ( saveDrawRowNo == e.RowIndex )
 			{
 				grdList.Rows[e.RowIndex].DefaultCellStyle.BackColor = saveDrawListColor;
+				saveDrawRowNo = -1;
 			}
 		}
 	}

@@ -90,11 +90,39 @@ namespace torrelio.Tests
                 }
                 Assert.Null(init);
                 Assert.Equal("新規", shown);
+                // a pre-search hook that reports an error stops F5, "_search" and the reload after entry
+                PrepList p = new PrepList();
+                p.Show();
+                Kit.press(p, "btnF05");
+                TestDb.exec("insert into t7_item (item_cd, item_name, qty) values ('A03','Avocado',1)");
+                p.P.ok = false;
+                Kit.press(p, "btnF05");
+                p.checkFormEvent("_search");
+                Assert.Equal("A01,A02,B01", Kit.cells(p.Grid, "item_cd"));
+                using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<T7Entry>(e => { Kit.pump(); e.Close(); })))
+                {
+                    Kit.press(p, "btnF09");
+                    s.check();
+                }
+                Assert.Equal("A01,A02,B01", Kit.cells(p.Grid, "item_cd"));
             }
             finally
             {
                 f.Close();
             }
+        }
+
+        class PrepList : T7List
+        {
+            public PrepLogic P;
+            public PrepList() { logic = Logic = P = new PrepLogic(this); }
+        }
+        class PrepLogic : T7ListLogic
+        {
+            public bool ok = true;
+            public PrepLogic(BaseSearchForm f) : base(f) { }
+            protected override bool prepareSearchCustom() { return ok; }
+            protected override bool isReloadAfterEntry() { return true; }
         }
 
         static T7Entry entry()
