@@ -239,7 +239,7 @@ namespace torrelio {
                 if (multiFlg && multiSelectFlg) {
                     // The extra rows are filled after the current event has finished, so the grid
                     // is not changed while it is still handling the event. Any exception there is
-                    // swallowed, so a failure leaves the rows partly filled and no error is shown.
+                    // shown to the user through the form's error message.
                     thisForm.BeginInvoke(new MethodInvoker(delegate () {
                         try {
                             int loopCnt = 0;
@@ -269,8 +269,8 @@ namespace torrelio {
                                 }
                                 loopCnt++;
                             }
-                        } catch (Exception) {
-                            // 何もしない
+                        } catch (Exception ex) {
+                            thisForm.parseError(ex);
                         }
                     }));
                 }

@@ -335,9 +335,11 @@ namespace torrelio
 					return false;
 				}
 				((BaseForm)thisForm).setKeys();
-				// The result of the delete script is not checked; the mode change and closing
-				// happen regardless.
-				updateScriptCommit( "doDelete" );
+				// The mode change and closing follow only a delete script that succeeded.
+				if ( ! updateScriptCommit( "doDelete" ) )
+				{
+					return false;
+				}
 				if ( isModeNewAfterDeleted() )
 				{
 					modeNew();

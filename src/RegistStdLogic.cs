@@ -580,32 +580,40 @@ namespace torrelio {
             XLWorkbook objWorkbook = null;
             IXLWorksheet objWorksheet = null;
 
-            // 入力ファイル
-            objFileStream = new FileStream(sFilename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-            objWorkbook = new XLWorkbook(objFileStream, XLEventTracking.Disabled);
-            // ClosedXML numbers worksheets from 1, so this is the first sheet.
-            objWorksheet = objWorkbook.Worksheet(1);
-            // 次行がまだあるなら続ける
-            int totalNo = 2;
-            int seqNo = 0;
-            // Reading starts at row 2, so row 1 is never parsed. Rows stop at the first false from
-            // parseImportLine or after row 9999. seqNo counts from 0 and here always equals
-            // totalNo - 2. The base parseImportLine returns false, so nothing is imported unless a
-            // subclass overrides it.
-            for(totalNo = 2; totalNo < 10000; totalNo++) {
-                if(!parseImportLine(objWorksheet, seqNo, totalNo)) {
-                    break;
+            try {
+                // 入力ファイル
+                objFileStream = new FileStream(sFilename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                objWorkbook = new XLWorkbook(objFileStream, XLEventTracking.Disabled);
+                // ClosedXML numbers worksheets from 1, so this is the first sheet.
+                objWorksheet = objWorkbook.Worksheet(1);
+                // 次行がまだあるなら続ける
+                int totalNo = 2;
+                int seqNo = 0;
+                // Reading starts at row 2, so row 1 is never parsed. Rows stop at the first false from
+                // parseImportLine or after row 9999. seqNo counts from 0 and here always equals
+                // totalNo - 2. The base parseImportLine returns false, so nothing is imported unless a
+                // subclass overrides it.
+                for(totalNo = 2; totalNo < 10000; totalNo++) {
+                    if(!parseImportLine(objWorksheet, seqNo, totalNo)) {
+                        break;
+                    }
+                    else {
+                        // Each parsed row is inserted and committed on its own, using the data that
+                        // parseImportLine just put in the transfer area.
+                        updateScriptCommit("insertRecord");
+                    }
+                    seqNo++;
                 }
-                else {
-                    // Each parsed row is inserted and committed on its own, using the data that
-                    // parseImportLine just put in the transfer area.
-                    updateScriptCommit("insertRecord");
-                }
-                seqNo++;
             }
-            objWorkbook.Dispose();
-            objFileStream.Close();
-            objFileStream.Dispose();
+            finally {
+                if(objWorkbook != null) {
+                    objWorkbook.Dispose();
+                }
+                if(objFileStream != null) {
+                    objFileStream.Close();
+                    objFileStream.Dispose();
+                }
+            }
         }
         #endregion
 
@@ -638,7 +646,9 @@ namespace torrelio {
             ((BaseForm)thisForm).setKeys();
 
             // 削除実行
-            updateScriptCommit("doDelete");
+            if( !updateScriptCommit("doDelete") ) {
+                return false;
+            }
 
             // 参照モードへ
             modeRef(EntryInf.REFMODE.UPD);

@@ -227,8 +227,7 @@ namespace torrelio
                 // 外部プロセス実行
                 process = Process.Start(processInfo);
 
-                // Only processes that started are tracked. Any start failure is swallowed, so the
-                // caller gets no error.
+                // Only processes that started are tracked. A start failure goes on to the caller.
                 if (process != null)
                 {
                     // プロセスリストに追加
@@ -237,6 +236,7 @@ namespace torrelio
             }
             catch
             {
+                throw;
             }
         }
 
@@ -249,8 +249,8 @@ namespace torrelio
             {
                 bool alertChk = true;
 
-                // Processes are never removed from the list, so ones that have exited stay in it
-                // and are skipped through HasExited.
+                // Processes that have exited are skipped through HasExited; every process is
+                // disposed and the list is emptied afterwards.
                 foreach (Process p in processList)
                 {
                     try
@@ -278,7 +278,9 @@ namespace torrelio
                     catch
                     {
                     }
+                    p.Dispose();
                 }
+                processList.Clear();
             }
             // Always returns true, even when a close or kill failed.
             return true;
