@@ -163,9 +163,9 @@ namespace torrelio
 				{
 					if (string.IsNullOrEmpty(myForm.nowValue) == false)
 					{
-						// This is a prefix match against the upper-cased name. The keyword is not
-						// upper-cased here, so lower-case input matches nothing that has letters.
-						if (hanName.IndexOf(myForm.nowValue) != 0)
+						// This is a prefix match against the upper-cased name, so the keyword is
+						// upper-cased too.
+						if (hanName.IndexOf(myForm.nowValue.ToUpper()) != 0)
 						{
 							continue;
 						}
@@ -309,7 +309,7 @@ namespace torrelio
 				{
 					if (string.IsNullOrEmpty(myForm.nowValue) == false)
 					{
-						if (DbUtil.getDbString(row["han_name"]).ToUpper().IndexOf(myForm.nowValue) != 0)
+						if (DbUtil.getDbString(row["han_name"]).ToUpper().IndexOf(myForm.nowValue.ToUpper()) != 0)
 						{
 							continue;
 						}

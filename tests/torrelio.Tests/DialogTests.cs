@@ -187,7 +187,7 @@ namespace torrelio.Tests
             BaseSimpleLogic logic;
             using (BaseForm f = host(events, out logic))
             {
-                List<string> byKeyword = null, all = null, byGroup = null;
+                List<string> byKeyword = null, all = null, byGroup = null, byLower = null, groupLower = null;
                 bool r;
                 using (Steps s = schedule(10000, on<SearchChildForm>(x =>
                 {
@@ -196,6 +196,9 @@ namespace torrelio.Tests
                     all = names(x);
                     ((RadioButton)ctl(x, "rdo_5")).Checked = true;
                     byGroup = names(x);
+                    ((BaseTextBox)ctl(x, "keyword")).Value = "bu";   // typed in lower case
+                    groupLower = names(x);
+                    ((BaseTextBox)ctl(x, "keyword")).Value = "";
                     screenshot(x, "search-child");
                     key(grid(x), Keys.Enter);
                 })))
@@ -206,6 +209,7 @@ namespace torrelio.Tests
                 Assert.Equal(new[] { "APPLE", "APRICOT" }, byKeyword);
                 Assert.Equal(5, all.Count);
                 Assert.Equal(new[] { "HASSAKU", "BUNTAN" }, byGroup);
+                Assert.Equal(new[] { "BUNTAN" }, groupLower);
                 Assert.True(r);
                 Assert.Equal("03", logic.getFieldString("fld"));
                 Assert.Equal(new[] { "ev1" }, events);
@@ -213,6 +217,9 @@ namespace torrelio.Tests
                 // the same code again with changeOnly: false and no event; Esc writes nothing
                 using (Steps s = schedule(10000, on<SearchChildForm>(x =>
                 {
+                    ((BaseTextBox)ctl(x, "keyword")).Value = "ki";
+                    byLower = names(x);
+                    ((BaseTextBox)ctl(x, "keyword")).Value = "";
                     grid(x).CurrentCell = grid(x).Rows[2].Cells["han_name"];
                     key(grid(x), Keys.Enter);
                 })))
@@ -221,6 +228,7 @@ namespace torrelio.Tests
                     s.check();
                 }
                 Assert.False(r);
+                Assert.Equal(new[] { "KIWI" }, byLower);
                 using (Steps s = schedule(10000, on<SearchChildForm>(x => key(grid(x), Keys.Escape))))
                 {
                     r = SearchChildUtil.view(logic, f, f.getControl("fld"), fruits(null), "fld", "ev1", "", "", false);
