@@ -345,6 +345,9 @@ namespace torrelio {
             string[] values = value.Split(':');
             int seq = 1;
             foreach (string parms in values) {
+                if(string.IsNullOrEmpty(parms)) {
+                    continue;
+                }
                 // 置換
                 ret = ret.Replace("%" + seq.ToString() + "%", (string)paramList[int.Parse(parms)]);
                 seq ++;

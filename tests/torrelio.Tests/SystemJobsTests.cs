@@ -140,6 +140,16 @@ namespace torrelio.Tests
         }
 
         [Fact]
+        public void WebReportInfoFillsTheQueryFromTheListedSlotsAndTakesAnEmptyList()
+        {
+            ArrayList list = new ArrayList { "x", "y" };
+            TestDb.code("97", "SJ97", "web", "Web", "rep.pdf?a=%1%&b=%2%", "", "1:0");
+            Assert.Equal("rep.pdf?a=y&b=x", SystemUtil.getWebReportInfo("SJ97", list, "1"));
+            TestDb.code("97", "SJ97", "web", "Web", "rep.pdf", "", "");
+            Assert.Equal("rep.pdf", SystemUtil.getWebReportInfo("SJ97", list, "1"));
+        }
+
+        [Fact]
         public void TitlesTakeOverridesFromGroups92And98()
         {
             TestDb.exec("delete from m_hanyo where mst_kbn in ('92', '98')");
