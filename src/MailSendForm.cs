@@ -117,9 +117,8 @@ namespace torrelio
         }
 
         /// <summary>
-        /// Both buttons carry DialogResult.Cancel, and WinForms sets it before this handler runs.
-        /// When shown modally, the form closes with Cancel after F1 too, even when doRun reports an
-        /// error.
+        /// F1 carries no DialogResult, so the form closes only through doRun's end(). When doRun
+        /// reports an error, the form stays open for the user to correct.
         /// </summary>
         private void btnF01_Click(object sender, EventArgs e)
         {
@@ -179,7 +178,7 @@ namespace torrelio
             // 
             this.btnF01.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.btnF01.BackColor = System.Drawing.SystemColors.ControlLight;
-            this.btnF01.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnF01.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btnF01.Font = new System.Drawing.Font("ＭＳ ゴシック", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
             this.btnF01.ForeColor = System.Drawing.Color.Blue;
             this.btnF01.GroupId = "1";
