@@ -85,6 +85,8 @@ namespace torrelio
             childForm.multiSearch = true;
 
             childForm.ShowDialog();
+            // The chosen values are plain fields, still readable once the window is released.
+            childForm.Dispose();
             hanCd = childForm.hanCd;
 
             // An empty code means the dialog was closed without a selection.
@@ -166,6 +168,7 @@ namespace torrelio
             childForm.btnMode = btnMode;
             
             childForm.ShowDialog();
+            childForm.Dispose();
 
             hanCd = childForm.hanCd;
 
