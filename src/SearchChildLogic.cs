@@ -527,7 +527,8 @@ namespace torrelio
 				int left = myForm.target.Left;
 
 				// Adds up the offsets of every parent, including the top-level form, to get a
-				// screen-ish position for the target. Borders and title bar are not counted.
+				// screen-ish position for the target. The top-level form's border and title bar
+				// are added after the loop.
 				Control pObj = myForm.target.Parent;
 				while (pObj != null)
 				{
@@ -535,6 +536,12 @@ namespace torrelio
 					left += pObj.Left;
 
 					pObj = pObj.Parent;
+				}
+				Control topCtl = myForm.target.TopLevelControl;
+				if (topCtl != null)
+				{
+					top += topCtl.RectangleToScreen(topCtl.ClientRectangle).Top - topCtl.Top;
+					left += topCtl.RectangleToScreen(topCtl.ClientRectangle).Left - topCtl.Left;
 				}
 
 				myForm.Top = top;
