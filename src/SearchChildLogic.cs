@@ -540,8 +540,9 @@ namespace torrelio
 				Control topCtl = myForm.target.TopLevelControl;
 				if (topCtl != null)
 				{
-					top += topCtl.RectangleToScreen(topCtl.ClientRectangle).Top - topCtl.Top;
-					left += topCtl.RectangleToScreen(topCtl.ClientRectangle).Left - topCtl.Left;
+					System.Drawing.Rectangle client = topCtl.RectangleToScreen(topCtl.ClientRectangle);
+					top += client.Top - topCtl.Top;
+					left += client.Left - topCtl.Left;
 				}
 
 				myForm.Top = top;
