@@ -91,7 +91,7 @@ namespace torrelio {
         {
             // Users who hold the form's ".R" permission get a disabled save button, and in update
             // mode a disabled delete button too.
-            readonlyAuth = AuthUtil.checkAuth(((Control)thisForm).Name + ".R");
+            readonlyAuth = AuthUtil.checkAuth(thisForm.Name + ".R");
 
             // localにもloginidをセット
             setSessionLocalString("login_id", getSessionString("login_id"));
@@ -106,8 +106,8 @@ namespace torrelio {
             if("1".Equals(CodeUtil.getName("99", "f12-nv"))) {
                 if("1".Equals(CodeUtil.getName("99", "f12-save"))) {
                     setFieldVisible("btnF01", false);
-                    Button btnUpd = (Button)((BaseForm)thisForm).getControl("btnF01");
-                    Button btnF12 = (Button)((BaseForm)thisForm).getControl("btnF12");
+                    Button btnUpd = (Button)thisForm.getControl("btnF01");
+                    Button btnF12 = (Button)thisForm.getControl("btnF12");
                     // Every "F1" in the save button's caption becomes "F12". For example, "F1 保存"
                     // becomes "F12 保存".
                     btnF12.Text = btnUpd.Text.Replace("F1","F12");
@@ -141,13 +141,13 @@ namespace torrelio {
                 ArrayList lst = getEntryListIds();
                 if(lst != null) {
                     foreach(string gridId in lst) {
-                        BaseGrid grd = (BaseGrid)((BaseForm)thisForm).getControl(gridId);
+                        BaseGrid grd = (BaseGrid)thisForm.getControl(gridId);
                         grd.SaveColumnSize = true;
                         grd.loadColSize();
                     }
                 }
                 else {
-                    BaseGrid grd = (BaseGrid)((BaseForm)thisForm).getControl("grdList");
+                    BaseGrid grd = (BaseGrid)thisForm.getControl("grdList");
                     grd.SaveColumnSize = true;
                     grd.loadColSize();
                 }
@@ -400,7 +400,7 @@ namespace torrelio {
         public bool checkUniqueKey()
         {
             // キー構成フィールド取得
-            ((BaseForm)thisForm).setKeys();
+            thisForm.setKeys();
             // The keys are set before the needKeyInput test, so they are filled even when the
             // query is skipped. With no key input, the check always passes.
             if(!needKeyInput()) {
@@ -516,7 +516,7 @@ namespace torrelio {
             }
 
             try {
-                cursorWait((Form)thisForm);
+                cursorWait(thisForm);
                 // Order matters here. The old records are deleted and committed before the file is
                 // read, the rows are inserted one by one, then updateRecord runs and the grid is
                 // reloaded. A failure partway leaves the earlier commits in place.
@@ -529,7 +529,7 @@ namespace torrelio {
                 throw ex;
             }
             finally {
-                cursorNormal((Form)thisForm);
+                cursorNormal(thisForm);
             }
         }
 
@@ -643,7 +643,7 @@ namespace torrelio {
             }
 
             // 主キー設定
-            ((BaseForm)thisForm).setKeys();
+            thisForm.setKeys();
 
             // 削除実行
             if( !updateScriptCommit("doDelete") ) {
@@ -830,7 +830,7 @@ namespace torrelio {
             if(lst != null) {
                 // Only the grid whose ID matches the last focused object is changed. If none
                 // matches, nothing is deleted and focus does not move.
-                string lastIds = ((BaseForm)thisForm).getLastObject();
+                string lastIds = thisForm.getLastObject();
                 foreach(string gridId in lst) {
                     if(gridId.Equals(lastIds)) {
                         if(deleteSelectedRow(gridId, true)) {
@@ -862,7 +862,7 @@ namespace torrelio {
         {
             ArrayList lst = getEntryListIds();
             if(lst != null) {
-                string lastIds = ((BaseForm)thisForm).getLastObject();
+                string lastIds = thisForm.getLastObject();
                 foreach(string gridId in lst) {
                     if(gridId.Equals(lastIds)) {
                         // Exactly one row is inserted into the grid that last had focus.
@@ -944,11 +944,11 @@ namespace torrelio {
             case EntryInf.MODE.NEW:
                 // コピー新規以外の場合は、画面をクリア
                 if(!isCopyMode) {
-                    ((BaseForm)thisForm).clearAll();
+                    thisForm.clearAll();
                 }
 
                 // 主キーをクリアして使用可能へ
-                ((BaseForm)thisForm).clearNewKey();
+                thisForm.clearNewKey();
                 // カーソルを行追加可にする
                 setGridAddMode(true);
                 // フィールドをnew用にちょっと変えます。
@@ -956,7 +956,7 @@ namespace torrelio {
                 break;
             }
             // コントロールのロック
-            ((BaseForm)thisForm).lockControls(readOnly, isNewClear, needKeyLock());
+            thisForm.lockControls(readOnly, isNewClear, needKeyLock());
         }
     }
 }
