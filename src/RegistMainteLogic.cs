@@ -294,7 +294,7 @@ namespace torrelio
 		/// <returns>true:キー重複なし, false:キー重複有り</returns>
 		public bool checkUniqueKey()
 		{
-			((BaseForm)thisForm).setKeys();
+			thisForm.setKeys();
 			if ( ! needKeyInput() )
 			{
 				return true;
@@ -334,7 +334,7 @@ namespace torrelio
 				{
 					return false;
 				}
-				((BaseForm)thisForm).setKeys();
+				thisForm.setKeys();
 				// The mode change and closing follow only a delete script that succeeded.
 				if ( ! updateScriptCommit( "doDelete" ) )
 				{
