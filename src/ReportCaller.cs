@@ -87,9 +87,9 @@ namespace torrelio
             int processId = FileUtil.execProcess("hmsrepboot.exe", argList.Replace("\u0008", " "));
 
 			// Launch failure is inferred from a process id of 0.
-			bool format = processId != 0;
+			bool ok = processId != 0;
 
-			if (!format)
+			if (!ok)
 			{
 				MessageUtil.showMessage("HMSVCOMN_05");
 				return true;
@@ -140,10 +140,10 @@ namespace torrelio
 				prnId = PrinterUtil.getPrinterId(sMstKbn + "-" + sHanCd);
 			}
 
-            bool format = ru.printMain(argList.Split(new string[] { "\u0008" },StringSplitOptions.None), prnId);
-			successFlg = format;
+            bool ok = ru.printMain(argList.Split(new string[] { "\u0008" },StringSplitOptions.None), prnId);
+			successFlg = ok;
 
-			if (!format && isMessage)
+			if (!ok && isMessage)
 			{
 				MessageUtil.showMessage("HMSVCOMN_05");
 				return true;
@@ -341,8 +341,8 @@ namespace torrelio
 							string renkeiFilename = CodeUtil.getName("98", "rfnm-" + sMstKbn + "-" + koumokuCd);
 							if (!string.IsNullOrEmpty(renkeiFilename))
 							{
-								string koumoku1_1 = CodeUtil.getValue("98", "rfnm-" + sMstKbn + "-" + koumokuCd, "koumoku1");
-								strFilename = outputPath + koumoku1_1 + sFilename + ".xlsx";
+								string renkeiKoumoku1 = CodeUtil.getValue("98", "rfnm-" + sMstKbn + "-" + koumokuCd, "koumoku1");
+								strFilename = outputPath + renkeiKoumoku1 + sFilename + ".xlsx";
 							}
 							else
 							{
