@@ -259,21 +259,21 @@ namespace torrelio
         }
 
         // 画像描画（ラスター）
-        private void drawImageRaster(Graphics g, String imageId, int px, int py, int pweigth, int pheight)
+        private void drawImageRaster(Graphics g, String imageId, int px, int py, int pwidth, int pheight)
         {
             using (var image = Image.FromFile(imageId))
             {
                 // A width or height of 0 or less falls back to the image's own pixel size.
-                g.DrawImage(image, px, py, pweigth > 0 ? pweigth : image.Width, pheight > 0 ? pheight : image.Height);
+                g.DrawImage(image, px, py, pwidth > 0 ? pwidth : image.Width, pheight > 0 ? pheight : image.Height);
             }
         }
 
         // 画像描画（ベクター）
-        private void drawImageVector(Graphics g, String imageId, int px, int py, int pweigth, int pheight)
+        private void drawImageVector(Graphics g, String imageId, int px, int py, int pwidth, int pheight)
         {
             // An empty image ID draws the temp SVG built for the current page.
             String imageId2 = string.IsNullOrEmpty(imageId) ? vectorTempFileName : imageId;
-            vectorLogic.drawImage(g, imageId2, px, py, pweigth, pheight, vectorDensityXY);
+            vectorLogic.drawImage(g, imageId2, px, py, pwidth, pheight, vectorDensityXY);
         }
 
         // ベクターファイル更新（同期的印刷）
@@ -551,15 +551,15 @@ namespace torrelio
                     double wmmy = GetDeviceCaps(hDc, VERTSIZE);
                     double dpimmx = dpix / wmmx;
                     double dpimmy = dpiy / wmmy;
-                    double offsetMilliX = GetDeviceCaps(hDc, PHYSICALOFFSETX);
-                    double offsetMilliY = GetDeviceCaps(hDc, PHYSICALOFFSETY);
+                    double offsetDotX = GetDeviceCaps(hDc, PHYSICALOFFSETX);
+                    double offsetDotY = GetDeviceCaps(hDc, PHYSICALOFFSETY);
                     // For example, 4960 pixels across 210 mm gives about 23.6 pixels per
                     // millimetre, so a 100-pixel offset becomes about 4 mm.
-                    double offsetDotX = offsetMilliX / dpimmx;
-                    double offsetDotY = offsetMilliY / dpimmy;
+                    double offsetMilliX = offsetDotX / dpimmx;
+                    double offsetMilliY = offsetDotY / dpimmy;
                     e.Graphics.ReleaseHdc(hDc);
-                    x = -1 * ((int)offsetDotX);
-                    y = -1 * ((int)offsetDotY);
+                    x = -1 * ((int)offsetMilliX);
+                    y = -1 * ((int)offsetMilliY);
                 }
             }
 
