@@ -434,8 +434,7 @@ namespace torrelio
                     var sImageFilename = getTempImageFilename(imageNo, sExt);
                     var sFilename2 = vectorTempDir + sImageFilename;
 
-                    var dto = recInfo[imageId];
-                    var ok = ImageUtil.outputImageFile(sFilename2, dto);
+                    var ok = ImageUtil.outputImageFile(sFilename2, recInfo[imageId]);
                     if (ok)
                     {
                         // The href is set to the bare file name, relative to the temp SVG, which
@@ -575,7 +574,6 @@ namespace torrelio
             // 単純図形印刷
             foreach (DictionaryEntry de in shapes)
             {
-                String shapeId = (String)de.Key;
                 ReportDirectItem item = (ReportDirectItem)de.Value;
 
                 // 線描画
