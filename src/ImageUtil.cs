@@ -31,8 +31,7 @@ namespace torrelio
                     return false;
                 }
 
-                byte[] data = imgByte;
-                File.WriteAllBytes(fileName, data);
+                File.WriteAllBytes(fileName, imgByte);
 
                 return true;
             }

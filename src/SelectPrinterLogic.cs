@@ -43,9 +43,7 @@ namespace torrelio
 
             foreach (string prnName in PrinterSettings.InstalledPrinters)
             {
-                string prn = prnName;
-
-                alPrintList.Add(prn);
+                alPrintList.Add(prnName);
             }
 
             createCombo("printerName", alPrintList);
