@@ -276,7 +276,7 @@ namespace torrelio
                     {
                         // directSqlMode treats sectionId as a literal SQL statement instead of a
                         // script section name.
-                        scriptList = ((BaseLogic)logic).selectDb(sectionId);
+                        scriptList = logic.selectDb(sectionId);
                     }
                     else
                     {
@@ -645,14 +645,14 @@ namespace torrelio
             {
 
                 //リスト取得
-                ArrayList fieldlist = ((BaseLogic)logic).selectDb(sGetExportListSql);
+                ArrayList fieldlist = logic.selectDb(sGetExportListSql);
                 // Returns false with no file written when the query yields no rows.
                 if (fieldlist.Count<1){
                     return false;
                 }
 
                 //フィールドリスト取得
-                ArrayList exportlist = ((BaseLogic)logic).selectDb(sGetExportFieldList);
+                ArrayList exportlist = logic.selectDb(sGetExportFieldList);
 
                 // The file is overwritten (append is false), and the encoding name comes from
                 // koumoku3 of the "AS" entry.
