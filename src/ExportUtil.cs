@@ -297,7 +297,7 @@ namespace torrelio
                 oSheet = oBook.Worksheets.Add("Sheet1");
 
                 ArrayList colList = new ArrayList();
-                ArrayList noteList = new ArrayList();
+                ArrayList numberList = new ArrayList();
                 ArrayList dtList = new ArrayList();
 
                 Hashtable parameterMap = new Hashtable();
@@ -325,7 +325,7 @@ namespace torrelio
                             if (stgChar > 0)
                             {
                                 colId = colId.Substring(0, stgChar);
-                                noteList.Add(colId);
+                                numberList.Add(colId);
                             }
                         }
                         if (colId.IndexOf('@') > 0)
@@ -448,7 +448,7 @@ namespace torrelio
                                 {
                                     setCellDateType(oSheet, rowCnt, colCnt, DbUtil.getDbString(rowMap[colName]));
                                 }
-                                else if (noteList.Contains(colName))
+                                else if (numberList.Contains(colName))
                                 {
                                     setCellValue(oSheet, rowCnt, colCnt, DbUtil.getDbString(rowMap[colName]));
                                 }
