@@ -96,12 +96,12 @@ namespace torrelio
             {
                 string fieldId = DbUtil.getDbString(row["koumoku3"]);
                 int fieldNo = int.Parse(DbUtil.getDbString(row["koumoku2"]));
-                string align = DbUtil.getDbString(row["koumoku4"]);
+                string fieldType = DbUtil.getDbString(row["koumoku4"]);
                 string defName = DbUtil.getDbString(row["han_name"]);
 
                 // Hashtable.Add throws on a repeated field ID, and SortedList.Add below throws on
                 // a repeated field number, so both must be unique within a definition.
-                this.fieldMap.Add(fieldId, new ImportStdItem(fieldNo, fieldId, align, -1, defName));
+                this.fieldMap.Add(fieldId, new ImportStdItem(fieldNo, fieldId, fieldType, -1, defName));
                 // The number is padded to seven digits so the string keys sort numerically: 3
                 // becomes "0000003", which comes before "0000012".
                 this.sortfieldIdList.Add(fieldNo.ToString("0000000"), fieldId);

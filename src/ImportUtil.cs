@@ -98,27 +98,27 @@ namespace torrelio
         public static string getExcelCellString(IXLWorksheet oSheet, int rowNo, int colNo)
         {
             string rtn = "";
-            object xlDate = "";
+            object xlValue = "";
 
             // A formula cell returns its cached result, so the workbook is not recalculated when
             // it is read.
             if (oSheet.Cell(rowNo, colNo).HasFormula)
             {
-                xlDate = oSheet.Cell(rowNo, colNo).CachedValue;
+                xlValue = oSheet.Cell(rowNo, colNo).CachedValue;
             }
             else if (oSheet.Cell(rowNo, colNo).DataType == XLDataType.DateTime)
             {
                 // Dates are normalised to yyyyMMdd text, for example 2nd March of year 2020
                 // becomes 20200302.
-                xlDate = oSheet.Cell(rowNo, colNo).GetDateTime().ToString("yyyyMMdd");
+                xlValue = oSheet.Cell(rowNo, colNo).GetDateTime().ToString("yyyyMMdd");
             }
             else {
-                xlDate = oSheet.Cell(rowNo, colNo).Value;
+                xlValue = oSheet.Cell(rowNo, colNo).Value;
             }
 
-            if (xlDate != null)
+            if (xlValue != null)
             {
-                rtn = xlDate.ToString();
+                rtn = xlValue.ToString();
             }
             return rtn;
         }
@@ -226,7 +226,7 @@ namespace torrelio
         /// <param name="sFilename">インポートファイル名</param>
         private static ArrayList readExcelList(ImportConfig config, string sFilename)
         {
-            ArrayList list_i = new ArrayList();
+            ArrayList list = new ArrayList();
 
             FileStream sourceStream = null;
             XLWorkbook oBook = null;
@@ -264,7 +264,7 @@ namespace torrelio
                     {
                         row.Add(fld.fieldId, getExcelCellString(oSheet, rowCnt, fld.seqNo));
                     }
-                    list_i.Add(row);
+                    list.Add(row);
                     rowCnt++;
                 }
             }
@@ -286,7 +286,7 @@ namespace torrelio
                     sourceStream.Dispose();
                 }
             }
-            return list_i;
+            return list;
         }
 
         /// <summary>
@@ -294,10 +294,10 @@ namespace torrelio
         /// </summary>
         /// <param name="config">プログラム設定</param>
         /// <param name="sFilename">インポートファイル名</param>
-        /// <param name="offset_i">行番号オフセット</param>
-        private static ArrayList readCsvList(ImportConfig config, string sFilename, long offset_i)
+        /// <param name="offset">行番号オフセット</param>
+        private static ArrayList readCsvList(ImportConfig config, string sFilename, long offset)
         {
-            ArrayList list_i = new ArrayList();
+            ArrayList list = new ArrayList();
 
             TextFieldParser csvFile = null;
 
@@ -335,7 +335,7 @@ namespace torrelio
                         }
                         // 取り込んで行う処理
                         Hashtable row = new Hashtable();
-                        row["_line_seq"] = offset_i+ln;
+                        row["_line_seq"] = offset+ln;
                         foreach (ImportStdItem fld in config.fieldMap.Values)
                         {
                             // Fields missing from a short record become empty strings instead of
@@ -349,7 +349,7 @@ namespace torrelio
                                 row.Add(fld.fieldId, curRow[fld.seqNo - 1]);
                             }
                         }
-                        list_i.Add(row);
+                        list.Add(row);
                         rowCnt++;
 
                     }
@@ -368,7 +368,7 @@ namespace torrelio
                     csvFile = null;
                 }
             }
-            return list_i;
+            return list;
         }
     }
 }
