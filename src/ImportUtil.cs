@@ -150,7 +150,6 @@ namespace torrelio
         public static ArrayList importExcelSimple(string pid, string sFilename, ArrayList colList)
         {
 
-            ArrayList list = null;
             if (string.IsNullOrEmpty(sFilename)) {
 
                 // ファイル名を取得する
@@ -171,8 +170,7 @@ namespace torrelio
                 colList.Add(targetFld);
             }
 
-            list = readExcelList(config, sFilename);
-            return list;
+            return readExcelList(config, sFilename);
         }
 
         /// <summary>
