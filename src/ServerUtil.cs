@@ -38,14 +38,14 @@ namespace torrelio
             {
                 // Encodes ids and values in place, which changes the caller's arrays. values must
                 // be at least as long as ids, and a null value throws.
-                for(int i5=0; i5<ids.Length; i5++) 
+                for(int i=0; i<ids.Length; i++) 
                 {
-                    ids[i5] = HttpUtility.UrlEncode(ids[i5],objEncode);
+                    ids[i] = HttpUtility.UrlEncode(ids[i],objEncode);
                     // Collapses doubled backslashes into single ones before encoding.
-                    values[i5] = values[i5].Replace("\\\\","\\");
-					values[i5] = HttpUtility.UrlEncode(values[i5],objEncode);
+                    values[i] = values[i].Replace("\\\\","\\");
+					values[i] = HttpUtility.UrlEncode(values[i],objEncode);
 
-                    if (i5 == 0)
+                    if (i == 0)
                     {
                         strUrl += "?";
                     }
@@ -54,7 +54,7 @@ namespace torrelio
                         strUrl += "&";
                     }
 
-                    strUrl += ids[i5] + "=" + values[i5];
+                    strUrl += ids[i] + "=" + values[i];
                 }
             }
             return strUrl;
@@ -69,12 +69,12 @@ namespace torrelio
         /// <returns>simpleリクエストの結果</returns>
         public static string RequestSimple(string pageId, string[] ids, string[] values)
         {
-            string result = "";
+            string strUrl = "";
 
             try
             {
-                result = ServerUtil.MakeUrl(pageId, ids, values);
-                WebRequest request = WebRequest.Create(result);
+                strUrl = ServerUtil.MakeUrl(pageId, ids, values);
+                WebRequest request = WebRequest.Create(strUrl);
 
                 // Basic credentials are attached only when an id has been configured. An empty id
                 // sends an anonymous request.
