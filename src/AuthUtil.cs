@@ -38,10 +38,9 @@ namespace torrelio {
         /// <returns></returns>
         public static bool checkAuth(String authKey) {
 
-            String authKeyBuf = getSearchKey(authKey);
             // Requires setKinoList to have run first; otherwise the result depends on what
             // getGlobal returns for an unset key.
-            return SessionUtil.getGlobal("login_auth_kino_list").IndexOf(authKeyBuf) >= 0;
+            return SessionUtil.getGlobal("login_auth_kino_list").IndexOf(getSearchKey(authKey)) >= 0;
         }
 
     }

@@ -91,9 +91,8 @@ namespace torrelio
                     System.IO.Stream resst = response.GetResponseStream();
                     // The response is decoded as UTF-8 whatever charset the server declares.
                     System.IO.StreamReader sr = new System.IO.StreamReader(resst, System.Text.Encoding.GetEncoding(CONST_ENCODING));
-                    string resp = sr.ReadToEnd();
 
-                    return resp;
+                    return sr.ReadToEnd();
                 }
                 finally
                 {
@@ -170,8 +169,7 @@ namespace torrelio
                 }
                 else 
                 {
-                    WebProxy proxy = new WebProxy(ServerUtil.gstrProxyURL);
-                    wc.Proxy = proxy;
+                    wc.Proxy = new WebProxy(ServerUtil.gstrProxyURL);
                 }
             }
 
@@ -189,9 +187,8 @@ namespace torrelio
             {
                 wc.Dispose();
             }
-            string resResult = System.Text.Encoding.UTF8.GetString(resData);
 
-            return resResult;
+            return System.Text.Encoding.UTF8.GetString(resData);
         }   
     }
 }

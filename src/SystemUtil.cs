@@ -339,8 +339,7 @@ namespace torrelio {
         /// @return
         /// </summary>
         public static string getWebReportInfo(string pid, ArrayList paramList, string sessionId) {
-            string query = CodeUtil.getValue("97", pid, "koumoku2");
-            string ret = query;
+            string ret = CodeUtil.getValue("97", pid, "koumoku2");
             string value = CodeUtil.getValue("97", pid, "koumoku4");
             string[] values = value.Split(':');
             int seq = 1;
@@ -449,9 +448,8 @@ namespace torrelio {
             string atchDir = tempDir + atchPathPrefix + Path.DirectorySeparatorChar;
             SafeCreateDirectory(atchDir);
             string atchPath = atchDir + Path.GetFileName(DbUtil.getDbString(rec["file_name"]));
-            object fId = rec["file_image"];
             // 出力
-            if(ImageUtil.outputImageFile(atchPath, fId)) {
+            if(ImageUtil.outputImageFile(atchPath, rec["file_image"])) {
                 atch.Add(atchPath);
                 // 送信設定
                 string emlKind = DbUtil.getDbString(rec["eml_kind"]);
