@@ -276,7 +276,7 @@ namespace torrelio
                     {
                         // directSqlMode treats sectionId as a literal SQL statement instead of a
                         // script section name.
-                        scriptList = ((BaseLogic)logic).selectDb(sectionId);
+                        scriptList = logic.selectDb(sectionId);
                     }
                     else
                     {
@@ -297,7 +297,7 @@ namespace torrelio
                 oSheet = oBook.Worksheets.Add("Sheet1");
 
                 ArrayList colList = new ArrayList();
-                ArrayList noteList = new ArrayList();
+                ArrayList numberList = new ArrayList();
                 ArrayList dtList = new ArrayList();
 
                 Hashtable parameterMap = new Hashtable();
@@ -325,7 +325,7 @@ namespace torrelio
                             if (stgChar > 0)
                             {
                                 colId = colId.Substring(0, stgChar);
-                                noteList.Add(colId);
+                                numberList.Add(colId);
                             }
                         }
                         if (colId.IndexOf('@') > 0)
@@ -448,7 +448,7 @@ namespace torrelio
                                 {
                                     setCellDateType(oSheet, rowCnt, colCnt, DbUtil.getDbString(rowMap[colName]));
                                 }
-                                else if (noteList.Contains(colName))
+                                else if (numberList.Contains(colName))
                                 {
                                     setCellValue(oSheet, rowCnt, colCnt, DbUtil.getDbString(rowMap[colName]));
                                 }
@@ -645,14 +645,14 @@ namespace torrelio
             {
 
                 //リスト取得
-                ArrayList fieldlist = ((BaseLogic)logic).selectDb(sGetExportListSql);
+                ArrayList fieldlist = logic.selectDb(sGetExportListSql);
                 // Returns false with no file written when the query yields no rows.
                 if (fieldlist.Count<1){
                     return false;
                 }
 
                 //フィールドリスト取得
-                ArrayList exportlist = ((BaseLogic)logic).selectDb(sGetExportFieldList);
+                ArrayList exportlist = logic.selectDb(sGetExportFieldList);
 
                 // The file is overwritten (append is false), and the encoding name comes from
                 // koumoku3 of the "AS" entry.
