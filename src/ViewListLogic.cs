@@ -117,7 +117,7 @@ namespace torrelio
 				// queued with BeginInvoke, so it runs after the form has finished loading.
 				if ( thisForm.initValues != null )
 				{
-					((Control)thisForm).BeginInvoke(
+					thisForm.BeginInvoke(
 						(MethodInvoker)delegate()
 						{
 							search( false );
@@ -554,9 +554,8 @@ namespace torrelio
 			String val = getSearchValue( oForm );
 			if ( ! String.IsNullOrEmpty( val ) )
 			{
-				BaseForm thBForm = (BaseForm)thisForm;
 				setFieldString( resFieldId , val );
-				thBForm.checkEvent( thBForm.getControl( resFieldId ) );
+				thisForm.checkEvent( thisForm.getControl( resFieldId ) );
 			}
 		}
 
@@ -632,11 +631,10 @@ namespace torrelio
 					string[] valAry = val.Split( '/' );
 					clVal = valAry[0];
 				}
-				BaseForm thBForm = (BaseForm)thisForm;
 				setListFieldString( listFieldId , resColId , clVal );
 				if ( ! String.IsNullOrEmpty(raiseEventId ) )
 				{
-					thBForm.checkFormEvent( raiseEventId );
+					thisForm.checkFormEvent( raiseEventId );
 				}
 			}
 			return val;
