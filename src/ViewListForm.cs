@@ -395,7 +395,7 @@ namespace torrelio
             this.lbl_listCount.GroupId = "";
             this.lbl_listCount.IsDynamic = false;
             this.lbl_listCount.Location = new Point(0x431, 5);
-            this.lbl_listCount.MaxLength = 0x7fffffff;
+            this.lbl_listCount.MaxLength = int.MaxValue;
             this.lbl_listCount.Name = "lbl_listCount";
             this.lbl_listCount.Prefix = "";
             this.lbl_listCount.Size = new Size(0x4f, 0x13);
@@ -409,7 +409,7 @@ namespace torrelio
             this.baseLabel10.GroupId = "";
             this.baseLabel10.IsDynamic = false;
             this.baseLabel10.Location = new Point(0x481, 5);
-            this.baseLabel10.MaxLength = 0x7fffffff;
+            this.baseLabel10.MaxLength = int.MaxValue;
             this.baseLabel10.Name = "baseLabel10";
             this.baseLabel10.Prefix = "";
             this.baseLabel10.Size = new Size(20, 0x13);
