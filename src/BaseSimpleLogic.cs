@@ -22,7 +22,7 @@ namespace torrelio
             }
         }
 
-        protected virtual ISearchForm getSearchForm(string p) { return null; }
+        protected virtual ISearchForm getSearchForm(string procId) { return null; }
 
         // ---------------------------------------------------------------- 画面・項目
 
