@@ -8,7 +8,7 @@ using static torrelio.Tests.UiTestHelper;
 namespace torrelio.Tests
 {
     /// <summary>
-    /// The base form, its logic's field access and the grid, as the screens use them (issue 6).
+    /// The base form, its logic's field access and the grid, as the screens use them.
     /// </summary>
     public class ControlTests
     {

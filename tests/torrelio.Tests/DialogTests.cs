@@ -8,7 +8,7 @@ using static torrelio.Tests.UiTestHelper;
 namespace torrelio.Tests
 {
     /// <summary>
-    /// The dialogs (issue 6), each shown modally under Xvfb and driven by its keys.
+    /// The dialogs, each shown modally under Xvfb and driven by its keys.
     /// </summary>
     public class DialogTests
     {

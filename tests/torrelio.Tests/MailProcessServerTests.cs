@@ -16,7 +16,7 @@ using Xunit;
 namespace torrelio.Tests
 {
     /// <summary>
-    /// Issue 5: mail sending (doSendMail / MailUtil), child processes, ServerUtil requests, image files.
+    /// Mail sending (doSendMail / MailUtil), child processes, ServerUtil requests, image files.
     /// </summary>
     public class MailProcessServerTests
     {

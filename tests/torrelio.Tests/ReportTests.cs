@@ -17,7 +17,7 @@ using torrelio;
 namespace torrelio.Tests
 {
     /// <summary>
-    /// Report output (issue 8): ReportCaller's routes (Direct to the CUPS PDF printer, Web, OpenXML, Excel)
+    /// Report output: ReportCaller's routes (Direct to the CUPS PDF printer, Web, OpenXML, Excel)
     /// and the report builders. Each test gets its own configPath / outputPath folder.
     /// </summary>
     public class ReportTests : IDisposable

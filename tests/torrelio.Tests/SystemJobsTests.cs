@@ -10,7 +10,7 @@ using Xunit;
 namespace torrelio.Tests
 {
     /// <summary>
-    /// Issue 3: authority, system/operation logs, local storage, rounding, fuzzy search SQL, title
+    /// Authority, system/operation logs, local storage, rounding, fuzzy search SQL, title
     /// overrides, system switches, printer ids and messages, against the real PostgreSQL.
     /// </summary>
     public class SystemJobsTests
