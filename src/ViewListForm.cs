@@ -97,11 +97,9 @@ namespace torrelio
 
         private void btnF12_Click(object sender, EventArgs e)
         {
-            // The cast throws InvalidCastException unless logic is a BaseSimpleLogic. That
-            // exception is caught below like any other.
             try
             {
-                ((BaseSimpleLogic)this.logic).end();
+                this.logic.end();
             }
             catch (Exception exception)
             {
@@ -130,11 +128,9 @@ namespace torrelio
 
         private void grdList_ItemSearch(object sender, GridItemSearchEventArgs e)
         {
-            // The same cast rule applies here, so grid item search needs logic to be a
-            // BaseSimpleLogic.
             try
             {
-                ((BaseSimpleLogic)this.logic).searchGridItem(e.FieldId, e.ColId, e.SearchId, e.EventId);
+                this.logic.searchGridItem(e.FieldId, e.ColId, e.SearchId, e.EventId);
             }
             catch (Exception exception)
             {
@@ -452,10 +448,9 @@ namespace torrelio
 
         private void ViewListForm_ItemSearch(object sender, ItemSearchEventArgs e)
         {
-            // The same cast rule applies to form item search.
             try
             {
-                ((BaseSimpleLogic)this.logic).searchItem(e.ObjectId, e.SearchId);
+                this.logic.searchItem(e.ObjectId, e.SearchId);
             }
             catch (Exception exception)
             {
