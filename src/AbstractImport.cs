@@ -107,8 +107,6 @@ namespace torrelio
 
                 // 前処理
                 int lineNo = 0;
-                int procCount = 0;
-                int procTotalCount = 0;
 
                 // Peek() returns -1 at end of stream, so every line up to the last is handed to
                 // the subclass.
@@ -131,9 +129,6 @@ namespace torrelio
                         {
                             break;
                         }
-
-                        procCount++;
-                        procTotalCount++;
                     }
                     catch (Exception ex)
                     {

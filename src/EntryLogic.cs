@@ -285,8 +285,6 @@ namespace torrelio {
         /// field, then TAB is sent so focus leaves the field and its exit handling runs.
         /// </summary>
         protected void searchLoadKey(BaseSearchForm oForm, String resFieldId) {
-            Hashtable searchParams = new Hashtable();
-
             String resValue = getSearchValue(oForm);
 
             if (!String.IsNullOrEmpty(resValue)) {
@@ -294,9 +292,7 @@ namespace torrelio {
                 if (!String.IsNullOrEmpty(oForm.SelectedKeySeparator)) {
                     sepStr = oForm.SelectedKeySeparator;
                 }
-                String[] strBuf = null;
-
-                strBuf = resValue.Split(new String[] { sepStr }, StringSplitOptions.None);
+                String[] strBuf = resValue.Split(new String[] { sepStr }, StringSplitOptions.None);
 
                 setFieldString(resFieldId, strBuf[0]);
                 SendKeys.Send("{TAB}");
@@ -359,7 +355,6 @@ namespace torrelio {
                 oGrid.insertRow(setRow, resList.Count);
             }
 
-            int loopCnt = 0;
             foreach (Hashtable valueAtts in resList) {
                 oGrid.setEventRowNo(setRow);
                 setListFieldFocus(gridFieldId, setRow, baseColId);
@@ -379,7 +374,6 @@ namespace torrelio {
                 }
 
                 setRow++;
-                loopCnt++;
             }
 
             // Focus goes back to the first imported row.

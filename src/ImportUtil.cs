@@ -311,7 +311,6 @@ namespace torrelio
                 // are counted, not physical lines, so a quoted field that spans lines is still
                 // counted as one.
                 int headSkip = config.startRow - 1;
-                int rowCnt = 0;
 
                 while (!csvFile.EndOfData)
                 {
@@ -348,7 +347,6 @@ namespace torrelio
                             }
                         }
                         list.Add(row);
-                        rowCnt++;
 
                     }
                 }
