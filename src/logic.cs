@@ -210,33 +210,26 @@ namespace torrelio
             ProcessStartInfo processInfo;
             Process process;
 
-            try
+            String execPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            processInfo = new ProcessStartInfo();
+            processInfo.FileName = execPath + "\\hmsboot.exe";
+            // The command line is the login id, then pid, then any extra args, joined by
+            // spaces with no quoting, so a value containing a space splits into several
+            // arguments.
+            processInfo.Arguments = SessionUtil.getGlobal("login_id") + " " + pid;
+            if (!String.IsNullOrEmpty(args))
             {
-                String execPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                processInfo = new ProcessStartInfo();
-                processInfo.FileName = execPath + "\\hmsboot.exe";
-                // The command line is the login id, then pid, then any extra args, joined by
-                // spaces with no quoting, so a value containing a space splits into several
-                // arguments.
-                processInfo.Arguments = SessionUtil.getGlobal("login_id") + " " + pid;
-                if (!String.IsNullOrEmpty(args))
-                {
-                    processInfo.Arguments += " " + args;
-                }
-
-                // 外部プロセス実行
-                process = Process.Start(processInfo);
-
-                // Only processes that started are tracked. A start failure goes on to the caller.
-                if (process != null)
-                {
-                    // プロセスリストに追加
-                    processList.Add(process);
-                }
+                processInfo.Arguments += " " + args;
             }
-            catch
+
+            // 外部プロセス実行
+            process = Process.Start(processInfo);
+
+            // Only processes that started are tracked. A start failure goes on to the caller.
+            if (process != null)
             {
-                throw;
+                // プロセスリストに追加
+                processList.Add(process);
             }
         }
 
@@ -247,8 +240,6 @@ namespace torrelio
         {
             if (processList.Count > 0)
             {
-                bool alertChk = true;
-
                 // Processes that have exited are skipped through HasExited; every process is
                 // disposed and the list is emptied afterwards.
                 foreach (Process p in processList)
@@ -257,11 +248,6 @@ namespace torrelio
                     {
                         if (!p.HasExited)
                         {
-                            if (alertChk)
-                            {
-                                alertChk = false;
-                            }
-
                             // 終了要求
                             p.CloseMainWindow();
                             // Waits up to one second per process for a normal close; each process
