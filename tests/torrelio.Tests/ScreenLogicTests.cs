@@ -31,7 +31,7 @@ namespace torrelio.Tests
         [Fact]
         public void ListSearchesClearsOpensTheEntryAndColoursTheCurrentRow()
         {
-            T7List f = new T7List();
+            ItemList f = new ItemList();
             f.Logic.current = Color.Yellow;
             f.Show();
             Kit.pump();
@@ -43,7 +43,7 @@ namespace torrelio.Tests
                 Kit.press(f, "btnF05");
                 Assert.Equal("A01,A02", Kit.cells(f.Grid, "item_cd"));
                 Assert.Equal("2", f.Count.Value);
-                UiTestHelper.screenshot(f, "t7_list");
+                UiTestHelper.screenshot(f, "item-list");
                 List<string> t = Kit.msgs(() => { Kit.type(f.item_name, "Zz"); Kit.press(f, "btnF05"); }, OK);
                 Assert.Equal(new[] { "該当するデータがありません。" }, t);
                 Assert.Equal("0", f.Count.Value);
@@ -62,7 +62,7 @@ namespace torrelio.Tests
                 f.Logic.keyId = "item_cd,item_name";
                 Hashtable init = null;
                 string shown = "";
-                using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<T7Entry>(e =>
+                using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<ItemEntry>(e =>
                 {
                     Kit.pump();
                     init = e.initValues;
@@ -77,7 +77,7 @@ namespace torrelio.Tests
                 Assert.Equal("Apricot", init["item_name"]);
                 Assert.Equal("修正:7", shown);
                 // F9: opens the entry without keys, in new mode
-                using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<T7Entry>(e =>
+                using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<ItemEntry>(e =>
                 {
                     Kit.pump();
                     init = e.initValues;
@@ -94,12 +94,12 @@ namespace torrelio.Tests
                 PrepList p = new PrepList();
                 p.Show();
                 Kit.press(p, "btnF05");
-                TestDb.exec("insert into t7_item (item_cd, item_name, qty) values ('A03','Avocado',1)");
+                TestDb.exec("insert into test_item (item_cd, item_name, qty) values ('A03','Avocado',1)");
                 p.P.ok = false;
                 Kit.press(p, "btnF05");
                 p.checkFormEvent("_search");
                 Assert.Equal("A01,A02,B01", Kit.cells(p.Grid, "item_cd"));
-                using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<T7Entry>(e => { Kit.pump(); e.Close(); })))
+                using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<ItemEntry>(e => { Kit.pump(); e.Close(); })))
                 {
                     Kit.press(p, "btnF09");
                     s.check();
@@ -112,12 +112,12 @@ namespace torrelio.Tests
             }
         }
 
-        class PrepList : T7List
+        class PrepList : ItemList
         {
             public PrepLogic P;
             public PrepList() { logic = Logic = P = new PrepLogic(this); }
         }
-        class PrepLogic : T7ListLogic
+        class PrepLogic : ItemListLogic
         {
             public bool ok = true;
             public PrepLogic(BaseSearchForm f) : base(f) { }
@@ -125,9 +125,9 @@ namespace torrelio.Tests
             protected override bool isReloadAfterEntry() { return true; }
         }
 
-        static T7Entry entry()
+        static ItemEntry entry()
         {
-            T7Entry e = new T7Entry();
+            ItemEntry e = new ItemEntry();
             e.Show();
             Kit.pump();
             return e;
@@ -136,18 +136,18 @@ namespace torrelio.Tests
         [Fact]
         public void EntryLoadsSavesChecksKeysAndTimesCopiesDeletesAndAsksBeforeLosingChanges()
         {
-            T7Entry e = entry();
+            ItemEntry e = entry();
             Assert.Equal("新規", e.Mode);
             // F1 in new mode: a duplicate key stops at HMSVCOMN_18
             Kit.type(e.item_cd, "A01");
             Kit.type(e.item_name, "X");
             Assert.Equal(new[] { "既に登録されています。" }, Kit.msgs(() => Kit.press(e, "btnF01"), OK));
-            Assert.Equal("Apple", Kit.rows("select item_name from t7_item where item_cd = 'A01'"));
+            Assert.Equal("Apple", Kit.rows("select item_name from test_item where item_cd = 'A01'"));
             // a new key: confirm, insert, done, then the next new entry
             Kit.type(e.item_cd, "C01");
             Kit.type(e.qty, "9");
             Assert.Equal(2, Kit.msgs(() => Kit.press(e, "btnF01"), OK, OK).Count);
-            Assert.Equal("9|C01|X", Kit.rows("select item_cd, item_name, qty from t7_item where item_cd = 'C01'"));
+            Assert.Equal("9|C01|X", Kit.rows("select item_cd, item_name, qty from test_item where item_cd = 'C01'"));
             Assert.Equal("新規:", e.Mode + ":" + e.item_cd.Value);
             // F10, then the key loads the record into update mode (fields and lines)
             Kit.press(e, "btnF10");
@@ -157,29 +157,29 @@ namespace torrelio.Tests
             Assert.Equal(EntryInf.MODE.UPD, e.entryMode);
             Assert.Equal("Apple|5|stem,seed", e.item_name.Value + "|" + e.qty.Value + "|" + Kit.cells(e.Grid, "part"));
             Assert.True(e.getControl("btnF01").Enabled && e.getControl("btnSF10").Enabled);
-            UiTestHelper.screenshot(e, "t7_entry");
+            UiTestHelper.screenshot(e, "item-entry");
             Kit.type(e.item_name, "Apple2");
             Kit.msgs(() => Kit.press(e, "btnF01"), OK, OK);
-            Assert.Equal("Apple2", Kit.rows("select item_name from t7_item where item_cd = 'A01'"));
+            Assert.Equal("Apple2", Kit.rows("select item_name from test_item where item_cd = 'A01'"));
             // changed by someone else since loading: HMSVCOMN_19, nothing saved, reloaded
-            TestDb.exec("update t7_item set item_name = 'Other', upd_time = clock_timestamp() + interval '1 s' where item_cd = 'A01'");
+            TestDb.exec("update test_item set item_name = 'Other', upd_time = clock_timestamp() + interval '1 s' where item_cd = 'A01'");
             Kit.type(e.item_name, "Mine");
             Assert.Equal(new[] { "他のユーザーによって変更されています。データを読み直しますか？" }, Kit.msgs(() => Kit.press(e, "btnF01"), OK));
-            Assert.Equal("Other", Kit.rows("select item_name from t7_item where item_cd = 'A01'"));
+            Assert.Equal("Other", Kit.rows("select item_name from test_item where item_cd = 'A01'"));
             Assert.Equal("Other", e.item_name.Value);
             // copy: a new entry from the shown one, only the key cleared
             Kit.press(e, "btnCopy");
             Assert.Equal("新規::Other", e.Mode + ":" + e.item_cd.Value + ":" + e.item_name.Value);
             Kit.type(e.item_cd, "D01");
             Kit.msgs(() => Kit.press(e, "btnF01"), OK, OK);
-            Assert.Equal("Other", Kit.rows("select item_name from t7_item where item_cd = 'D01'"));
+            Assert.Equal("Other", Kit.rows("select item_name from test_item where item_cd = 'D01'"));
             // SF10: HMSVCOMN_13, deleted, back to reference mode; cancel deletes nothing
             Kit.press(e, "btnF10");
             Kit.type(e.item_cd, "C01");
             Kit.msgs(() => Kit.press(e, "btnSF10"), CANCEL);
-            Assert.Equal("C01", Kit.rows("select item_cd from t7_item where item_cd = 'C01'"));
+            Assert.Equal("C01", Kit.rows("select item_cd from test_item where item_cd = 'C01'"));
             Assert.Equal(new[] { "削除します。よろしいですか？" }, Kit.msgs(() => Kit.press(e, "btnSF10"), OK));
-            Assert.Equal("", Kit.rows("select item_cd from t7_item where item_cd = 'C01'"));
+            Assert.Equal("", Kit.rows("select item_cd from test_item where item_cd = 'C01'"));
             Assert.Equal(EntryInf.MODE.REF, e.entryMode);
             // closing with a change asks first (HMSVCOMN_03): cancel keeps the screen, OK closes
             Kit.type(e.item_cd, "A02");
@@ -188,13 +188,13 @@ namespace torrelio.Tests
             Assert.True(e.Visible);
             Kit.msgs(() => e.Close(), OK);
             Assert.False(e.Visible);
-            Assert.Equal("Apricot", Kit.rows("select item_name from t7_item where item_cd = 'A02'"));
+            Assert.Equal("Apricot", Kit.rows("select item_name from test_item where item_cd = 'A02'"));
         }
 
         [Fact]
         public void EntryRowsImportReadOnlyPermissionAndF12Saving()
         {
-            T7Entry e = entry();
+            ItemEntry e = entry();
             Kit.press(e, "btnF10");
             Kit.type(e.item_cd, "A01");
             // SF5 inserts a row at the current row, SF6 deletes it after HMSVCOMN_13
@@ -231,17 +231,17 @@ namespace torrelio.Tests
             Kit.type(e.item_cd, "A01");
             import();
             Assert.Equal("leaf,core,peel", Kit.cells(e.Grid, "part"));
-            Assert.Equal("3", Kit.rows("select qty from t7_item where item_cd = 'A01'"));
+            Assert.Equal("3", Kit.rows("select qty from test_item where item_cd = 'A01'"));
             // lines the program reloads are no change: SF10 asks only HMSVCOMN_13, F12 closes at once
             Assert.Equal(new[] { "削除します。よろしいですか？" }, Kit.msgs(() => Kit.press(e, "btnSF10"), OK));
-            Assert.Equal("", Kit.rows("select 1 from t7_item where item_cd = 'A01'"));
+            Assert.Equal("", Kit.rows("select 1 from test_item where item_cd = 'A01'"));
             Kit.type(e.item_cd, "A02");
             import();
             Assert.Empty(Kit.msgs(() => Kit.press(e, "btnF12")));
             Assert.False(e.Visible);
 
             // "<form>.R" permission: no saving in new or update mode
-            AuthUtil.setKinoList(new ArrayList { new Hashtable { { "kino_id", "T7Entry.R" } } });
+            AuthUtil.setKinoList(new ArrayList { new Hashtable { { "kino_id", "ItemEntry.R" } } });
             e = entry();
             Assert.False(e.getControl("btnF01").Enabled);
             Kit.press(e, "btnF10");
@@ -258,7 +258,7 @@ namespace torrelio.Tests
             Assert.Equal("F12:登録実行", e.getControl("btnF12").Text);
             Kit.type(e.item_cd, "E01");
             Kit.msgs(() => Kit.press(e, "btnF12"), OK, OK);
-            Assert.Equal("E01", Kit.rows("select item_cd from t7_item where item_cd = 'E01'"));
+            Assert.Equal("E01", Kit.rows("select item_cd from test_item where item_cd = 'E01'"));
             Assert.True(e.Visible);
             e.Close();
             TestDb.code("99", "f12-save", "0");
@@ -268,9 +268,9 @@ namespace torrelio.Tests
             e.Close();
         }
 
-        static T7Mainte mainte(T7MainteLogic.Opt opt, string key)
+        static ItemMainte mainte(ItemMainteLogic.Opt opt, string key)
         {
-            T7Mainte m = new T7Mainte(opt);
+            ItemMainte m = new ItemMainte(opt);
             m.Show();
             Kit.pump();
             if (key != null)
@@ -285,39 +285,39 @@ namespace torrelio.Tests
         public void MainteSavesAndDeletesWithAndWithoutStoredProcAndClosesAsSet()
         {
             // without stored procedures: base delete (section delete), back to reference mode
-            T7Mainte m = mainte(T7MainteLogic.Opt.None, "A01");
+            ItemMainte m = mainte(ItemMainteLogic.Opt.None, "A01");
             Assert.Equal("修正:Apple", m.Mode + ":" + m.item_name.Value);
             Assert.Equal(new[] { "削除します。よろしいですか？" }, Kit.msgs(() => Kit.press(m, "btnSF10"), OK));
-            Assert.Equal("", Kit.rows("select 1 from t7_item where item_cd = 'A01'"));
+            Assert.Equal("", Kit.rows("select 1 from test_item where item_cd = 'A01'"));
             Assert.Equal(EntryInf.MODE.REF, m.entryMode);
             Kit.press(m, "btnF09");
             Kit.type(m.item_cd, "A02");
             Assert.Equal(new[] { "既に登録されています。" }, Kit.msgs(() => Kit.press(m, "btnF01"), OK));
             Kit.type(m.item_cd, "F01");
             Assert.Equal(new[] { "登録します。よろしいですか？" }, Kit.msgs(() => Kit.press(m, "btnF01"), OK));
-            Assert.Equal("F01", Kit.rows("select item_cd from t7_item where item_cd = 'F01'"));
+            Assert.Equal("F01", Kit.rows("select item_cd from test_item where item_cd = 'F01'"));
             Assert.Equal("新規", m.Mode);
-            Assert.Equal("", Kit.rows("select * from t7_log"));
+            Assert.Equal("", Kit.rows("select * from test_log"));
             m.Close();
             // with stored procedures: loadOriginal on reading, updateOriginal/deleteOriginal in the
             // save, doDelete, then new mode after the delete
-            m = mainte(T7MainteLogic.Opt.StoredProc | T7MainteLogic.Opt.NewAfterDelete, "A02");
+            m = mainte(ItemMainteLogic.Opt.StoredProc | ItemMainteLogic.Opt.NewAfterDelete, "A02");
             Kit.type(m.item_name, "Apricot2");
             Kit.msgs(() => Kit.press(m, "btnF01"), OK);
-            Assert.Equal("Apricot2", Kit.rows("select item_name from t7_item where item_cd = 'A02'"));
+            Assert.Equal("Apricot2", Kit.rows("select item_name from test_item where item_cd = 'A02'"));
             Kit.msgs(() => Kit.press(m, "btnSF10"), OK);
-            Assert.Equal("", Kit.rows("select 1 from t7_item where item_cd = 'A02'"));
+            Assert.Equal("", Kit.rows("select 1 from test_item where item_cd = 'A02'"));
             Assert.Equal("新規", m.Mode);
-            Assert.Equal("load A02,upd A02,delorig,load A02,doDelete", string.Join(",", rowList("select what from t7_log")));
+            Assert.Equal("load A02,upd A02,delorig,load A02,doDelete", string.Join(",", rowList("select what from test_log")));
             m.Close();
             // isCloseAfterDeleted, isCloseAfterRegisted close the screen
-            m = mainte(T7MainteLogic.Opt.StoredProc | T7MainteLogic.Opt.CloseAfterDelete, "B01");
+            m = mainte(ItemMainteLogic.Opt.StoredProc | ItemMainteLogic.Opt.CloseAfterDelete, "B01");
             Kit.msgs(() => Kit.press(m, "btnSF10"), OK);
             Assert.False(m.Visible);
-            m = mainte(T7MainteLogic.Opt.CloseAfterRegist, null);
+            m = mainte(ItemMainteLogic.Opt.CloseAfterRegist, null);
             Kit.type(m.item_cd, "G01");
             Kit.msgs(() => Kit.press(m, "btnF01"), OK);
-            Assert.Equal("G01", Kit.rows("select item_cd from t7_item where item_cd = 'G01'"));
+            Assert.Equal("G01", Kit.rows("select item_cd from test_item where item_cd = 'G01'"));
             Assert.False(m.Visible);
         }
 

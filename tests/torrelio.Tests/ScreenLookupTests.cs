@@ -28,7 +28,7 @@ namespace torrelio.Tests
         static string pick(Func<string> call, string name, params int[] rows)
         {
             string res = null;
-            using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<T7List>(l =>
+            using (UiTestHelper.Steps s = UiTestHelper.schedule(8000, UiTestHelper.on<ItemList>(l =>
             {
                 Kit.pump();
                 if (rows.Length == 0) { l.Close(); return; }
@@ -53,7 +53,7 @@ namespace torrelio.Tests
         [Fact]
         public void EntryLookupsFillFieldsAndRowsFromTheChosenKeys()
         {
-            T7Entry e = new T7Entry();
+            ItemEntry e = new ItemEntry();
             e.Show();
             Kit.pump();
             // searchWithParams: the name goes to the list, which picks its single row; the key
@@ -65,16 +65,16 @@ namespace torrelio.Tests
             Assert.Equal("B01:3:修正", e.item_cd.Value + ":" + e.qty.Value + ":" + e.Mode);
             // searchLoadKey: F1 in the list returns the chosen row's key; Esc returns nothing
             Kit.press(e, "btnF10");
-            pick(() => { e.Logic.lookupKey(new T7List()); return ""; }, "Ap", 1);
+            pick(() => { e.Logic.lookupKey(new ItemList()); return ""; }, "Ap", 1);
             Assert.Equal("A02", e.item_cd.Value);
             e.item_cd.Value = "";
-            pick(() => { e.Logic.lookupKey(new T7List()); return ""; }, "Ap");
+            pick(() => { e.Logic.lookupKey(new ItemList()); return ""; }, "Ap");
             Assert.Equal("", e.item_cd.Value);
             // searchWithListParams with several rows: the first into the event row, the others
             // into rows inserted below it
             Kit.type(e.item_cd, "A01");
             e.Logic.setListFieldFocus("grdList", 0, "part");
-            string first = pick(() => e.Logic.searchWithListParams(new T7List(), "grdList", new ArrayList { new[] { "part", "part" } }, null, "part", null, true), "", 0, 2);
+            string first = pick(() => e.Logic.searchWithListParams(new ItemList(), "grdList", new ArrayList { new[] { "part", "part" } }, null, "part", null, true), "", 0, 2);
             Assert.Equal("A01", first);
             Assert.Equal("A01,B01,seed", Kit.cells(e.Grid, "part"));
             // a grid cell's item search (getSearchForm)
@@ -88,15 +88,15 @@ namespace torrelio.Tests
         [Fact]
         public void ListLookupsWriteTheKeyOrItsFirstPart()
         {
-            T7List f = new T7List();
+            ItemList f = new ItemList();
             f.Show();
             Kit.pump();
             f.checkFormEvent("_search");
             // searchWithParams: into a field (the row chosen by a double click)
-            pick(() => { f.Logic.searchWithParams(new T7List(), new[] { "item_name" }, "item_name"); return ""; }, "B", 0);
+            pick(() => { f.Logic.searchWithParams(new ItemList(), new[] { "item_name" }, "item_name"); return ""; }, "B", 0);
             Assert.Equal("B01", f.item_name.Value);
             // searchWithListParams: "A02/7" returned, its first part into the cell
-            T7List lookup = new T7List();
+            ItemList lookup = new ItemList();
             lookup.Logic.keyId = "item_cd,qty";
             f.Logic.focus(2);
             string val = pick(() => f.Logic.searchWithListParams(lookup, "grdList", new ArrayList(), null, "item_name", null), "Ap", 1);
@@ -108,7 +108,7 @@ namespace torrelio.Tests
         [Fact]
         public void EntryListHelpersFindRowsImportRowsAndRestoreWidths()
         {
-            T7Entry e = new T7Entry();
+            ItemEntry e = new ItemEntry();
             e.Show();
             Kit.pump();
             Kit.press(e, "btnF10");
@@ -148,8 +148,8 @@ namespace torrelio.Tests
             e.Close();
             // loadAllListColSize (maintenance init under "grd-sizesv"): the stored widths
             TestDb.code("99", "grd-sizesv", "1");
-            SystemUtil.saveLocalStorage(null, "colsize:T7Mainte.grdLines", "part:177", "", "", "", "", "", "", "");
-            T7Mainte m = new T7Mainte(T7MainteLogic.Opt.None);
+            SystemUtil.saveLocalStorage(null, "colsize:ItemMainte.grdLines", "part:177", "", "", "", "", "", "", "");
+            ItemMainte m = new ItemMainte(ItemMainteLogic.Opt.None);
             m.Show();
             Kit.pump();
             Assert.Equal(177, m.Grid.Columns["part"].Width);
@@ -163,7 +163,7 @@ namespace torrelio.Tests
             public void insert() { updateScript("insertLine"); }
         }
 
-        /// <summary>Lines "code,qty" into t7_imp; a line "STOP" fails.</summary>
+        /// <summary>Lines "code,qty" into test_imp; a line "STOP" fails.</summary>
         class LineImport : AbstractImport
         {
             readonly ArrayList fields = new ArrayList { new ImportStdItem(0, "item_cd", "", 0, "code"), new ImportStdItem(1, "qty", "n", 0, "qty") };
@@ -185,25 +185,25 @@ namespace torrelio.Tests
         [Fact]
         public void ImportRunsEveryLineInOneTransactionAndExportRunsAScript()
         {
-            TestDb.exec("drop table if exists t7_imp; create table t7_imp (file_row int, item_cd text, qty int)");
-            Kit.script("T7Imp", @"[insertLine]
-insert into t7_imp (file_row${import_reg_fields}) values (@import_row_no::int, ${import_value_0}, ${import_value_1})
+            TestDb.exec("drop table if exists test_imp; create table test_imp (file_row int, item_cd text, qty int)");
+            Kit.script("ItemImport", @"[insertLine]
+insert into test_imp (file_row${import_reg_fields}) values (@import_row_no::int, ${import_value_0}, ${import_value_1})
 [export]
-select item_cd, item_name, qty from t7_item where qty > @min_qty::int order by item_cd");
+select item_cd, item_name, qty from test_item where qty > @min_qty::int order by item_cd");
             BaseForm f = new BaseForm();
-            f.Name = "T7Imp";
+            f.Name = "ItemImport";
             ImpLogic logic = new ImpLogic(f);
             string file = System.IO.Path.Combine(Kit.Dir, "imp.txt");
             System.IO.File.WriteAllText(file, "K1,4\nK'2,\n");
             Assert.True(new LineImport(logic).loadFile(file));
-            Assert.Equal("1|4|K1;|2|K'2", Kit.rows("select file_row, item_cd, qty from t7_imp order by file_row"));
+            Assert.Equal("1|4|K1;|2|K'2", Kit.rows("select file_row, item_cd, qty from test_imp order by file_row"));
             // a failing line or a bad number rolls back the lines before it
-            TestDb.exec("delete from t7_imp");
+            TestDb.exec("delete from test_imp");
             System.IO.File.WriteAllText(file, "K3,1\nSTOP\n");
             Assert.False(new LineImport(logic).loadFile(file));
             System.IO.File.WriteAllText(file, "K4,1\nK5,x\n");
             Assert.Throws<FormatException>(() => new LineImport(logic).loadFile(file));
-            Assert.Equal("", Kit.rows("select * from t7_imp"));
+            Assert.Equal("", Kit.rows("select * from test_imp"));
             Assert.False(new LineImport(logic).loadFile(file + ".none"));
 
             // outputExcelScript: the script's rows under the given header, to the chosen file

@@ -12,13 +12,13 @@ using torrelio;
 namespace torrelio.Tests
 {
     /// <summary>
-    /// Screens as an application writes them (list, entry, maintenance) over the t7_item / t7_line
+    /// Screens as an application writes them (list, entry, maintenance) over the test_item / test_line
     /// tables, their script files under a temporary configPath, and the UI steps the tests use; the
     /// settings and the stubs/ folder that every test file shares.
     /// </summary>
     public static class Kit
     {
-        public static readonly string Dir = Path.Combine(Path.GetTempPath(), "t7scripts");
+        public static readonly string Dir = Path.Combine(Path.GetTempPath(), "screen_scripts");
 
         /// <summary>The project's stubs/ folder, found upward from the library's folder.</summary>
         public static readonly string Stubs = findStubs();
@@ -45,7 +45,7 @@ namespace torrelio.Tests
         {
             foreach (Form f in UiTestHelper.openForms())
             {
-                if (f is T7Entry) ((T7Entry)f).Logic.setChangeFlg(false);
+                if (f is ItemEntry) ((ItemEntry)f).Logic.setChangeFlg(false);
                 f.Close();
             }
             watchdog.Stop();
@@ -74,48 +74,48 @@ namespace torrelio.Tests
             watch();
             SessionUtil.setGlobal("login_id", "tester");
             SessionUtil.setGlobal("login_auth_kino_list", "");
-            TestDb.exec(@"drop table if exists t7_item; drop table if exists t7_line; drop table if exists t7_log;
-create table t7_item (item_cd text primary key, item_name text, qty int, upd_time timestamp default clock_timestamp());
-create table t7_line (item_cd text, line_no int, part text);
-create table t7_log (what text);
-insert into t7_item (item_cd, item_name, qty) values ('A01','Apple',5), ('A02','Apricot',7), ('B01','Banana',3);
-insert into t7_line values ('A01',1,'stem'), ('A01',2,'seed');
+            TestDb.exec(@"drop table if exists test_item; drop table if exists test_line; drop table if exists test_log;
+create table test_item (item_cd text primary key, item_name text, qty int, upd_time timestamp default clock_timestamp());
+create table test_line (item_cd text, line_no int, part text);
+create table test_log (what text);
+insert into test_item (item_cd, item_name, qty) values ('A01','Apple',5), ('A02','Apricot',7), ('B01','Banana',3);
+insert into test_line values ('A01',1,'stem'), ('A01',2,'seed');
 delete from m_hanyo where mst_kbn = '99' and han_cd in ('f12-nv','f12-save','grd-sizesv');");
-            script("T7List", @"[grdList]
-select item_cd, item_name, qty from t7_item where (@item_name::text is null or item_name like @item_name || '%') order by item_cd");
+            script("ItemList", @"[grdList]
+select item_cd, item_name, qty from test_item where (@item_name::text is null or item_name like @item_name || '%') order by item_cd");
             string entry = @"[select]
-select item_cd, item_name, qty::text as qty from t7_item where item_cd = @item_cd
+select item_cd, item_name, qty::text as qty from test_item where item_cd = @item_cd
 [grdList]
-select line_no, part from t7_line where item_cd = @item_cd order by line_no
+select line_no, part from test_line where item_cd = @item_cd order by line_no
 [existKey]
-select 1 from t7_item where item_cd = @item_cd
+select 1 from test_item where item_cd = @item_cd
 [insert]
-insert into t7_item (item_cd, item_name, qty) values (@item_cd, @item_name, @qty)
+insert into test_item (item_cd, item_name, qty) values (@item_cd, @item_name, @qty)
 [update]
-update t7_item set item_name = @item_name, qty = @qty, upd_time = clock_timestamp() where item_cd = @item_cd
+update test_item set item_name = @item_name, qty = @qty, upd_time = clock_timestamp() where item_cd = @item_cd
 [delete]
-delete from t7_item where item_cd = @item_cd
+delete from test_item where item_cd = @item_cd
 [doDelete]
-delete from t7_item where item_cd = @item_cd; insert into t7_log values ('doDelete')
+delete from test_item where item_cd = @item_cd; insert into test_log values ('doDelete')
 [loadExclusiveTime]
-select upd_time::text as w_exclusive_time from t7_item where item_cd = @item_cd
+select upd_time::text as w_exclusive_time from test_item where item_cd = @item_cd
 [getExclusiveNowTime]
-select upd_time::text as w_exclusive_time from t7_item where item_cd = @item_cd
+select upd_time::text as w_exclusive_time from test_item where item_cd = @item_cd
 [deleteRecord]
-delete from t7_line where item_cd = @item_cd
+delete from test_line where item_cd = @item_cd
 [insertRecord]
-insert into t7_line values (@item_cd, @line_no::int, @part)
+insert into test_line values (@item_cd, @line_no::int, @part)
 [updateRecord]
-update t7_item set qty = (select count(*) from t7_line where item_cd = @item_cd) where item_cd = @item_cd
+update test_item set qty = (select count(*) from test_line where item_cd = @item_cd) where item_cd = @item_cd
 [loadOriginal]
-insert into t7_log values ('load ' || @item_cd)
+insert into test_log values ('load ' || @item_cd)
 [updateOriginal]
-insert into t7_log values ('upd ' || @item_cd)
+insert into test_log values ('upd ' || @item_cd)
 [deleteOriginal]
-insert into t7_log values ('delorig')
+insert into test_log values ('delorig')
 ";
-            script("T7Entry", entry);
-            script("T7Mainte", entry);
+            script("ItemEntry", entry);
+            script("ItemMainte", entry);
         }
 
         /// <summary>Texts of message boxes nobody answered within 3 s (closed by the watchdog).</summary>
@@ -218,9 +218,9 @@ insert into t7_log values ('delorig')
         }
 
         /// <summary>A list in select mode that searches with the name and picks a single row itself.</summary>
-        public static T7List picker(string name)
+        public static ItemList picker(string name)
         {
-            T7List l = new T7List();
+            ItemList l = new ItemList();
             l.Logic.autoSearch = true;
             l.AutoSelectMode = true;
             l.initValues = new Hashtable { { "item_name", name } };
@@ -257,34 +257,34 @@ insert into t7_log values ('delorig')
         }
     }
 
-    /// <summary>List of items with a name condition; F9/F10 open T7Entry.</summary>
-    public class T7List : ViewListForm
+    /// <summary>List of items with a name condition; F9/F10 open ItemEntry.</summary>
+    public class ItemList : ViewListForm
     {
         public BaseTextBox item_name;
-        public T7List()
+        public ItemList()
         {
-            Name = "T7List";
+            Name = "ItemList";
             StartPosition = FormStartPosition.Manual;
             item_name = Kit.field(splitContainer1.Panel1, "item_name", 10, 10);
             Kit.columns(grdList, "item_cd", "item_name", "qty");
-            logic = Logic = new T7ListLogic(this);
+            logic = Logic = new ItemListLogic(this);
         }
         public BaseGrid Grid { get { return grdList; } }
         public BaseLabel Count { get { return lbl_listCount; } }
-        public T7ListLogic Logic;
+        public ItemListLogic Logic;
     }
 
-    public class T7ListLogic : ViewListLogic
+    public class ItemListLogic : ViewListLogic
     {
         public string keyId = "item_cd";
         public bool autoSearch = false;
         public Color current = Color.Empty;
         public BaseEntryForm opened;
         public Action<BaseEntryForm> onOpen;
-        public T7ListLogic(BaseSearchForm f) : base(f) { }
+        public ItemListLogic(BaseSearchForm f) : base(f) { }
         protected override BaseForm getViewForm()
         {
-            opened = new T7Entry();
+            opened = new ItemEntry();
             return opened;
         }
         protected override string getKeyFieldId() { return keyId; }
@@ -295,12 +295,12 @@ insert into t7_log values ('delorig')
     }
 
     /// <summary>Entry of one item (key item_cd) with its lines in grdList.</summary>
-    public class T7Entry : RegistStdForm
+    public class ItemEntry : RegistStdForm
     {
         public BaseTextBox item_cd, item_name, qty, cond_part;
-        public T7Entry()
+        public ItemEntry()
         {
-            Name = "T7Entry";
+            Name = "ItemEntry";
             StartPosition = FormStartPosition.Manual;
             KeyFields = "item_cd";
             item_cd = Kit.field(splitContainer1.Panel1, "item_cd", 10, 44);
@@ -310,16 +310,16 @@ insert into t7_log values ('delorig')
             Kit.columns(grdList, "line_no", "part");
             btnF08.Visible = true;
             btnCopy.Visible = true;
-            logic = Logic = new T7EntryLogic(this);
+            logic = Logic = new ItemEntryLogic(this);
         }
         public BaseGrid Grid { get { return grdList; } }
         public string Mode { get { return mode_disp.Value; } }
-        public T7EntryLogic Logic;
+        public ItemEntryLogic Logic;
     }
 
-    public class T7EntryLogic : RegistStdLogic
+    public class ItemEntryLogic : RegistStdLogic
     {
-        public T7EntryLogic(BaseEntryForm f) : base(f) { }
+        public ItemEntryLogic(BaseEntryForm f) : base(f) { }
         protected override void initCustom() { }
         protected override void settingForm(bool isUpdated) { }
         protected override bool checkPrepareSaveCustom() { return true; }
@@ -342,12 +342,12 @@ insert into t7_log values ('delorig')
     }
 
     /// <summary>Maintenance screen of an item; switches as the test sets them.</summary>
-    public class T7Mainte : RegistMainteForm
+    public class ItemMainte : RegistMainteForm
     {
         public BaseTextBox item_cd, item_name, qty;
-        public T7Mainte(T7MainteLogic.Opt opt)
+        public ItemMainte(ItemMainteLogic.Opt opt)
         {
-            Name = "T7Mainte";
+            Name = "ItemMainte";
             KeyFields = "item_cd";
             item_cd = Kit.field(this, "item_cd", 60, 40);
             item_name = Kit.field(this, "item_name", 190, 40);
@@ -357,17 +357,17 @@ insert into t7_log values ('delorig')
             Grid.Location = new Point(10, 80);
             Kit.columns(Grid, "part");
             Controls.Add(Grid);
-            logic = new T7MainteLogic(this, opt);
+            logic = new ItemMainteLogic(this, opt);
         }
         public string Mode { get { return ((BaseTextBox)getControl("mode_disp")).Value; } }
         public BaseGrid Grid;
     }
 
-    public class T7MainteLogic : RegistMainteLogic
+    public class ItemMainteLogic : RegistMainteLogic
     {
         [Flags] public enum Opt { None = 0, StoredProc = 1, NewAfterDelete = 2, CloseAfterDelete = 4, CloseAfterRegist = 8 }
         private readonly Opt opt;
-        public T7MainteLogic(BaseEntryForm f, Opt opt) : base(f) { this.opt = opt; }
+        public ItemMainteLogic(BaseEntryForm f, Opt opt) : base(f) { this.opt = opt; }
         protected override bool useStoredProc() { return (opt & Opt.StoredProc) != 0; }
         protected override bool isModeNewAfterDeleted() { return (opt & Opt.NewAfterDelete) != 0; }
         protected override bool isCloseAfterDeleted() { return (opt & Opt.CloseAfterDelete) != 0; }
