@@ -23,7 +23,7 @@ namespace torrelio.Tests
     public class ReportTests : IDisposable
     {
         static readonly string PdfDir = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "/root", "PDF");
-        readonly string dir = Path.Combine(Path.GetTempPath(), "rep8_" + Guid.NewGuid().ToString("N"));
+        readonly string dir = Path.Combine(Path.GetTempPath(), "report_" + Guid.NewGuid().ToString("N"));
         readonly string openLog;
 
         public ReportTests()
@@ -98,7 +98,7 @@ namespace torrelio.Tests
         /// <summary>Dark pixels of page 1 of the PDF (turned into a PNG at 50 dpi) inside the rectangle given in points.</summary>
         static int darkPixels(string pdf, int x, int y, int w, int h)
         {
-            string png = Path.GetTempPath() + "rep8page";
+            string png = Path.GetTempPath() + "report_page";
             tool("pdftoppm", "-r 72 -png -f 1 -l 1 -singlefile \"" + pdf + "\" " + png);
             int n = 0;
             using (Bitmap bmp = new Bitmap(png + ".png"))
@@ -110,14 +110,14 @@ namespace torrelio.Tests
             return n;
         }
 
-        /// <summary>Work table and function of the Direct reports: fnc_rep8(s_id, from, to) copies the rows of t_rep8 between from and to.</summary>
+        /// <summary>Work table and function of the Direct reports: fnc_copy_report_slip(s_id, from, to) copies the rows of t_report_slip between from and to.</summary>
         static void directData(params string[] rows)
         {
-            TestDb.exec("create table if not exists t_rep8 (den_no text, tok_nm text, grp text, item text, stamp bytea)");
-            TestDb.exec("create table if not exists w_rep8 (s_id int, den_no text, tok_nm text, grp text, item text, stamp bytea)");
-            TestDb.exec("create or replace function fnc_rep8(p_sid int, p_from text, p_to text) returns void language sql as $$ "
-                + "delete from w_rep8 where s_id = p_sid; insert into w_rep8 select p_sid, * from t_rep8 where den_no between p_from and p_to $$");
-            TestDb.exec("delete from t_rep8");
+            TestDb.exec("create table if not exists t_report_slip (den_no text, tok_nm text, grp text, item text, stamp bytea)");
+            TestDb.exec("create table if not exists w_report_slip (s_id int, den_no text, tok_nm text, grp text, item text, stamp bytea)");
+            TestDb.exec("create or replace function fnc_copy_report_slip(p_sid int, p_from text, p_to text) returns void language sql as $$ "
+                + "delete from w_report_slip where s_id = p_sid; insert into w_report_slip select p_sid, * from t_report_slip where den_no between p_from and p_to $$");
+            TestDb.exec("delete from t_report_slip");
             byte[] stamp;
             using (Bitmap bmp = new Bitmap(20, 20))
             using (MemoryStream ms = new MemoryStream())
@@ -129,7 +129,7 @@ namespace torrelio.Tests
             foreach (string r in rows)
             {
                 string[] v = r.Split(',');
-                TestDb.exec("insert into t_rep8 values (@p0, @p1, @p2, @p3, @p4)", v[0], v[1], v[2], v[3], stamp);
+                TestDb.exec("insert into t_report_slip values (@p0, @p1, @p2, @p3, @p4)", v[0], v[1], v[2], v[3], stamp);
             }
         }
 
@@ -142,7 +142,7 @@ namespace torrelio.Tests
         public void DirectReportPrintsOnePagePerRowOnTheChosenPrinterFromItsLayout()
         {
             directData("D1,Tokui One,A,a1", "D2,Tokui Two,A,a2", "D3,Tokui Three,B,b1", "D9,Not Asked,B,b9");
-            TestDb.code("97", "RD8", "direct", "Direct", "w_rep8", "fnc_rep8", "1:0", "", "f2=DejaVu Sans,16", "den_no");
+            TestDb.code("97", "RD8", "direct", "Direct", "w_report_slip", "fnc_copy_report_slip", "1:0", "", "f2=DejaVu Sans,16", "den_no");
             File.WriteAllText(dir + "/RD8.properties", "# direct layout\n_fonts=f1,f2\nfont.f1=DejaVu Sans,12\nfont.f2=DejaVu Sans,9\n"
                 + "_columns=den_no,tok_nm,grp\nden_no=50,40,f1\ntok_nm=50,70,f2\n_shapes=r1,l1,v1\nr1=rect,30,30,400,70\nl1=line,30,65,430,65\n"
                 + "v1=imagev,30,150,300,150\n_svg=torrelio.SvgImageLogic\n_images=stamp\n");
@@ -172,7 +172,7 @@ namespace torrelio.Tests
         public void DirectReportWithIterateFillsTheSubAreaAndPrintsOnePagePerBreakGroup()
         {
             directData("D1,T1,A,a1", "D2,T2,A,a2", "D3,T3,B,b1");
-            TestDb.code("97", "RD8I", "iterate", "Direct", "w_rep8", "fnc_rep8", "0:1", "", "", "grp, den_no");
+            TestDb.code("97", "RD8I", "iterate", "Direct", "w_report_slip", "fnc_copy_report_slip", "0:1", "", "", "grp, den_no");
             File.WriteAllText(dir + "/RD8I.properties", "_fonts=f1\nfont.f1=DejaVu Sans,12\n_columns=grp,den_no,item\ngrp=50,40,f1\n"
                 + "_shapes=v1\nv1=imagev,30,80,300,300\n_svg=torrelio.SvgImageLogic\n_iterate=grp\n_sub_areas=det\ndet.y=100,20\n_sub_columns=item\n");
             File.WriteAllText(dir + "/RD8I.svg", "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"300\" height=\"300\"><text id=\"grp\" x=\"0\" y=\"20\">g</text><g id=\"det\" /></svg>");
@@ -197,11 +197,11 @@ namespace torrelio.Tests
         public void DirectReportStopsOnCancelAndOnNoRows()
         {
             directData("D1,T1,A,a1");
-            TestDb.code("97", "RD8", "direct", "Direct", "w_rep8", "fnc_rep8", "0:1");
-            TestDb.exec("delete from w_rep8");
+            TestDb.code("97", "RD8", "direct", "Direct", "w_report_slip", "fnc_copy_report_slip", "0:1");
+            TestDb.exec("delete from w_report_slip");
             // cancelled confirmation: nothing run, no printer dialog
             Assert.Equal(new[] { "HMSVCOMN_11" }, UiTestHelper.respond(DialogResult.Cancel, () => Assert.True(ReportCaller.outputReport("RD8", false, list("D1", "D9"), true))));
-            Assert.Empty(TestDb.rows("select * from w_rep8"));
+            Assert.Empty(TestDb.rows("select * from w_report_slip"));
             // no rows: HMSVCOMN_05 and no printer dialog
             Assert.Equal(new[] { "HMSVCOMN_05" }, UiTestHelper.respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RD8", false, list("X1", "X9"), false, "", "", "83"))));
         }
@@ -284,7 +284,7 @@ namespace torrelio.Tests
             FieldInfo configSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
             object config = configSystem.GetValue(null);
             Directory.CreateDirectory(dir + "/web");
-            File.WriteAllText(dir + "/web/rep8.pdf", onePagePdf("Web Eight"));
+            File.WriteAllText(dir + "/web/report.pdf", onePagePdf("Web Report"));
             List<string> log = new List<string>();
             ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Kit.Stubs + "/httpserver.py\" \"" + dir + "/web\"") { UseShellExecute = false, RedirectStandardOutput = true };
             using (Process p = Process.Start(psi))
@@ -310,27 +310,27 @@ namespace torrelio.Tests
         [Fact]
         public void WebReportDownloadsThePdfFromTheServerAndOpensOrPrintsIt()
         {
-            TestDb.code("97", "RW8", "web", "Web", "rep8.pdf?no=%1%&nm=%2%", "", "1:0");
+            TestDb.code("97", "RW8", "web", "Web", "report.pdf?no=%1%&nm=%2%", "", "1:0");
             string file = Path.GetTempPath() + "RW8_84.pdf";
             File.Delete(file);
             List<string> seen = null;
             List<string> requests = webRequests(() => seen = UiTestHelper.respond(DialogResult.OK, () => Assert.True(ReportCaller.outputReport("RW8", true, list("N1", "A2"), true, "", "", "84"))));
             Assert.Equal(new[] { "HMSVCOMN_11" }, seen);
-            Assert.Equal(new[] { "/rep8.pdf?no=A2&nm=N1" }, requests);
-            Assert.Equal(File.ReadAllText(dir + "/web/rep8.pdf"), File.ReadAllText(file));
+            Assert.Equal(new[] { "/report.pdf?no=A2&nm=N1" }, requests);
+            Assert.Equal(File.ReadAllText(dir + "/web/report.pdf"), File.ReadAllText(file));
             Assert.Equal(file, opened().Single());
             // not preview: printed
             string pdf;
             string[] pages = null;
             webRequests(() => pages = printed(() => ReportCaller.outputReport("RW8", false, list("N1", "A2"), false, "", "", "84"), out pdf, out seen));
-            Assert.Contains("Web Eight", pages.Single());
+            Assert.Contains("Web Report", pages.Single());
             Assert.Single(opened());
         }
 
-        /// <summary>A Web report <paramref name="pid"/> asking the server for rep8.pdf?<paramref name="query"/> (%n% = slot idx[n-1]).</summary>
+        /// <summary>A Web report <paramref name="pid"/> asking the server for report.pdf?<paramref name="query"/> (%n% = slot idx[n-1]).</summary>
         static void webReport(string pid, string query, string idx)
         {
-            TestDb.code("97", pid, pid, "Web", "rep8.pdf?" + query, "", idx);
+            TestDb.code("97", pid, pid, "Web", "report.pdf?" + query, "", idx);
         }
 
         [Fact]
@@ -347,9 +347,9 @@ namespace torrelio.Tests
             ArrayList names = new ArrayList();
             Hashtable map = new Hashtable { { "den_s_id", "85" } };
             Assert.Equal(new[] {
-                "/rep8.pdf?r=U&k=LayOne&f=PRE_nm.xlsx&d=PRE_nm.xlsx&p=L1&o=",
-                "/rep8.pdf?r=V&k=LayOne&f=PRE_nm.xlsx&d=PRE_nm.xlsx&p=L1&o=",
-                "/rep8.pdf?r=U&k=LayTwo&f=Slip_nm.xlsx&d=PRE_nm.xlsx&p=L2&o=opt6" },
+                "/report.pdf?r=U&k=LayOne&f=PRE_nm.xlsx&d=PRE_nm.xlsx&p=L1&o=",
+                "/report.pdf?r=V&k=LayOne&f=PRE_nm.xlsx&d=PRE_nm.xlsx&p=L1&o=",
+                "/report.pdf?r=U&k=LayTwo&f=Slip_nm.xlsx&d=PRE_nm.xlsx&p=L2&o=opt6" },
                 webRequests(() => Assert.True(ReportCaller.reportUriDen("R8", "K1", map, "nm", true, names))));
             Assert.Equal(new[] { "PRE_nm.xlsx", "PRE_nm.xlsx" }, names.Cast<string>());
         }
@@ -364,8 +364,8 @@ namespace torrelio.Tests
             ArrayList names = new ArrayList();
             Hashtable map = new Hashtable { { "den_s_id", "86" } };
             Assert.Equal(new[] {
-                "/rep8.pdf?r=S&k=SirKind&f=Buy_nm.xlsx&s=Sh1&d=Buy_nm.xlsx",
-                "/rep8.pdf?r=S&k=Other&f=Buy_nm.xlsx&s=Sh2&d=Buy_nm.xlsx" },
+                "/report.pdf?r=S&k=SirKind&f=Buy_nm.xlsx&s=Sh1&d=Buy_nm.xlsx",
+                "/report.pdf?r=S&k=Other&f=Buy_nm.xlsx&s=Sh2&d=Buy_nm.xlsx" },
                 webRequests(() =>
                 {
                     Assert.True(ReportCaller.reportSirDen("R8", "S1", map, "nm", true, names));
@@ -380,7 +380,7 @@ namespace torrelio.Tests
             webReport("RW8K", "r=K&n=%1%&m=%2%&b=%3%", "0:35:1");
             TestDb.code("R8", "N1", "Kanri", "RW8K", "RW8K", "RW8K", "", "", "sm");
             Hashtable map = new Hashtable { { "bum_cd", "B1" }, { "s_id", "87" } };
-            Assert.Equal(Enumerable.Repeat("/rep8.pdf?r=K&n=Kanri&m=sm&b=B1", 2),
+            Assert.Equal(Enumerable.Repeat("/report.pdf?r=K&n=Kanri&m=sm&b=B1", 2),
                 webRequests(() => Assert.True(ReportCaller.reportKanriNormal("R8", "N1", map, true))));
         }
 
@@ -404,9 +404,9 @@ namespace torrelio.Tests
             string named = Path.GetTempPath() + "RW8D_88.pdf";
             File.Delete(named);
             Assert.Equal(new[] {
-                "/rep8.pdf?r=U&k=SeiUri&f=Slip_nm.xlsx&d=&p=C2",
-                "/rep8.pdf?r=C&s=88&n=rn&h=SeiKind&d=Inv_nm.xlsx",
-                "/rep8.pdf?r=D&a=Named&b=Named_nm.xlsx&c=88&e=Named&g=&h=Inv2_nm.xlsx" },
+                "/report.pdf?r=U&k=SeiUri&f=Slip_nm.xlsx&d=&p=C2",
+                "/report.pdf?r=C&s=88&n=rn&h=SeiKind&d=Inv_nm.xlsx",
+                "/report.pdf?r=D&a=Named&b=Named_nm.xlsx&c=88&e=Named&g=&h=Inv2_nm.xlsx" },
                 webRequests(() => Assert.True(ReportCaller.reportSeikyu("R8", "C1", new Hashtable { { "s_id", "88" } }, "nm", true, names, true, ref ok))));
             Assert.True(File.Exists(named));
             Assert.Equal(new[] { "Inv_nm.xlsx", "Inv2_nm.xlsx" }, names.Cast<string>());
