@@ -22,7 +22,7 @@ namespace torrelio.Tests
         [Fact]
         public void FieldsAreFoundByNameAnywhereAndTheFormEventsAreRaised()
         {
-            BaseForm f = new BaseForm { Name = "frm6", KeyFields = "k1,k2", KeyPreview = true };
+            BaseForm f = new BaseForm { Name = "frmFields", KeyFields = "k1,k2", KeyPreview = true };
             Panel p = new Panel { Name = "pnl", TabIndex = 1 };
             BaseTextBox k1 = new BaseTextBox { Name = "k1", SearchMode = true, SearchId = "s1" }, k2 = new BaseTextBox { Name = "k2" };
             SearchButton sb = new SearchButton { Name = "btnK1", LinkObject = k1 };
@@ -56,7 +56,7 @@ namespace torrelio.Tests
                 ev.Add(k1.Enabled + " " + f.getLastObject());
                 logic.end();
             }));
-            Assert.Equal(new[] { "k1", "search:k1/s1", "F4", "search:k1/s1", "keys", "frm6/_search", "True False", "False True ", "False k2" }, ev);
+            Assert.Equal(new[] { "k1", "search:k1/s1", "F4", "search:k1/s1", "keys", "frmFields/_search", "True False", "False True ", "False k2" }, ev);
             Assert.Equal("True False", inLoad);
             Assert.Equal("x", logic.getFieldString("dyn"));
             Assert.Null(f.getControl("none"));
@@ -76,8 +76,8 @@ namespace torrelio.Tests
         [Fact]
         public void InitTakesTheTitleOverrideAndParseErrorShowsTheMessage()
         {
-            TestDb.code("92", "frmTitle6", "上書き");
-            using (BaseForm f = new BaseForm { Name = "frmTitle6", Text = "元" })
+            TestDb.code("92", "frmTitle", "上書き");
+            using (BaseForm f = new BaseForm { Name = "frmTitle", Text = "元" })
             {
                 new Logic(f).init();
                 Assert.Equal("上書き", f.Text);
@@ -90,7 +90,7 @@ namespace torrelio.Tests
         [Fact]
         public void GridCountsRowsKeepsTheEventRowAndRaisesItsEvents()
         {
-            BaseForm f = new BaseForm { Name = "frmGrid6" };
+            BaseForm f = new BaseForm { Name = "frmGrid" };
             BaseLabel cnt = new BaseLabel();
             BaseGrid g = new BaseGrid { Name = "grd", CountObject = cnt, AllowUserToAddRows = false };
             foreach (string c in new[] { "a", "b", "c" }) g.Columns.Add(c, c);
@@ -142,11 +142,11 @@ namespace torrelio.Tests
         public void GridColumnWidthsAreSavedAndRestoredWhenSaveColumnSize()
         {
             SessionUtil.setGlobal("login_term", "T6");
-            TestDb.exec("delete from t_local_storage where store_key like 'colsize:frmCol6.%'");
+            TestDb.exec("delete from t_local_storage where store_key like 'colsize:frmColSize.%'");
             int[] widths = new int[2];
             for (int i = 0; i < 2; i++)
             {
-                using (BaseForm f = new BaseForm { Name = "frmCol6" })
+                using (BaseForm f = new BaseForm { Name = "frmColSize" })
                 {
                     BaseGrid g = new BaseGrid { Name = "grd", SaveColumnSize = true };
                     g.Columns.Add("a", "a");

@@ -56,11 +56,11 @@ namespace torrelio.Tests
         [Fact]
         public void OutputExcelWritesTheVisibleColumnsFormattedAndRemembersTheFolder()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "exp6");
+            string dir = Path.Combine(Path.GetTempPath(), "grid_export");
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
             Directory.CreateDirectory(dir);
             SessionUtil.setGlobal("login_term", "T6");
-            TestDb.exec("delete from t_local_storage where store_key = 'exp6'");
+            TestDb.exec("delete from t_local_storage where store_key = 'grid_export'");
             TestDb.exec("delete from m_hanyo where mst_kbn = '99' and han_cd in ('exp-atfile', 'exp-view')");
             BaseLogic logic = new BaseLogic();
             List<string> dirs = new List<string>(), msgs = new List<string>();
@@ -68,12 +68,12 @@ namespace torrelio.Tests
             using (BaseGrid g = grid())
             using (Steps s = schedule(20000, saveAs(Path.Combine(dir, "a.xlsx"), dirs), answer(DialogResult.OK, msgs)))
             {
-                r = ExportUtil.outputExcel(g, new Hashtable { { "day", "日付" } }, "", logic, "exp6", "hid");
+                r = ExportUtil.outputExcel(g, new Hashtable { { "day", "日付" } }, "", logic, "grid_export", "hid");
                 s.check();
             }
             Assert.True(r);
             Assert.Equal(new[] { "出力しました。" }, msgs);
-            Assert.Equal(dir, SystemUtil.loadLocalStorageValue(null, "exp6", "koumoku1"));
+            Assert.Equal(dir, SystemUtil.loadLocalStorageValue(null, "grid_export", "koumoku1"));
             using (XLWorkbook book = new XLWorkbook(Path.Combine(dir, "a.xlsx")))
             {
                 IXLWorksheet ws = book.Worksheet(1);
@@ -92,10 +92,10 @@ namespace torrelio.Tests
             using (BaseGrid g = grid())
             using (Steps s = schedule(20000, saveAs("b.xlsx", dirs), answer(DialogResult.OK, msgs)))
             {
-                ExportUtil.outputExcel(g, null, "", logic, "exp6");
+                ExportUtil.outputExcel(g, null, "", logic, "grid_export");
                 s.check();
             }
-            Assert.Equal("exp6", dirs[1]);
+            Assert.Equal("grid_export", dirs[1]);
             Assert.True(File.Exists(Path.Combine(dir, "b.xlsx")));
 
             // with the "exp-atfile" switch and no key: no dialog, a new file in the temp folder

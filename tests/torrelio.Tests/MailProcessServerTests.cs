@@ -127,7 +127,7 @@ namespace torrelio.Tests
             SendLog(9501, image, "to1@example.com, to2@example.com", "cc1@example.com", "月次報告 report");
             using (Server smtp = StartSmtp())
             {
-                SystemUtil.doSendMail("9501", "h5mail");
+                SystemUtil.doSendMail("9501", "mail_attach");
                 string mail = Mails(smtp.WaitFor(l => Mails(l).Count > 0)).Single();
                 Assert.Equal("sender@example.com", Header(mail, "From"));
                 Assert.Equal("to1@example.com, to2@example.com", Header(mail, "To"));
@@ -137,7 +137,7 @@ namespace torrelio.Tests
                 Assert.Equal("本文 月次報告 report\r\n-- 署名 --\r\nTemplate text", Encoding.UTF8.GetString(Part(mail, "text/plain")));
                 Assert.Equal(image, Part(mail, "filename=report.pdf"));
             }
-            Assert.Equal(image, File.ReadAllBytes(Path.Combine(Path.GetTempPath(), "h5mail", "report.pdf")));
+            Assert.Equal(image, File.ReadAllBytes(Path.Combine(Path.GetTempPath(), "mail_attach", "report.pdf")));
         }
 
         [Fact]
@@ -149,8 +149,8 @@ namespace torrelio.Tests
             SendLog(9503, new byte[] { 1, 2, 3 }, "to1@example.com", "cc1@example.com", "with file");
             using (Server smtp = StartSmtp())
             {
-                SystemUtil.doSendMail("9502", "h5mail");
-                SystemUtil.doSendMail("9503", "h5mail");
+                SystemUtil.doSendMail("9502", "mail_attach");
+                SystemUtil.doSendMail("9503", "mail_attach");
                 string mail = Mails(smtp.WaitFor(l => Mails(l).Count > 0)).Single();
                 Assert.Equal("with file", Header(mail, "Subject"));
                 Assert.Equal("debug@example.com", Header(mail, "To"));
@@ -163,7 +163,7 @@ namespace torrelio.Tests
         [Fact]
         public void OutputImageFileReplacesReadOnlyFileAndNullRemovesIt()
         {
-            string file = Path.Combine(Path.GetTempPath(), "h5image.bin");
+            string file = Path.Combine(Path.GetTempPath(), "output_image.bin");
             File.WriteAllBytes(file, new byte[] { 9, 9, 9, 9 });
             File.SetAttributes(file, FileAttributes.ReadOnly);
             Assert.True(ImageUtil.outputImageFile(file, new byte[] { 1, 2 }));
@@ -188,7 +188,7 @@ namespace torrelio.Tests
         {
             File.Delete(Path.Combine(LibDir, "hmsboot.log"));
             File.Delete(Path.Combine(LibDir, "hmsrepboot.log"));
-            SessionUtil.setGlobal("login_id", "user5");
+            SessionUtil.setGlobal("login_id", "boot_user");
             ProcessUtil pu = new ProcessUtil();
             pu.execProcess("P01", "a b");
             pu.execProcess("P02", null);
@@ -200,8 +200,8 @@ namespace torrelio.Tests
                     Thread.Sleep(50);
                     started = LogLines("hmsboot").Select(l => l.Split('\t')).Where(l => l.Length > 2).OrderBy(l => l[2]).ToArray();
                 }
-                Assert.Equal(new[] { "user5", "P01", "a", "b" }, started[0].Skip(1));
-                Assert.Equal(new[] { "user5", "P02" }, started[1].Skip(1));
+                Assert.Equal(new[] { "boot_user", "P01", "a", "b" }, started[0].Skip(1));
+                Assert.Equal(new[] { "boot_user", "P02" }, started[1].Skip(1));
             }
             finally
             {
@@ -227,10 +227,10 @@ namespace torrelio.Tests
         public void ExecShowReportAppOpensFileThroughDesktop()
         {
             Kit.useStubs();
-            string log = Path.Combine(Path.GetTempPath(), "h5open.log");
+            string log = Path.Combine(Path.GetTempPath(), "show_report.log");
             File.Delete(log);
             Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
-            string file = Path.Combine(Path.GetTempPath(), "h5open.xlsx");
+            string file = Path.Combine(Path.GetTempPath(), "show_report.xlsx");
             File.WriteAllText(file, "x");
             FileUtil.execShowReportApp(file);
             for (int i = 0; i < 100 && !File.Exists(log); i++) Thread.Sleep(50);
@@ -259,32 +259,32 @@ namespace torrelio.Tests
         [Fact]
         public void ServerRequestsSendQueryDownloadAndUpload()
         {
-            string dir = TempDir("h5web");
+            string dir = TempDir("server_web");
             File.WriteAllText(Path.Combine(dir, "page.txt"), "答え ok");
             byte[] pdf = Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(Path.Combine(dir, "rep", "r1.pdf"), pdf);
-            string upload = Path.Combine(Path.GetTempPath(), "h5upload.csv");
+            string upload = Path.Combine(Path.GetTempPath(), "server_upload.csv");
             File.WriteAllText(upload, "a,b\n1,2\n");
             using (Server web = StartHttp(dir, ""))
             {
                 Assert.Equal("答え ok", ServerUtil.RequestSimple("page.txt", new[] { "q", "名" }, new[] { "a b&c", @"x\\y日" }));
                 Assert.Equal("GET /page.txt?q=a+b%26c&%e5%90%8d=x%5cy%e6%97%a5 -", web.WaitFor(l => l.Length > 1)[1], true);
 
-                string saved = Path.Combine(Path.GetTempPath(), "h5saved.pdf");
+                string saved = Path.Combine(Path.GetTempPath(), "server_download.pdf");
                 ServerUtil.RequestDownload("rep/r1.pdf", new string[] { }, new string[] { }, saved);
                 Assert.Equal(pdf, File.ReadAllBytes(saved));
 
-                Assert.Equal("h5upload.csv", ServerUtil.RequestUpload("up", new[] { "id" }, new[] { "7" }, upload));
-                Assert.Equal(File.ReadAllBytes(upload), File.ReadAllBytes(Path.Combine(dir, "h5upload.csv")));
+                Assert.Equal("server_upload.csv", ServerUtil.RequestUpload("up", new[] { "id" }, new[] { "7" }, upload));
+                Assert.Equal(File.ReadAllBytes(upload), File.ReadAllBytes(Path.Combine(dir, "server_upload.csv")));
             }
         }
 
         [Fact]
         public void ServerRequestsSendBasicCredentialsOnlyWhenIdSet()
         {
-            string dir = TempDir("h5webauth");
+            string dir = TempDir("server_webauth");
             File.WriteAllText(Path.Combine(dir, "page.txt"), "secret");
-            string upload = Path.Combine(Path.GetTempPath(), "h5upload2.txt");
+            string upload = Path.Combine(Path.GetTempPath(), "server_upload_auth.txt");
             File.WriteAllText(upload, "x");
             using (Server web = StartHttp(dir, "user:pw"))
             {
@@ -293,7 +293,7 @@ namespace torrelio.Tests
                 ServerUtil.gstrBasicId = "user";
                 ServerUtil.gstrBasicPass = "pw";
                 Assert.Equal("secret", ServerUtil.RequestSimple("page.txt", null, null));
-                Assert.Equal("h5upload2.txt", ServerUtil.RequestUpload("up", null, null, upload));
+                Assert.Equal("server_upload_auth.txt", ServerUtil.RequestUpload("up", null, null, upload));
                 Assert.Contains("GET /page.txt Basic dXNlcjpwdw==", web.Lines);
                 Assert.Contains("POST /up Basic dXNlcjpwdw==", web.Lines);
                 ServerUtil.gstrBasicId = string.Empty;
