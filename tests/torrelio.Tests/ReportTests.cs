@@ -95,7 +95,7 @@ namespace torrelio.Tests
             }
         }
 
-        /// <summary>Dark pixels of page 1 of the PDF (turned into a PNG at 50 dpi) inside the rectangle given in points.</summary>
+        /// <summary>Dark pixels of page 1 of the PDF (turned into a PNG at 72 dpi) inside the rectangle given in points.</summary>
         static int darkPixels(string pdf, int x, int y, int w, int h)
         {
             string png = Path.GetTempPath() + "report_page";

@@ -44,8 +44,8 @@ namespace torrelio.Tests
                 Assert.Equal("A01,A02", Kit.cells(f.Grid, "item_cd"));
                 Assert.Equal("2", f.Count.Value);
                 UiTestHelper.screenshot(f, "item-list");
-                List<string> t = Kit.msgs(() => { Kit.type(f.item_name, "Zz"); Kit.press(f, "btnF05"); }, OK);
-                Assert.Equal(new[] { "該当するデータがありません。" }, t);
+                List<string> msgs = Kit.msgs(() => { Kit.type(f.item_name, "Zz"); Kit.press(f, "btnF05"); }, OK);
+                Assert.Equal(new[] { "該当するデータがありません。" }, msgs);
                 Assert.Equal("0", f.Count.Value);
                 // F6: cleared, defaults set; "_search" dispatch searches with them
                 Kit.press(f, "btnF06");

@@ -123,9 +123,9 @@ namespace torrelio.Tests
             Assert.Equal(new[] { "該当するデータがありません。" }, Kit.msgs(() => e.Logic.findLine(), DialogResult.OK));
             // loadListItemsFromImportExcel: the configured columns of the chosen sheet go into
             // rows inserted at the current row
-            TestDb.exec("delete from m_hanyo where han_cd like 'T7X%'");
-            TestDb.code("97", "T7X", "lines", "", "", "", "2", "1", "part");
-            TestDb.code("AY", "T7X-01", "part", "", "1", "part", "");
+            TestDb.exec("delete from m_hanyo where han_cd like 'ITEMX%'");
+            TestDb.code("97", "ITEMX", "lines", "", "", "", "2", "1", "part");
+            TestDb.code("AY", "ITEMX-01", "part", "", "1", "part", "");
             string xlsx = System.IO.Path.Combine(Kit.Dir, "parts.xlsx");
             using (ClosedXML.Excel.XLWorkbook wb = new ClosedXML.Excel.XLWorkbook())
             {
@@ -168,7 +168,7 @@ namespace torrelio.Tests
         {
             readonly ArrayList fields = new ArrayList { new ImportStdItem(0, "item_cd", "", 0, "code"), new ImportStdItem(1, "qty", "n", 0, "qty") };
             public LineImport(BaseSimpleLogic l) : base(l) { }
-            protected override string getPid() { return "T7I"; }
+            protected override string getPid() { return "ITEMI"; }
             protected override string getFileEncoding() { return "utf-8"; }
             protected override void doBegin() { setRegFieldIds(fields); }
             protected override void doEnd() { }

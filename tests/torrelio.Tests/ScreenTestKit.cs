@@ -335,7 +335,7 @@ insert into test_log values ('delorig')
         }
         // what a screen's lookup buttons would call
         public void lookupKey(BaseSearchForm f) { searchLoadKey(f, "item_cd"); }
-        public bool importLines() { return loadListItemsFromImportExcel("T7X", "grdList", "part"); }
+        public bool importLines() { return loadListItemsFromImportExcel("ITEMX", "grdList", "part"); }
         public void findLine() { SortedList m = new SortedList(); m.Add(0, new string[] { "part", "like" }); searchEntryList("grdList", m, "part"); }
         public string session(string key) { return getSessionString(key); }
         protected override ISearchForm getSearchForm(string p) { return Kit.picker("Ban"); }
